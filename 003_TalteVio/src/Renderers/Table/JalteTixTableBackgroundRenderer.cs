@@ -1,0 +1,14 @@
+using System.Drawing;
+using FascicleRenderer;
+using Velberel.TrainTable.Model;
+using Font=Velberel.TrainTable.Model.Font;
+
+namespace TalteVio.Renderers.Table
+{
+    public class JalteTixTableBackgroundRenderer:FascicleRenderer.Renderers.Table.TableBackgroundRenderer
+    {
+        public JalteTixTableBackgroundRenderer(JalteTixFascicleRenderer renderer, Quadro table) : base(renderer, table)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Velberel.Data
+{
+    public enum DataAccessDbType
+    {
+        Oracle,
+        SqlServer
+    } ;
+}

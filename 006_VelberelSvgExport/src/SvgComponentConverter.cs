@@ -1,0 +1,71 @@
+using ReportFramework.Engine.Abstraction;
+using ReportFramework.Engine.Abstraction.Components;
+using ReportFramework.Engine.Abstraction.Editors;
+using ReportFramework.Engine.Abstraction.Layouts;
+using ReportFramework.Engine.Abstraction.Styles;
+using Velberel.Utils.Fonts;
+using Svg;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace Velberel.Svg.Export
+{
+    public static class SvgComponentConverter
+    {
+        public static AbstractGroup CreateGroupPage(PointF location, SizeF pageSize, List<AbstractComponent> components)
+        {
+            AbstractGroup page = new AbstractGroup(components);
+            page.Size = pageSize;
+            page.Location = location;
+            return page;
+        }
+
+        private static Color GetColorFromSvgPaintServer(SvgPaintServer paintServer)
+        {
+            if (paintServer is SvgColourServer)
+            {
+                return ((SvgColourServer)paintServer).Colour;
+            }
+            if (paintServer is SvgGradientServer)
+            {
+                return ((SvgGradientServer)paintServer).Stops[0].Colour;
+            }
+            return Color.Black;
+        }
+
+        public static AbstractLine ConvertSvgLine(SvgLine svg)
+        {
+            AbstractLine line = new AbstractLine();
+            line.Direction = AbstractLine.Orientation.DIAGONAL;
+            line.Location = new PointF(svg.StartX.Value, svg.StartY.Value);
+            line.EndPoint = new PointF(svg.EndX.Value, svg.EndY.Value);
+            line.Border = new Border(15, svg.StrokeWidth.Value, GetColorFromSvgPaintServer(svg.Stroke));
+            return line;
+        }
+        public static AbstractRectangle ConvertSvgRectangle(SvgRectangle svg)
+        {
+            AbstractRectangle rectangle = new AbstractRectangle();
+            rectangle.Location = new PointF(svg.X.Value, svg.Y.Value);
+            rectangle.Size = new SizeF(svg.Width.Value, svg.Height.Value);
+            rectangle.BackColor = GetColorFromSvgPaintServer(svg.Fill);
+            if (svg.Stroke != null)
+            {
+                rectangle.Border = new Border(16, svg.StrokeWidth.Value, GetColorFromSvgPaintServer(svg.Stroke));
+            }
+            else
+            {
+                rectangle.Border = new Border(15);
+            }
+            return rectangle;
+        }
+        public static AbstractLabel ConvertSvgText(SvgText svg)
+        {
+            AbstractLabel text = new AbstractLabel();
+            text.Location = new PointF(svg.X.Value, svg.Y.Value - svg.FontSize.Value);
+            text.FontStyle.Font = FontManager.Instance.GetFont(svg.FontFamily , svg.FontSize.Value , svg.Font.Style);
+            text.FontStyle.ForegroundColor = GetColorFromSvgPaintServer(svg.Fill);
+            text.Text = svg.Text;
+            return text;
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using Velberel.Data;
+using System.Data.OracleClient;
+using ReportFramework;
+
+namespace Velberel.TrainTable.Data
+{
+    /// <summary>
+    /// Gateway con métodos para obtener y modificar la página de índice de un fascículo editorial.
+    /// </summary>
+    public class FascicleIndexPageInfoGateway : EditorialInfoGateway
+    {
+        #region Constructores
+        /// <summary>
+        /// Crear una nueva instancia de FascicleIndexPageInfoGateway.
+        /// </summary>
+        /// <param name="dam">Administrador de acceso a los datos</param>
+        public FascicleIndexPageInfoGateway(DataAccessManager dam)
+            : base(dam) { }
+
+        /// <summary>
+        /// Crear una nueva instancia de FascicleIndexPageInfoGateway.
+        /// </summary>
+        /// <param name="dam">Administrador de acceso a los datos</param>
+        /// <param name="idFascicle">ID de fascículo asociado</param>
+        /// <param name="version">Versión del fascículo</param>
+        /// <param name="graphicVersion">Versión gráfica del fascículo</param>
+        public FascicleIndexPageInfoGateway(DataAccessManager dam, decimal idFascicle, decimal version, decimal graphicVersion)
+            : base(dam, idFascicle, version, graphicVersion) { }
+        #endregion
+
+        #region Métodos Heredados de Data_Gateway
+        public override int Insert()
+        {
+            //Construir el procedimiento almacenado
+            IStoredProcedure procedure = _dam.CreateStoredProcedure("PRV_SP_FASCICLEINDEX_INSERT");
+            //Añadir parámetros
+            AddStoredParameter(procedure, "p_IDFASCICLE", OracleType.Number, this.IdFascicle);
+            AddStoredParameter(procedure, "p_VERSION", OracleType.Number, this.Version);
+            AddStoredParameter(procedure, "p_GRAPHICVERSION", OracleType.Number, this.GraphicVersion);
+            AddStoredParameter(procedure, "p_PAGETITLE", this.PageTitle);
+            AddStoredParameterBlob(procedure, "p_PAGETEXT", this.RTFText);
+            //Ejecutar el procedimiento almacenado
+            return procedure.ExecuteNonQuery();
+        }
+
+        public int Update(decimal idFascicle, decimal version, decimal graphicVersion)
+        {
+            //Construir el procedimiento almacenado
+            IStoredProcedure procedure = _dam.CreateStoredProcedure("PRV_SP_FASCICLEINDEX_UPDATE");
+            //Añadir parámetros
+            AddStoredParameter(procedure, "p_IDFASCICLE", OracleType.Number, idFascicle);
+            AddStoredParameter(procedure, "p_VERSION", OracleType.Number, version);
+            AddStoredParameter(procedure, "p_GRAPHICVERSION", OracleType.Number, graphicVersion);
+            AddStoredParameter(procedure, "p_PAGETITLE", this.PageTitle);
+            AddStoredParameterBlob(procedure, "p_PAGETEXT", this.RTFText);
+            //Ejecutar el procedimiento almacenado
+            return procedure.ExecuteNonQuery();
+        }
+
+        public override GatewayResult GetById(params decimal[] id)
+        {
+            //Construir el procedimiento almacenado
+            IStoredProcedure procedure = _dam.CreateStoredProcedure("PRV_FN_GET_FASCICLEINDEX_FASC");
+            //Añadir parámetros
+            AddStoredParameter(procedure, "p_IDFASCICLE", OracleType.Number, id[0]);
+            AddStoredParameter(procedure, "p_VERSION", OracleType.Number, id[1]);
+            AddStoredParameter(procedure, "p_GRAPHICVERSION", OracleType.Number, id[2]);
+            //Ejecutar el procedimiento almacenado
+            return ExecuteCursor(procedure);
+        }
+        #endregion
+
+        #region Métodos
+        public GatewayResult GetIndex(decimal idFascicle, decimal version)
+        {
+            //Construir el procedimiento almacenado
+            IStoredProcedure procedure = _dam.CreateStoredProcedure("PRV_FN_GET_FASCICLE_INDEX");
+            //Añadir parámetros
+            AddStoredParameter(procedure, "p_IDFASCICLE", OracleType.Number, idFascicle);
+            AddStoredParameter(procedure, "p_VERSION", OracleType.Number, version);
+            //Ejecutar el procedimiento almacenado
+            return ExecuteCursor(procedure);
+        }
+        #endregion
+
+        #region Métodos de EditorialInfoGateway
+        /// <summary>
+        /// Prepara los datos de un entity de forma que sea posible actualizarlo en la BBDD a través de una gateway
+        /// </summary>
+        /// <param name="entity">Entity a preparar</param>
+        /// <returns>Entity preparado para su actualización</returns>
+        public override IGraphicEntity PrepareCustomUpdate(IGraphicEntity entity)
+        {
+            this.Update(this.IdFascicle, this.Version, this.GraphicVersion);
+            return entity;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+
+namespace Velberel.TrainTable.Data
+{
+    public enum GatewayType
+    {
+        Fascicle, Locality, 
+        Table, Train, Time, 
+        TableGroup, 
+        Symbol,
+        ClubEurostar,
+        ClubEurostarPageInfo,
+        SymbolPageInfo,
+        FinalSummaryPageInfo,
+        InfoTravelPageInfo,
+        IntroductionPageInfo,
+        StrikeServicesPageInfo,
+        HowConsultTablePageInfo,
+        WhereBuyTicketPageInfo,
+        InfoTrainPageInfo,
+        FascicleIndexPageInfo,
+        TablesIndexPageInfo,
+        UserPagePageInfo,
+        CommercialServices,
+        Template,
+        Simboli                
+    }
+
+    public interface IGraphicEntity
+    {
+        Decimal Id {
+            get;
+            set;
+        }
+
+        String User {
+            get;
+            set;
+        }
+
+        DateTime ModifiedDate {
+            get;
+            set;
+        }
+
+        byte[] PUUID {
+            get;
+            set;
+        }
+    }
+
+    public interface IDataRowGateway
+    {
+        int Insert();
+        int Delete();
+    }
+}

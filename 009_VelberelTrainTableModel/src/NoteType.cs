@@ -1,0 +1,13 @@
+namespace Velberel.TrainTable.Model
+{
+    /// <summary>
+    /// Enumera i possibili tipi di note applicabili
+    /// </summary>
+    public enum NoteType
+    {
+        NoteTable,
+        NoteTrain,
+        NoteTime,
+        None
+    }
+}

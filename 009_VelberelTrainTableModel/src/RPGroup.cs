@@ -1,0 +1,11 @@
+namespace Velberel.TrainTable.Model
+{
+    public enum RPGroup
+    {
+        All,
+        National,
+        International,
+        WorkingDay,
+        HolyDay
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Velberel.TrainTable.Configuration;
+using Velberel.TrainTable.Model;
+using Velberel.TrainTable.Model.Dao;
+using Velberel.TrainTable.Utils;
+using RendererLib.Renderers.Delegate;
+using RendererLib.Renderers.Interfaces;
+using RendererLib.Renderers.Utils;
+using RendererLib.Template;
+using ReportFramework.Engine;
+using ReportFramework.Engine.Abstraction;
+
+[assembly: CLSCompliant(false)]
+
+namespace RendererLib.Renderers
+{
+    using System.Drawing.Imaging;
+
+    public interface IEditorialPagesRenderer
+    {
+        void CallDynamicRenderer(EditorialPageInfo pageInfo, object[] parameters);
+
+        void ExecuteAfterTableRenderers();
+
+        void ExecuteBeforeTableRenderers();
+
+        void ClearRendererList();
+
+        Type GetRendererTypeByTemplateSection(string section);
+
+        PageWithParamsRendererDelegate GetRenderWithParamsDelegateFromEntity(Entity entity);
+
+        PageRendererDelegate GetRenderDelegateFromEntity(Entity entity);
+    }
+}

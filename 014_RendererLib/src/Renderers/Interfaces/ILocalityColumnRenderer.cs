@@ -1,0 +1,11 @@
+using Velberel.TrainTable.Model;
+
+namespace RendererLib.Renderers.Interfaces
+{
+    public interface ILocalityColumnRenderer : IGroupableRenderer
+    {
+        void Render(Quadro table);
+
+        void Render(Quadro table, Quadro reversedTable);
+    }
+}

@@ -1,0 +1,8 @@
+namespace RendererLib.Renderers.Interfaces
+{
+    public interface ILocalityHeaderRenderer
+        : IGroupableRenderer
+    {
+        void Render(float width, float height, bool isCompressed);
+    }
+}

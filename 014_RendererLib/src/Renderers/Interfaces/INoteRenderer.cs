@@ -1,0 +1,8 @@
+namespace RendererLib.Renderers.Interfaces
+{
+    public interface INoteRenderer
+        : IGroupableRenderer
+    {
+        void Render();
+    }
+}

@@ -1,0 +1,7 @@
+namespace RendererLib.Renderers.Interfaces
+{
+    public interface ITableBackgroundRenderer : IGroupableRenderer
+    {
+        void Render(float width, float height);
+    }
+}

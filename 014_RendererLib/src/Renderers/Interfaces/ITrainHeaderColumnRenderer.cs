@@ -1,0 +1,10 @@
+using ReportFramework.Engine.Abstraction.Layouts;
+
+namespace RendererLib.Renderers.Interfaces
+{
+    public interface ITrainHeaderColumnRenderer
+        : IGroupableRenderer
+    {
+        void Render(float width, float height);
+    }
+}

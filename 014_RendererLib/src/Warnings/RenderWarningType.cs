@@ -1,0 +1,16 @@
+using System;
+using Velberel.TrainTable.Localize;
+using Velberel.TrainTable.Model;
+
+namespace RendererLib.Warnings
+{
+    [Serializable]
+    public enum RenderWarningType
+    {
+        Unknown,
+        Notes,
+        Table,
+        Locality,
+        Simboli
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ReportFramework.Engine.Abstraction.Actions
+{
+	[Serializable]
+	public enum AbstractActionType
+	{
+		None = 0,
+		HighlightNote = 1,
+	}
+}

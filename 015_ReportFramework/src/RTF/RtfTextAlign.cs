@@ -1,0 +1,11 @@
+namespace ReportFramework.RTF
+{
+	public enum RtfTextAlign
+	{
+		Left = 0,
+		Center = 1,
+		Right = 2,
+		Justify = 3,
+		Auto = 4,
+	}
+}

@@ -1,0 +1,4 @@
+namespace ReportFramework.Utils
+{
+	public delegate void Delegate<T>(T item);
+}

@@ -1,0 +1,9 @@
+namespace ReportFramework.Utils
+{
+	public enum DiffType
+	{
+		Unchanged = 0,
+		Inserted = 1,
+		Deleted = 2,
+	}
+}
