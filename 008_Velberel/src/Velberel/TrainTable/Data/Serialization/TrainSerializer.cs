@@ -23,6 +23,7 @@ namespace Velberel.TrainTable.Data.Serialization
                     train = new DataRecordStructure.TrainInfo();
                     train.idTrainTable = EncodeDecimalToInt32(row.GetField<decimal>("IDTRAINTABLE"));
                     train.trainNumber = EncodeString(row.GetField<string>("TRAINNUMBER"));
+                    train.trainName = EncodeString(row.GetField<string>("TRAINNAME"));
                     Data.Add(SerializationHelper.SerializeStruct(train));
                 }
                 catch (Exception e)
