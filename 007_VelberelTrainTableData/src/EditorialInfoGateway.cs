@@ -33,5 +33,14 @@ namespace Velberel.TrainTable.Data
             _version = version;
             _graphicVersion = graphicVersion;
         }
+
+        /// <summary>
+        /// NON CONSENTITO sulle il database.
+        /// </summary>
+        /// <returns></returns>
+        public override int Delete()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -23,7 +23,20 @@ namespace Velberel.TrainTable.Data
         UserPagePageInfo,
         CommercialServices,
         Template,
-        Simboli                
+        Simboli,
+        // Names by which the editorial loader asks for the same gateways
+        ClubEurostarPageInfoGateway = ClubEurostarPageInfo,
+        SimboloSezioneFascicolo = Symbol,
+        SymbolsPageInfoGateway = SymbolPageInfo,
+        FinalSummaryPageInfoGateway = FinalSummaryPageInfo,
+        InfoTravelPageInfoGateway = InfoTravelPageInfo,
+        StrikeServicesPageInfoGateway = StrikeServicesPageInfo,
+        HowConsultTablePageInfoGateway = HowConsultTablePageInfo,
+        WhereBuyTicketPageInfoGateway = WhereBuyTicketPageInfo,
+        InfoTrainPageInfoGateway = InfoTrainPageInfo,
+        FascicleIndexPageInfoGateway = FascicleIndexPageInfo,
+        TablesIndexPageInfoGateway = TablesIndexPageInfo,
+        UserPagePageInfoGateway = UserPagePageInfo
     }
 
     public interface IGraphicEntity

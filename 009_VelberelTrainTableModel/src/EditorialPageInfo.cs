@@ -4,13 +4,10 @@ using Velberel.Utils;
 using Velberel.TrainTable.Data;
 using Velberel.TrainTable.Data.Serialization;
 using Velberel.TrainTable.Model.Mapper;
-using Velberel.TrainTable.Model.Layout;
 using Velberel.TrainTable.Model.Attributes;
 using Velberel.Utils.Fonts;
-using Velberel.TrainTable.Model.Utils;
 using System.Collections.Generic;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Abstraction.Types;
 
 namespace Velberel.TrainTable.Model
 {
@@ -222,9 +219,9 @@ namespace Velberel.TrainTable.Model
             {
                 if (BorderBand)
                 {
-                    return new Border(BorderStyles.All, BorderBandSize);
+                    return new Border(Border.All, BorderBandSize);
                 }
-                return new Border(BorderStyles.None);
+                return new Border(Border.None);
             }
         }
 

@@ -16,7 +16,6 @@ namespace Velberel.TrainTable.Model
 
     using Velberel.Data;
     using Velberel.TrainTable.Data;
-    using Velberel.TrainTable.Data.Activators;
     using Velberel.TrainTable.Model.Attributes;
     using Velberel.TrainTable.Model.Mapper;
     using Velberel.Utils.Collections;

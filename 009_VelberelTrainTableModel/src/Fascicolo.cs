@@ -202,12 +202,12 @@ namespace Velberel.TrainTable.Model
 
         public float GetColumnMaximumWidth()
         {
-            return float.Parse(this.GetConfigurationSetting("ColumnMaximumSize", 12f));
+            return float.Parse(this.GetConfigurationSetting("ColumnMaximumWidth", 12f));
         }
 
         public float GetColumnMinimumWidth()
         {
-            return float.Parse(this.GetConfigurationSetting("GetColumnMinimumWidth", 9f));
+            return float.Parse(this.GetConfigurationSetting("ColumnMinimumWidth", 9f));
         }
 
         public float GetColumnsExtraSpace()

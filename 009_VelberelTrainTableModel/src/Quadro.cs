@@ -16,8 +16,6 @@ using System.Drawing;
 using Velberel.Utils.Fonts;
 using Velberel.Data;
 using Velberel.TrainTable.Data;
-using Velberel.TrainTable.Data.Interfaces;
-using Velberel.TrainTable.Data.Source;
 using Velberel.TrainTable.Data.Serialization;
 using Velberel.TrainTable.Model.Context;
 using Velberel.TrainTable.Model.Mapper;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using ReportFramework.Engine.Abstraction.Types;
 using Velberel.TrainTable.Data;
 using Velberel.TrainTable.Data.Serialization; 
 using Velberel.TrainTable.Model.Mapper;

@@ -6,7 +6,6 @@ using Velberel.TrainTable.Model.Attributes;
 using Velberel.TrainTable.Model.Activators.Attributes;
 using Velberel.TrainTable.Model.Activators;
 using Velberel.TrainTable.Data;
-using Velberel.TrainTable.Data.Serialization.TypeConverter;
 using Velberel.Utils.Fonts;
 using System.Drawing;
 

@@ -4,7 +4,6 @@ using System.Resources;
 using Velberel.TrainTable.Data;
 using Velberel.TrainTable.Data.Serialization;
 using Velberel.TrainTable.Model.Context;
-using Velberel.TrainTable.Model.Layout;
 using Velberel.TrainTable.Model.Mapper;
 using Velberel.Utils;
 using Velberel.Utils.Fonts;

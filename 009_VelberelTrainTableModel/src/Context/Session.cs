@@ -15,7 +15,6 @@ namespace Velberel.TrainTable.Model.Context
 
     using Velberel.TrainTable.Model.Activators;
     using Velberel.Utils.Configuration;
-    using Velberel.Utils.Exceptions;
     using Velberel.Utils.Collections;
 
     /// <summary>

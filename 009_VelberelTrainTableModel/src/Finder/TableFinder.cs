@@ -6,7 +6,7 @@ using Velberel.TrainTable.Data.Serialization;
 using Velberel.TrainTable.Data.Serialization.DataRecordStructure;
 using Velberel.TrainTable.Data.Serialization.Infos;
 using Velberel.Utils.Serialization;
-using Velberel.Utils.Sort;
+using ReportFramework.Utils;
 
 namespace Velberel.TrainTable.Model.Finder
 {

@@ -5,7 +5,6 @@ using Velberel.Data;
 using Velberel.TrainTable.Data;
 using Velberel.TrainTable.Data.Serialization;
 using System.IO;
-using Ivushell.Plugin.Framework;
 using System.Linq;
 
 

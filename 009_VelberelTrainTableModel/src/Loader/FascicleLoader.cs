@@ -203,7 +203,7 @@ namespace Velberel.TrainTable.Model.Loader
         {
             List<QuadroGruppo> res = new List<QuadroGruppo>();          
             GatewayResult gatRes = _gateway.GetTablesByGroup(fascicle.Id, fascicle.Version, fascicle.GraphicVersion);
-            EntityHelper.FillList(res, gatRes);
+            EntityHelper.FillList<QuadroGruppo>(res, gatRes);
             gatRes.Reset();
             foreach(QuadroGruppo gr in res)
             {

@@ -18,7 +18,6 @@ namespace Velberel.TrainTable.Model.Mapper
 
     using Velberel.Data;
     using Velberel.TrainTable.Data;
-    using Velberel.TrainTable.Data.Activators;
     using Velberel.TrainTable.Model.Activators;
     using Velberel.TrainTable.Model.Attributes;
     using Velberel.Utils.Fonts;

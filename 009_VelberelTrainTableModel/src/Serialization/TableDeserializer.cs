@@ -107,7 +107,7 @@ namespace Velberel.TrainTable.Model.Serialization
       Dictionary<decimal, Orario[]> tableTime = CreateTableTime(timeRecords, noteRecords, notelanguageRecords, parameters);
 
       table = Velberel.TrainTable.Model.Mapper.EntityHelper.FillSingleEntity<Quadro>(new Data.GatewayResult(tableRecords), parameters);
-      table.Fill(parameters, new Data.GatewayResult(timeNoteRecords), new Data.GatewayResult(timeSymbolRecords), new Data.GatewayResult(trainAttributeRecords));
+      table.Fill(parameters, new Data.GatewayResult(trainAttributeRecords), new Data.GatewayResult(localityRecords), new Data.GatewayResult(noteRecords));
 
       #region Riempiamo gli orari
       ReportFramework.Utils.Parallel<TrenoQuadro> par = new ReportFramework.Utils.Parallel<TrenoQuadro>(true);

@@ -19,7 +19,12 @@ namespace Velberel.TrainTable.Data.Serialization.Factory
 		TrainNote,
 		TrainSymbol,
         Table,
-		Fascicle
+		Fascicle,
+		// Names by which the model writes and reads the sections of a board
+		TableRun = Time,
+		TableTrain = Train,
+		Locality = TableLocality,
+		TableData = Table
 	}
 
     public class SerializerFactory
