@@ -33,6 +33,8 @@ namespace Velberel.TrainTable.Model
         /// <summary>
         /// Allineamento al centro
         /// </summary>
-        Center
+        Center,
+        CENTER = Center,
+        LEFT = Left
     }
 }

@@ -16,6 +16,7 @@ namespace Velberel.TrainTable.Model
         /// hanno la larghezza indicata dal parametro <see cref="Colonna.Ampiezza"/>
         /// se non viene specificato usano un'ampiezza di default.
         /// </summary>
-        Manual
+        Manual,
+        FIXED = Manual
     }
 }

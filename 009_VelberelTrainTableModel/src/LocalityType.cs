@@ -9,5 +9,6 @@ namespace Velberel.TrainTable.Model
         Intersection,
         Deviate,
         Traffic,
+        Reference
     }
 }

@@ -8,6 +8,11 @@ namespace Velberel.TrainTable.Model
         NoteTable,
         NoteTrain,
         NoteTime,
-        None
+        None,
+        Markup,
+        Inizio_Colonna,
+        Table = NoteTable,
+        Train = NoteTrain,
+        TrainTime = NoteTime
     }
 }

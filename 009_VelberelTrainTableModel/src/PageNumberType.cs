@@ -18,6 +18,7 @@ namespace Velberel.TrainTable.Model
     public enum PageNumberType
     {
         Roman,   //Romana esempio "XII,XVIII,II"
-        Arabic   //Araba "12,18,2"
+        Arabic,  //Araba "12,18,2"
+        Number = Arabic
     }
 }

@@ -6,6 +6,9 @@ namespace Velberel.TrainTable.Model
         National,
         International,
         WorkingDay,
-        HolyDay
+        HolyDay,
+        Bretagne,
+        MERCI_CENDRES_TGV_FRANCE,
+        DENIZ_KANDILLERI_KARS
     }
 }

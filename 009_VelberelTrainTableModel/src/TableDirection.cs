@@ -19,6 +19,8 @@ namespace Velberel.TrainTable.Model
         /// <summary>
         /// Ritorno
         /// </summary>
-        Return
+        Return,
+        Down = Going,
+        Up = Return
     }
 }

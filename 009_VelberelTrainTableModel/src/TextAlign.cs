@@ -9,6 +9,8 @@ namespace Velberel.TrainTable.Model
         Right,
         Center,
         Justify,
-        Auto
+        Auto,
+        Distribute,
+        MySpaces
     }
 }
