@@ -1,9 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using Itenso.Rtf;
-using Itenso.Rtf.Support;
-using Itenso.Rtf.Interpreter;
 
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction;

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using ReportFramework.Engine.SVG.Templates;
 
@@ -39,6 +40,8 @@ namespace ReportFramework.Engine.SVG
         }
 
         public object ReportObject { get { return _reportTemplate; } }
+
+        public object CanvasObject { get { throw new NotImplementedException(); } }
 
         #endregion
     }

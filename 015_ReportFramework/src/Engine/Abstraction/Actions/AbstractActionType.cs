@@ -7,5 +7,7 @@ namespace ReportFramework.Engine.Abstraction.Actions
 	{
 		None = 0,
 		HighlightNote = 1,
+		REDIRECT = 2,
+		ShowHide = 3,
 	}
 }

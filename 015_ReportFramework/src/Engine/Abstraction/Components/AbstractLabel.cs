@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Xml.Serialization;
-using ReportFramework.Engine.Abstraction.PDF36.Components;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Utils;
 
@@ -17,7 +16,20 @@ namespace ReportFramework.Engine.Abstraction.Components
         private String _text;
         private Boolean _multiLine;
         private FontStyleInfo _fontStyleInfo;
-        private AbstractTextBorder _border;
+        private Border _border;
+        private Alignment _textAlignment = new Alignment();
+        private LineDecorations _lineDecorations = LineDecorations.None;
+        private double[] _lineDecorationsPattern;
+        private bool _useExactWidth;
+        private bool _useGradient;
+        private bool _wordWrap;
+        private bool _isNewLine;
+        private float _rotationAngle;
+        private PaddingF _paddingF = new PaddingF();
+        /// <summary>
+        /// Size last measured for the text, kept while no other size is given
+        /// </summary>
+        private SizeF _measuredSize = SizeF.Empty;
         #endregion
 
         #region Costruttori
@@ -25,7 +37,7 @@ namespace ReportFramework.Engine.Abstraction.Components
         public AbstractLabel()
         {
             this._fontStyleInfo = new FontStyleInfo();
-            this._border = new AbstractTextBorder();
+            this._border = new Border();
         }
 
         #endregion
@@ -43,6 +55,7 @@ namespace ReportFramework.Engine.Abstraction.Components
             {
                 this._text = value;
                 this._text = this._text?.Replace("\\n", Environment.NewLine);
+                MeasureText();
             }
         }
 
@@ -66,15 +79,22 @@ namespace ReportFramework.Engine.Abstraction.Components
             {
                 this._text = this._text?.Replace("\\n", Environment.NewLine);
             }
+            MeasureText();
+        }
+
+        public AbstractLabel(char text)
+            : this(text.ToString())
+        {
         }
 
         public AbstractLabel(String text,
-                             AbstractTextBorder border)
+                             FontStyleInfo fontStyle)
             : this()
         {
             this._text = text;
-            this._border = border;
+            this._fontStyleInfo = fontStyle;
             this._text = this._text?.Replace("\\n", Environment.NewLine);
+            MeasureText();
         }
 
         public FontStyleInfo FontStyle
@@ -86,10 +106,19 @@ namespace ReportFramework.Engine.Abstraction.Components
             set
             {
                 this._fontStyleInfo = value;
+                MeasureText();
             }
         }
 
-        public AbstractTextBorder Border
+        public Font Font
+        {
+            get
+            {
+                return this._fontStyleInfo.Font;
+            }
+        }
+
+        public Border Border
         {
             get
             {
@@ -101,32 +130,125 @@ namespace ReportFramework.Engine.Abstraction.Components
             }
         }
 
+        public Alignment TextAlignment
+        {
+            get { return _textAlignment; }
+            set { _textAlignment = value; }
+        }
+
+        public LineDecorations LineDecorations
+        {
+            get { return _lineDecorations; }
+            set { _lineDecorations = value; }
+        }
+
+        /// <summary>
+        /// Dash pattern of the decoration lines, null for the pattern of their style
+        /// </summary>
+        public double[] LineDecorationsPattern
+        {
+            get { return _lineDecorationsPattern; }
+            set { _lineDecorationsPattern = value; }
+        }
+
+        /// <summary>
+        /// When false the drawers widen the text box a little, as RTF words need
+        /// </summary>
+        public bool UseExactWidth
+        {
+            get { return _useExactWidth; }
+            set { _useExactWidth = value; }
+        }
+
+        public bool UseGradient
+        {
+            get { return _useGradient; }
+            set { _useGradient = value; }
+        }
+
+        /// <summary>
+        /// Wrap the text on the width of the label
+        /// </summary>
+        public bool WordWrap
+        {
+            get { return _wordWrap; }
+            set { _wordWrap = value; }
+        }
+
+        /// <summary>
+        /// A label standing for a line break, which the drawers do not draw
+        /// </summary>
+        public bool IsNewLine
+        {
+            get { return _isNewLine; }
+            set { _isNewLine = value; }
+        }
+
+        public float RotationAngle
+        {
+            get { return _rotationAngle; }
+            set { _rotationAngle = value; }
+        }
+
+        public PaddingF PaddingF
+        {
+            get { return _paddingF; }
+            set { _paddingF = value; }
+        }
+
         #endregion
 
         #region Implementazioni
 
-        public override float CalculateHeightForWidth(float width)
+        /// <summary>
+        /// The text to draw in the given width: wrapped in lines when WordWrap is set
+        /// </summary>
+        public string GetWrapText(float width)
         {
-            return this.Size.Height;
+            if (!_wordWrap || string.IsNullOrEmpty(_text))
+            {
+                return _text;
+            }
+            return string.Join("\n", TextUtils.CalculateTextLines(_text, Font, width));
         }
 
-        public AbstractLabel Clone()
+        public override float CalculateHeightForWidth(float width)
+        {
+            if (!_wordWrap || string.IsNullOrEmpty(_text))
+            {
+                return this.Size.Height;
+            }
+            return TextUtils.MeasureString(Font, GetWrapText(width)).Height;
+        }
+
+        public override object Clone()
         {
             AbstractLabel clone = (AbstractLabel)base.MemberwiseClone();
 
             clone.Size = this.Size;
             clone.Width = this.Width;
             clone.Height = this.Height;
-            clone.ID = this.ID;
             clone.Text = this.Text;
             clone.Location = this.Location;
-            clone.IsVisibile = this.IsVisibile;
             clone.FixedSize = this.FixedSize;
 
             clone.FontStyle = (FontStyleInfo)this.FontStyle.Clone();
-            clone.Border = (AbstractTextBorder)this.Border.Clone();
+            clone.Border = new Border(this.Border.Position, this.Border.Size, this.Border.Color) { DashStyle = this.Border.DashStyle };
 
             return clone;
+        }
+
+        /// <summary>
+        /// Size the label on its text, unless a size was given to it
+        /// </summary>
+        private void MeasureText()
+        {
+            if (base.Size != _measuredSize || IsFixedSize || !PercentSize.IsEmpty || _fontStyleInfo == null)
+            {
+                return;
+            }
+            _measuredSize = string.IsNullOrEmpty(_text) ? SizeF.Empty : TextUtils.MeasureString(Font, _text);
+            base.Size = _measuredSize;
         }
 
         #endregion

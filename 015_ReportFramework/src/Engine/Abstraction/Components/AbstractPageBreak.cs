@@ -36,6 +36,11 @@ namespace ReportFramework.Engine.Abstraction.Components
             return this.Clone<AbstractPageBreak>(new AbstractPageBreak());
         }
 
+        public override float CalculateHeightForWidth(float width)
+        {
+            return Height;
+        }
+
         #endregion
     }
 }

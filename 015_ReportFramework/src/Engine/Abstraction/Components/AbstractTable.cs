@@ -110,7 +110,7 @@ public class AbstractTable : AbstractComponent
 
     public override object Clone()
     {
-        AbstractTable table = base.Clone(new AbstractTable());
+        AbstractTable table = base.Clone<AbstractTable>(new AbstractTable());
 
         table._alternateRowColor = _alternateRowColor;
         table._border = _border;

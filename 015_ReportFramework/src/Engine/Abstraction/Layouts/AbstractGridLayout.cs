@@ -163,6 +163,102 @@ namespace ReportFramework.Engine.Abstraction.Layouts
             //4. Setea el calculo del ancho y el alto
             Size = new System.Drawing.SizeF(Width, height); ;
         }
+
+        /**
+         * Copia la grilla con sus celdas
+         */
+        public override object Clone()
+        {
+            var clone = new AbstractGridLayout();
+            clone._uniformItemHeight = _uniformItemHeight;
+            clone._uniformItemWidth = _uniformItemWidth;
+            clone._horizontalSpacing = _horizontalSpacing;
+            clone._verticalSpacing = _verticalSpacing;
+            for (int column = 0; column < ColumnCount; column++)
+            {
+                for (int row = 0; row < _items[column].Count; row++)
+                {
+                    var item = _items[column][row];
+                    if (!item.IsNull)
+                    {
+                        clone.Add((AbstractComponent)item.Component.Clone(), row, column, item.RowSpan, item.ColumnSpan, item.Alignment);
+                    }
+                }
+            }
+            return Clone<AbstractGridLayout>(clone);
+        }
+
+        /**
+         * Calcula el alto de la grilla para un ancho dado, y ubica cada celda
+         */
+        public override float CalculateHeightForWidth(float width)
+        {
+            int columns = ColumnCount;
+            int rows = RowCount;
+            if (columns == 0 || rows == 0)
+            {
+                return 0;
+            }
+            //1. Ancho de las columnas: iguales, o el de la celda mas ancha
+            var columnWidths = new float[columns];
+            for (int column = 0; column < columns; column++)
+            {
+                if (_uniformItemWidth)
+                {
+                    columnWidths[column] = (width - _horizontalSpacing * (columns - 1)) / columns;
+                    continue;
+                }
+                foreach (var item in _items[column])
+                {
+                    if (!item.IsNull && Math.Max(1, item.ColumnSpan) == 1)
+                        columnWidths[column] = Math.Max(columnWidths[column], item.Component.Width);
+                }
+            }
+            //2. Alto de las filas: el de la celda mas alta
+            var rowHeights = new float[rows];
+            for (int column = 0; column < columns; column++)
+            {
+                for (int row = 0; row < _items[column].Count; row++)
+                {
+                    var item = _items[column][row];
+                    if (item.IsNull)
+                        continue;
+                    item.ColumnWidth = SpanSize(columnWidths, column, item.ColumnSpan, _horizontalSpacing);
+                    var height = item.ResizeByWidth(item.ColumnWidth);
+                    if (Math.Max(1, item.RowSpan) == 1)
+                        rowHeights[row] = Math.Max(rowHeights[row], height);
+                }
+            }
+            if (_uniformItemHeight)
+            {
+                var maxHeight = rowHeights.Max();
+                for (int row = 0; row < rows; row++)
+                    rowHeights[row] = maxHeight;
+            }
+            //3. Ubica cada celda en su posicion
+            for (int column = 0; column < columns; column++)
+            {
+                for (int row = 0; row < _items[column].Count; row++)
+                {
+                    var item = _items[column][row];
+                    if (item.IsNull)
+                        continue;
+                    var x = X + columnWidths.Take(column).Sum() + _horizontalSpacing * column;
+                    var y = Y + rowHeights.Take(row).Sum() + _verticalSpacing * row;
+                    item.Move(item.CalculateLocation(x, y, item.ColumnWidth, SpanSize(rowHeights, row, item.RowSpan, _verticalSpacing)));
+                }
+            }
+            return rowHeights.Sum() + _verticalSpacing * (rows - 1);
+        }
+
+        /**
+         * Tamaño de las celdas unidas por un span
+         */
+        private static float SpanSize(float[] sizes, int from, int span, float spacing)
+        {
+            span = Math.Max(1, Math.Min(span, sizes.Length - from));
+            return sizes.Skip(from).Take(span).Sum() + spacing * (span - 1);
+        }
         #endregion
 
         #region Getters & Setters
@@ -177,6 +273,17 @@ namespace ReportFramework.Engine.Abstraction.Layouts
             get { return _verticalSpacing; }
             set { _verticalSpacing = value; }
         }
+        /**
+         * Celdas de la grilla, columna por columna
+         */
+        public override List<AbstractLayoutItem> Items
+        {
+            get
+            {
+                return _items.SelectMany(column => column).Where(item => !item.IsNull).Cast<AbstractLayoutItem>().ToList();
+            }
+        }
+
         public int ColumnCount
         {
             get

@@ -301,6 +301,14 @@ namespace ReportFramework.Engine.Abstraction.Layouts
         }
 
         /// <summary>
+        /// Restituisce la lista dei componenti contenuti nel gruppo.
+        /// </summary>
+        public List<AbstractComponent> Children
+        {
+            get { return _items; }
+        }
+
+        /// <summary>
         /// Get if this group is empty.
         /// </summary>
         public bool IsEmpty

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 
 namespace ReportFramework.Engine.Abstraction.Layouts
 {
-    [Serializable]
-    public class AbstractLayout : AbstractComponent
+    public partial class AbstractLayout : AbstractComponent
     {
 
         #region Attributi
@@ -15,27 +14,18 @@ namespace ReportFramework.Engine.Abstraction.Layouts
 
         #region Costruttori
 
-        public AbstractLayout()
-        {
-            items = new List<AbstractLayoutItem>();
-        }
-
         public override object Clone()
         {
             return base.Clone<AbstractLayout>(new AbstractLayout());
         }
 
-        ~AbstractLayout()
-        {
-            items = null;
-        }
 
         #endregion
 
         #region Metodi di accesso
 
      
-        public List<AbstractLayoutItem> Items
+        public virtual List<AbstractLayoutItem> Items
         {
             get
             {

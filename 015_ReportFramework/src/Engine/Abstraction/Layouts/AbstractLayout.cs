@@ -6,21 +6,21 @@ using System.Drawing.Printing;
 namespace ReportFramework.Engine.Abstraction.Layouts
 {
     [Serializable]
-    public abstract class AbstractLayout : AbstractComponent, IAbstractLayoutContainer
+    public partial class AbstractLayout : AbstractComponent, IAbstractLayoutContainer
     {
 		private Margins _margins;
 
 		public AbstractLayout()
 		{
 			_margins = new Margins(0, 0, 0, 0);
+			items = new List<AbstractLayoutItem>();
 		}
 
 		~AbstractLayout()
 		{
 			_margins = null;
+			items = null;
 		}
-
-        public abstract List<AbstractLayoutItem> Items { get; }
 
         public override int NumberOfItems()
         {

@@ -17,6 +17,7 @@ namespace ReportFramework.Engine.Abstraction.Layouts
         private Alignment _alignment;
         private AbstractComponent _component;
         private float _maxSplitHeight = 0f;
+        private float _columnWidth = 0f;
 
         #endregion
 
@@ -116,6 +117,19 @@ namespace ReportFramework.Engine.Abstraction.Layouts
         {
             set {
                 _maxSplitHeight = value;
+            }
+        }
+
+        /// <summary>
+        /// Width of the column (or cell) that holds the item
+        /// </summary>
+        public float ColumnWidth
+        {
+            get {
+                return _columnWidth;
+            }
+            set {
+                _columnWidth = value;
             }
         }
 

@@ -29,6 +29,28 @@ namespace ReportFramework.Engine.Abstraction.Styles {
 			_position = alignFlags;
 		}
 
+		public Alignment(HAlignment horizontal, VAlignment vertical) {
+			_position = (int)horizontal | (int)vertical;
+		}
+
+		/// <summary>
+		/// Horizontal flags, to be joined with a vertical one.
+		/// </summary>
+		public enum HAlignment {
+			Left = Alignment.Left,
+			Center = Alignment.HCenter,
+			Right = Alignment.Right,
+		}
+
+		/// <summary>
+		/// Vertical flags, to be joined with a horizontal one.
+		/// </summary>
+		public enum VAlignment {
+			Top = Alignment.Top,
+			Middle = Alignment.VCenter,
+			Bottom = Alignment.Bottom,
+		}
+
 		~Alignment() {
 		}
 

@@ -2,15 +2,6 @@ using System;
 
 using System.Drawing;
 
-using Itenso.Rtf;
-using Itenso.Rtf.Support;
-using Itenso.Rtf.Model;
-using Itenso.Rtf.Converter.Html;
-using Itenso.Rtf.Converter.Image;
-using Itenso.Rtf.Converter.Text;
-using Itenso.Rtf.Interpreter;
-using Itenso.Rtf.Extensions;
-
 using PdfSharp.Drawing;
 
 using Velberel.Utils.Fonts;
@@ -59,6 +50,11 @@ namespace ReportFramework.Engine.Abstraction.Styles
         public SizeF MeasureString(string text, float width)
         {
             return TextUtils.MeasureString( _font, text, width );
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
 
         #endregion

@@ -19,5 +19,18 @@ namespace ReportFramework.Engine.Abstraction.Styles
 		TopSingleLineBottomSingleLine = 0x6,  //This is important since the number is TopSingleLine+BottomSingleLine
 
 		Custom = 0x100,
+
+		//the names the renderers use
+		LineBelow = BottomSingleLine,
+		Underline = BottomSingleLine,
+		LineDoubleUnder = BottomDoubleLine,
+		Top = TopSingleLine,
+		Top_Bottom = TopSingleLineBottomSingleLine,
+		Dotted = DottedLine,
+		STANDARD = None,
+		Infinity = None,
+		WordWrap = None,
+		ShortGap = None,
+		Left_Right = 0x200,
 	}
 }

@@ -26,7 +26,10 @@ namespace ReportFramework.Engine.Abstraction.Utils
     private static XGraphics InitializeGraphics()
     {
       if (TextUtils._graph == (XGraphics) null)
+      {
+        PdfFontResolver.Register();
         TextUtils._graph = XGraphics.CreateMeasureContext(new XSize(1000.0, 1000.0), XGraphicsUnit.Millimeter, XPageDirection.Downwards);
+      }
       return TextUtils._graph;
     }
 
@@ -115,8 +118,8 @@ namespace ReportFramework.Engine.Abstraction.Utils
         foreach (string text1 in text.Split(new char[1]{ '\n' }, StringSplitOptions.RemoveEmptyEntries))
         {
           string text2 = text1 == " " ? "M" : text1;
-          SizeF sizeF1 = graph.MeasureString(text2, new XFont(font.FontFamily, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
-          SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily, (double) font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+          SizeF sizeF1 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+          SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
           SizeF sizeF3 = new SizeF(sizeF1.Width, sizeF2.Height);
           sizeF3.Height += 0.0f;
           sizeF3.Width += 0.76f;
@@ -161,7 +164,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
         if (word == " ")
           return new SizeF(0.76f, 0.0f);
         string text = word == " " ? "M" : word;
-        SizeF sizeF = graph.MeasureString(text, new XFont(font.FontFamily, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+        SizeF sizeF = graph.MeasureString(text, new XFont(font.FontFamily.Name, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
         float? wordSpacing = TextUtils._wordSpacing;
         double num1 = (double) sizeF.Width;
         double num2;

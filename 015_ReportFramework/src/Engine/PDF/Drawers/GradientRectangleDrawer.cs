@@ -31,11 +31,11 @@ namespace ReportFramework.Engine.PDF.Drawers
     {
       PDFReportPage page = GetPage(_rectangleInfo.Location, _rectangleInfo.Height);
 
-      XPen pen = new XPen(_rectangleInfo.Border.Color, _rectangleInfo.Border.Size);
+      XPen pen = new XPen(_rectangleInfo.Border.Color.ToXColor(), _rectangleInfo.Border.Size);
       XPoint pageLocation = GetPageLocation(_rectangleInfo.Location);
       XSize size = GetObjectSize(_rectangleInfo.Size);
       XRect rect = new XRect(pageLocation, size);
-      XLinearGradientBrush brush = new XLinearGradientBrush(rect, _rectangleInfo.BackColor1, _rectangleInfo.BackColor2, FlagsConverter.GradientMode(_rectangleInfo.GradientMode));
+      XLinearGradientBrush brush = new XLinearGradientBrush(rect, _rectangleInfo.BackColor1.ToXColor(), _rectangleInfo.BackColor2.ToXColor(), FlagsConverter.GradientMode(_rectangleInfo.GradientMode));
 
       XGraphics g = page.Graphics;
 

@@ -3,7 +3,6 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.PDF.Templates;
 using ReportFramework.Engine.Abstraction.Components;
-using ReportFramework.Engine.Abstraction.Attributes;
 
 namespace ReportFramework.Engine.PDF.Drawers
 {

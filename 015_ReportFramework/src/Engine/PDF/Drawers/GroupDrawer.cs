@@ -40,7 +40,7 @@ namespace ReportFramework.Engine.PDF.Drawers
         {
             var page = GetPage(this._groupInfo.Location, this._groupInfo.Height);
 
-            new Utils.Parallel<Abstraction.AbstractComponent>(false).Foreach(_groupInfo.Items, (component) =>
+            new ReportFramework.Utils.Parallel<Abstraction.AbstractComponent>(false).Foreach(_groupInfo.Items, (component) =>
             {
                 var oldLoc = component.Location;
                 component.Location =

@@ -2,6 +2,7 @@ using PdfSharp.Drawing;
 
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.PDF.Templates;
+using ReportFramework.Engine.PDF.Utils;
 
 namespace ReportFramework.Engine.PDF.Drawers
 {
@@ -53,11 +54,11 @@ namespace ReportFramework.Engine.PDF.Drawers
       if (_imageInfo.NewSize != null)
       {
         XSize size = GetObjectSize((System.Drawing.SizeF)_imageInfo.NewSize);
-        page.Graphics.DrawImage(_imageInfo.Image, pageLocation.X, pageLocation.Y, size.Width, size.Height);
+        page.Graphics.DrawImage(_imageInfo.Image.ToXImage(), pageLocation.X, pageLocation.Y, size.Width, size.Height);
       }
       else
       {
-        page.Graphics.DrawImage(_imageInfo.Image, pageLocation);
+        page.Graphics.DrawImage(_imageInfo.Image.ToXImage(), pageLocation);
       }
     }
   }

@@ -46,7 +46,7 @@ namespace ReportFramework.Engine.PDF.Drawers {
 				 embeddingMode = fontEmbedding ?  PdfFontEmbedding.Default : PdfFontEmbedding.None;
 			}
 			
-			XFont font = new XFont(_labelInfo.Font.FontFamily,
+			XFont font = new XFont(_labelInfo.Font.FontFamily.Name,
 			                      _labelInfo.Font.Size,
 			                      FlagsConverter.TextStyle(_labelInfo.Font.Style),
 								  new XPdfFontOptions(embeddingMode)
@@ -63,8 +63,8 @@ namespace ReportFramework.Engine.PDF.Drawers {
 				size.Height = size.Height < 0 ? 0.1f : size.Height;
 				XRect textBounds = new XRect(pgLocation.X, pgLocation.Y, size.Width + widthCorrection, size.Height);
 				textBounds = AddPadding(textBounds);
-				XBrush backBrush = GetBrush(textBounds, _labelInfo.FontStyle.BackgroundColor);
-				XBrush foreBrush = GetBrush(textBounds, _labelInfo.FontStyle.ForegroundColor);
+				XBrush backBrush = GetBrush(textBounds, _labelInfo.FontStyle.BackgroundColor.ToXColor());
+				XBrush foreBrush = GetBrush(textBounds, _labelInfo.FontStyle.ForegroundColor.ToXColor());
 				XGraphics graphics = page.Graphics;
 				XTextFormatter tf = new XTextFormatter(graphics);
 			    tf.Alignment = FlagsConverter.ParagraphAlignment(_labelInfo.TextAlignment);
@@ -152,7 +152,7 @@ namespace ReportFramework.Engine.PDF.Drawers {
 		}
 		
 		private void DrawLine(double y, SysDraw.Drawing2D.DashStyle style, XPoint pgLocation, PDFReportPage page) {
-			XPen pen = new XPen(XColor.FromArgb(_labelInfo.Border.Color), _labelInfo.Border.Size);
+			XPen pen = new XPen(_labelInfo.Border.Color.ToXColor(), _labelInfo.Border.Size);
 			pen.DashStyle = FlagsConverter.DashStyle(style);
 			if (_labelInfo.LineDecorationsPattern != null) {
 				pen.DashPattern = _labelInfo.LineDecorationsPattern;

@@ -3,6 +3,7 @@ using ReportFramework.Engine.Abstraction.Components;
 using PdfSharp.Drawing;
 using System.Drawing;
 using ReportFramework.Engine.PDF.Templates;
+using ReportFramework.Engine.PDF.Utils;
 
 namespace ReportFramework.Engine.PDF.Drawers
 {
@@ -48,7 +49,7 @@ namespace ReportFramework.Engine.PDF.Drawers
             {
                 endLocation = GetPageLocation(_lineInfo.EndPoint);
             }
-            var pen = new XPen(XColor.FromArgb(_lineInfo.Border.Color), _lineInfo.Border.Size);
+            var pen = new XPen(_lineInfo.Border.Color.ToXColor(), _lineInfo.Border.Size);
             graph.DrawLine(pen, location, endLocation);
         }
     }

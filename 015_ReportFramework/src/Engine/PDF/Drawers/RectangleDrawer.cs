@@ -1,8 +1,8 @@
 using System.Drawing;
-using ReportFramework.ComponentInfo;
 using PdfSharp.Drawing;
 using ReportFramework.Engine.PDF.Templates;
 using ReportFramework.Engine.Abstraction.Components;
+using ReportFramework.Engine.PDF.Utils;
 
 namespace ReportFramework.Engine.PDF.Drawers
 {
@@ -30,8 +30,8 @@ namespace ReportFramework.Engine.PDF.Drawers
         public override void Draw()
         {
             PDFReportPage page = GetPage(_rectangleInfo.Location , _rectangleInfo.Height);
-            XPen pen = new XPen(_rectangleInfo.Border.Color, _rectangleInfo.Border.Size);
-            XBrush brush = new XSolidBrush(_rectangleInfo.BackColor);
+            XPen pen = new XPen(_rectangleInfo.Border.Color.ToXColor(), _rectangleInfo.Border.Size);
+            XBrush brush = new XSolidBrush(_rectangleInfo.BackColor.ToXColor());
 
             XPoint pageLocation = GetPageLocation(_rectangleInfo.Location);
             XSize size = GetObjectSize(_rectangleInfo.Size);

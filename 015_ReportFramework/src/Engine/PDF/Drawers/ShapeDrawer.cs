@@ -3,16 +3,13 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Velberel.Utils.Logging;
-using RTF = Itenso.Rtf;
 using PdfSharp.Pdf;
 using PdfSharp.Drawing;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
-using ReportFramework.Engine.Abstraction.Data.DataSetSource;
-using ReportFramework.Engine.PDF.Style;
 using ReportFramework.Engine.PDF;
 using ReportFramework.Engine.PDF.Templates;
+using ReportFramework.Engine.PDF.Utils;
 #endregion
 namespace ReportFramework.Engine.PDF.Drawers
 {
@@ -173,10 +170,10 @@ namespace ReportFramework.Engine.PDF.Drawers
 
                     float h2x7 = hx7 / 2;
 
-                    PointF p0x7 = new PointF(xStartx7, yStartx7);
-                    PointF p1x7 = new PointF(xStartx7 + wx7 / 3, yStartx7);
-                    PointF p2x7 = new PointF(p1x7.X - 5 * ZoomFactor, yStartx7 + h2x7);
-                    PointF p3x7 = new PointF(xStartx7, yStartx7 + h2x7);
+                    XPoint p0x7 = new XPoint(xStartx7, yStartx7);
+                    XPoint p1x7 = new XPoint(xStartx7 + wx7 / 3, yStartx7);
+                    XPoint p2x7 = new XPoint(p1x7.X - 5 * ZoomFactor, yStartx7 + h2x7);
+                    XPoint p3x7 = new XPoint(xStartx7, yStartx7 + h2x7);
 
                     path.AddLine(p0x7, p1x7);
                     path.AddLine(p1x7, p2x7);
@@ -193,10 +190,10 @@ namespace ReportFramework.Engine.PDF.Drawers
 
                     float h2x8 = hx8 / 2;
 
-                    PointF p0x8 = new PointF(xStartx8, yStartx8);
-                    PointF p1x8 = new PointF(xStartx8 - wx8 / 3, yStartx8);
-                    PointF p2x8 = new PointF(p1x8.X + 5 * ZoomFactor, yStartx8 + h2x8);
-                    PointF p3x8 = new PointF(xStartx8, yStartx8 + h2x8);
+                    XPoint p0x8 = new XPoint(xStartx8, yStartx8);
+                    XPoint p1x8 = new XPoint(xStartx8 - wx8 / 3, yStartx8);
+                    XPoint p2x8 = new XPoint(p1x8.X + 5 * ZoomFactor, yStartx8 + h2x8);
+                    XPoint p3x8 = new XPoint(xStartx8, yStartx8 + h2x8);
 
                     path.AddLine(p0x8, p1x8);
                     path.AddLine(p1x8, p2x8);
@@ -208,9 +205,9 @@ namespace ReportFramework.Engine.PDF.Drawers
                     float xStartx9 = (float)sPoint.X - _shapeInfo.Padding;
                     float yStartx9 = (float)sPoint.Y + _shapeInfo.Padding;
 
-                    PointF p0x9 = new PointF(xStartx9, yStartx9);
-                    PointF p1x9 = new PointF(xStartx9 + _shapeInfo.Width, yStartx9);
-                    PointF p2x9 = new PointF(xStartx9, yStartx9 + _shapeInfo.Height);
+                    XPoint p0x9 = new XPoint(xStartx9, yStartx9);
+                    XPoint p1x9 = new XPoint(xStartx9 + _shapeInfo.Width, yStartx9);
+                    XPoint p2x9 = new XPoint(xStartx9, yStartx9 + _shapeInfo.Height);
 
                     path.AddLine(p0x9, p1x9);
                     path.AddLine(p1x9, p2x9);
@@ -286,19 +283,19 @@ namespace ReportFramework.Engine.PDF.Drawers
                         PointF p = GetPageLocation(_shapeInfo.ShapePath.PathData.Points[i]).ToPointF();
                         points[i] = p;
                     }
-                    path = new XGraphicsPath(points, _shapeInfo.ShapePath.PathData.Types, XFillMode.Alternate);
+                    path = XDrawingExtension.ToXGraphicsPath(points, _shapeInfo.ShapePath.PathData.Types);
                     break;
             }
 
-            XBrush fgBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.ForegroundColor, _shapeInfo.ForegroundColor);
+            XBrush fgBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.ForegroundColor.ToXColor(), _shapeInfo.ForegroundColor.ToXColor());
 
             // only have a background brush when we're not using the fill colors
             XBrush bgBrush = null;
             XBrush fiBrush = null;
             if (_shapeInfo.BackgroundColor != Color.Transparent)
-                bgBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.BackgroundColor, _shapeInfo.BackgroundColor);
+                bgBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.BackgroundColor.ToXColor(), _shapeInfo.BackgroundColor.ToXColor());
             if (_shapeInfo.FillColor1 != Color.Transparent && _shapeInfo.FillColor2 != Color.Transparent)
-                fiBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.FillColor1, _shapeInfo.FillColor2);
+                fiBrush = new XLinearGradientBrush(sPoint, ePoint, _shapeInfo.FillColor1.ToXColor(), _shapeInfo.FillColor2.ToXColor());
 
             // if we have a background color, draw a full size rectangle in that color
             if (bgBrush != null)
@@ -314,7 +311,7 @@ namespace ReportFramework.Engine.PDF.Drawers
             // draw a border around the shape?
             if (_shapeInfo.Border != null && !_shapeInfo.Border.IsNone)
             {
-                XPen pen = new XPen(_shapeInfo.Border.Color, _shapeInfo.Border.Size);
+                XPen pen = new XPen(_shapeInfo.Border.Color.ToXColor(), _shapeInfo.Border.Size);
                 gfx.DrawPath(pen, path);
             }
         }

@@ -8,6 +8,7 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 
 using PdfSharp.Drawing;
+using ReportFramework.Engine.PDF.Utils;
 
 namespace ReportFramework.Engine.PDF.Drawers
 {
@@ -80,7 +81,7 @@ namespace ReportFramework.Engine.PDF.Drawers
             float _headerHeight = ( columnInfo.HasSubColumns || columnInfo.IsSubColumn ) ? subHeaderHeight : headerHeight; 
 
             XGraphics graphics = page.Graphics;
-            XPen pen = new XPen( columnInfo.Border.Color, columnInfo.Border.Size );
+            XPen pen = new XPen( columnInfo.Border.Color.ToXColor(), columnInfo.Border.Size );
             SizeF textSize = TextUtils.MeasureString( _tableInfo.HeaderFontStyle.Font, columnInfo.Caption );
             float textYPosition = (_headerHeight - textSize.Height) / 2;            
 
@@ -90,10 +91,10 @@ namespace ReportFramework.Engine.PDF.Drawers
             formatter.DrawString(
                 columnInfo.Caption,
                 new XFont(
-                  _tableInfo.HeaderFontStyle.Font.FontFamily,
+                  _tableInfo.HeaderFontStyle.Font.FontFamily.Name,
                   _tableInfo.HeaderFontStyle.Font.Size, PDF.Utils.FlagsConverter.TextStyle( _tableInfo.HeaderFontStyle.Font.Style ),
                   new XPdfFontOptions(PdfSharp.Pdf.PdfFontEmbedding.Default) ),
-                new XSolidBrush( _tableInfo.HeaderFontStyle.ForegroundColor ),
+                new XSolidBrush( _tableInfo.HeaderFontStyle.ForegroundColor.ToXColor() ),
                 new XRect( columnInfo.Location.X, location.Y + (columnInfo.Location.Y - _tableInfo.Location.Y) + textYPosition, columnInfo.Size.Width, headerHeight )
                 );
 
@@ -116,9 +117,9 @@ namespace ReportFramework.Engine.PDF.Drawers
             XRect r = new XRect( location, new XSize( _tableInfo.Size.Width, headerHeight ) );
             XGraphics graphics = page.Graphics;
 
-            graphics.DrawRectangle(new XSolidBrush( _tableInfo.HeaderBackColor ), r);
+            graphics.DrawRectangle(new XSolidBrush( _tableInfo.HeaderBackColor.ToXColor() ), r);
 
-            XPen p = new XPen( _tableInfo.Border.Color, _tableInfo.Border.Size );
+            XPen p = new XPen( _tableInfo.Border.Color.ToXColor(), _tableInfo.Border.Size );
             if( _tableInfo.Border.IsTop )
                 graphics.DrawLine( p, r.X, r.Y, (r.X + r.Width), r.Y );
             if( _tableInfo.Border.IsBottom )

@@ -7,6 +7,7 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.PDF.Templates;
+using ReportFramework.Engine.PDF.Utils;
 using ReportFramework.Utils;
 
 namespace ReportFramework.Engine.PDF.Drawers
@@ -81,23 +82,23 @@ namespace ReportFramework.Engine.PDF.Drawers
         private void DrawRowBackground(PDFReportPage page, Color backColor)
         {
             XPoint pageLocation = GetPageLocation(_tableRowInfo.Location);
-            XRect backgroundRect = new XRect(pageLocation, XSize.FromSizeF(_tableRowInfo.Size));
+            XRect backgroundRect = new XRect(pageLocation, _tableRowInfo.Size.ToXSize());
 
             double y2 = pageLocation.Y + _tableRowInfo.Size.Height;
             double x2 = pageLocation.X + _tableRowInfo.Size.Width;
 
             Engine.Abstraction.Styles.Border rowBorder = _tableRowInfo.Table.Border;
 
-            XPen bottomLinePen = new XPen(rowBorder.Color, rowBorder.Size);
+            XPen bottomLinePen = new XPen(rowBorder.Color.ToXColor(), rowBorder.Size);
             XGraphics graphics = page.Graphics;
             if (backColor != Color.Transparent)
             {
-                graphics.DrawRectangle(new XSolidBrush(backColor), backgroundRect);
+                graphics.DrawRectangle(new XSolidBrush(backColor.ToXColor()), backgroundRect);
             }
 
             if (IsLastRow() && _tableRowInfo.Table.ShowColumnLine)
             {
-                var topLinePen = new XPen(rowBorder.Color, rowBorder.Size);
+                var topLinePen = new XPen(rowBorder.Color.ToXColor(), rowBorder.Size);
                 graphics.DrawLine(topLinePen, pageLocation.X, y2, x2, y2);
             }
         }
@@ -112,7 +113,7 @@ namespace ReportFramework.Engine.PDF.Drawers
                                    {
                                        XGraphics graphics = page.Graphics;
                                        Engine.Abstraction.Styles.Border rowBorder = column.Border;
-                                       XPen columnLinePen = new XPen(rowBorder.Color, rowBorder.Size);
+                                       XPen columnLinePen = new XPen(rowBorder.Color.ToXColor(), rowBorder.Size);
 
                                        if (_tableRowInfo.ShowColumnLine)
                                        {

@@ -17,6 +17,7 @@ using PdfSharp;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.AcroForms;
 using PdfSharp.Drawing;
+using ReportFramework.Engine.PDF.Utils;
 
 namespace ReportFramework.Engine.PDF.Templates
 {
@@ -106,8 +107,8 @@ namespace ReportFramework.Engine.PDF.Templates
             // Reads the size, margins and colour at call time, so changing those properties only
             // affects pages added afterwards.
             PDFReportPage newPage = (_backColor != null) ?
-                new PDFReportPage(XSize.FromSizeF(_pageSize), _pageMargins, (_backColor.Value)) :
-                new PDFReportPage(XSize.FromSizeF(_pageSize), _pageMargins);
+                new PDFReportPage(_pageSize.ToXSize(), _pageMargins, (_backColor.Value)) :
+                new PDFReportPage(_pageSize.ToXSize(), _pageMargins);
             _pdfDocument.AddPage(newPage.PdfPage);
             newPage.Initialize();
             _pages.Add(newPage);

@@ -5,7 +5,6 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.SVG.Templates;
 
 using ReportFramework.Utils;
-using ReportFramework.Engine.Abstraction.SVG;
 using System.Text;
 
 namespace ReportFramework.Engine.SVG.Drawers

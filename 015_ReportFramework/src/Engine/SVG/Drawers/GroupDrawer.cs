@@ -1,7 +1,5 @@
 using System.Drawing;
 
-using Velberel.Utils.Xml;
-
 using ReportFramework.Engine.SVG.Templates;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Utils;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using ReportFramework.ComponentInfo;
 using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;

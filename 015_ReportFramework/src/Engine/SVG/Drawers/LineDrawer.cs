@@ -3,7 +3,6 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.SVG.Templates;
 
-using ReportFramework.Engine.Abstraction.SVG;
 using ReportFramework.Utils;
 using System.Drawing;
 

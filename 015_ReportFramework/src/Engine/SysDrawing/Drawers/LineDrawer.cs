@@ -6,7 +6,6 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.RTF;
 using ReportFramework.Engine.SysDrawing.Templates;
-using ReportFramework.Engine.Abstraction.Attributes;
 
 namespace ReportFramework.Engine.SysDrawing.Drawers
 {

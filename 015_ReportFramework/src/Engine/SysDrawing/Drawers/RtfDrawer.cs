@@ -7,7 +7,6 @@ using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.SysDrawing.Templates;
 using ReportFramework.Utils;
-using ReportFramework.Engine.Abstraction.Attributes;
 
 namespace ReportFramework.Engine.SysDrawing.Drawers
 {
