@@ -5,25 +5,12 @@ using System.Text;
 using System.Windows.Forms;
 
 using ReportFramework.Engine.Abstraction;
-using ReportFramework.Engine.Abstraction.Interfaces;
-using ReportFramework.Engine.Abstraction.Designer;
-using ReportFramework.Engine.Abstraction.Settings;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Abstraction.Events.Handlers;
-using ReportFramework.Engine.Abstraction.Events;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Abstraction.Paging;
-using ReportFramework.Engine.Abstraction.Render;
-using ReportFramework.Engine.Abstraction.Render.Settings;
-using ReportFramework.Engine.Abstraction.Render.Engines;
-using ReportFramework.Engine.Abstraction.Render.Exports;
 using ReportFramework.Engine.Abstraction.Utils;
-using ReportFramework.Engine.Abstraction.Utils.GeometryComparers;
-using ReportFramework.Engine.Designer.Components;
 
 using System.Drawing;
-using Velberel.SpellCheck;
 
 namespace ReportFramework.RTF
 {

@@ -1,15 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Itenso.Rtf;
-using Itenso.Rtf.Model;
-using Itenso.Rtf.Support;
-using Itenso.Rtf.Interpreter;
-using Velberel.Utils.Colors;
 using Velberel.Utils.Fonts;
 using System.Drawing.Drawing2D;
-using Velberel.Utils.Math;
-using ReportFramework.Engine.Abstraction.Locations;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Layouts;

@@ -1,5 +1,4 @@
 using System;
-using NHunspell;
 
 namespace ReportFramework.RTF
 {

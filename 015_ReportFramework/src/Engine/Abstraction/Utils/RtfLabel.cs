@@ -137,7 +137,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
             }
             else
             {
-                return null;
+                return _coppieXY;
             }
         }
 
