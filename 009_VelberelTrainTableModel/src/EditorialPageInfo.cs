@@ -8,6 +8,7 @@ using Velberel.TrainTable.Model.Attributes;
 using Velberel.Utils.Fonts;
 using System.Collections.Generic;
 using ReportFramework.Engine.Abstraction.Styles;
+using ReportFramework.Engine.Abstraction.Types;
 
 namespace Velberel.TrainTable.Model
 {
@@ -219,9 +220,9 @@ namespace Velberel.TrainTable.Model
             {
                 if (BorderBand)
                 {
-                    return new Border(Border.All, BorderBandSize);
+                    return new Border(BorderStyles.All, BorderBandSize);
                 }
-                return new Border(Border.None);
+                return new Border(BorderStyles.None);
             }
         }
 
