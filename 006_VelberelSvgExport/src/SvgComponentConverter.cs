@@ -1,6 +1,5 @@
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
-using ReportFramework.Engine.Abstraction.Editors;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
 using Velberel.Utils.Fonts;
@@ -28,7 +27,7 @@ namespace Velberel.Svg.Export
             }
             if (paintServer is SvgGradientServer)
             {
-                return ((SvgGradientServer)paintServer).Stops[0].Colour;
+                return GetColorFromSvgPaintServer(((SvgGradientServer)paintServer).Stops[0].StopColor);
             }
             return Color.Black;
         }
@@ -36,7 +35,7 @@ namespace Velberel.Svg.Export
         public static AbstractLine ConvertSvgLine(SvgLine svg)
         {
             AbstractLine line = new AbstractLine();
-            line.Direction = AbstractLine.Orientation.DIAGONAL;
+            line.Direction = AbstractLine.Orientation.Custom;
             line.Location = new PointF(svg.StartX.Value, svg.StartY.Value);
             line.EndPoint = new PointF(svg.EndX.Value, svg.EndY.Value);
             line.Border = new Border(15, svg.StrokeWidth.Value, GetColorFromSvgPaintServer(svg.Stroke));
@@ -61,8 +60,10 @@ namespace Velberel.Svg.Export
         public static AbstractLabel ConvertSvgText(SvgText svg)
         {
             AbstractLabel text = new AbstractLabel();
-            text.Location = new PointF(svg.X.Value, svg.Y.Value - svg.FontSize.Value);
-            text.FontStyle.Font = FontManager.Instance.GetFont(svg.FontFamily , svg.FontSize.Value , svg.Font.Style);
+            text.Location = new PointF(svg.X[0].Value, svg.Y[0].Value - svg.FontSize.Value);
+            text.FontStyle.Font = FontManager.Instance.GetFont(svg.FontFamily , svg.FontSize.Value ,
+                (svg.FontWeight == SvgFontWeight.Bold ? FontStyle.Bold : FontStyle.Regular) |
+                (svg.FontStyle == SvgFontStyle.Italic ? FontStyle.Italic : FontStyle.Regular));
             text.FontStyle.ForegroundColor = GetColorFromSvgPaintServer(svg.Fill);
             text.Text = svg.Text;
             return text;

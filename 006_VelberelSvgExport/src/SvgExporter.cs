@@ -37,20 +37,19 @@ namespace Velberel.Svg.Export
             {
                 startPageIndex = 0;
             }
-            if (startPageIndex >= svgs.Length)
+            if (endPageIndex >= svgs.Length)
             {
                 endPageIndex = svgs.Length - 1;
             }
 
-            _svgDocuments = svgs;
-
-            _components = new List<AbstractComponent>[svgs.Length]
+            _svgDocuments = svgs
                 .Skip(startPageIndex)
-                .Take(endPageIndex - startPageIndex)
-                .Select(x => new List<AbstractComponent>())
+                .Take(endPageIndex - startPageIndex + 1)
                 .ToArray();
 
-            CreateComponents(svgs);
+            _components = new List<AbstractComponent>[_svgDocuments.Length].Select(x => new List<AbstractComponent>()).ToArray();
+
+            CreateComponents(_svgDocuments);
         }
         ~SvgExporter()
         {
@@ -82,13 +81,13 @@ namespace Velberel.Svg.Export
         {
             try
             {
-                switch (svge.ElementType)
+                switch (svge)
                 {
-                    case SvgElementType.line:
+                    case SvgLine _:
                         return SvgComponentConverter.ConvertSvgLine((SvgLine)svge);
-                    case SvgElementType.rect:
+                    case SvgRectangle _:
                         return SvgComponentConverter.ConvertSvgRectangle((SvgRectangle)svge);
-                    case SvgElementType.text:
+                    case SvgText _:
                         return SvgComponentConverter.ConvertSvgText((SvgText)svge);
                     default:
                         return null;
@@ -114,7 +113,7 @@ namespace Velberel.Svg.Export
         {
             SizeF pageSize = new SizeF(_svgDocuments[0].Width.Value, _svgDocuments[0].Height.Value);
             List<AbstractComponent> pages = ExtractPages(ref pageSize);
-            using (var builder = new PDFReportBuilder(pageSize, true, PDFReportTemplate.ColorSpace.RGB))
+            using (var builder = new PDFReportBuilder(pageSize, true, PDFReportTemplate.ColorSpace.Rgb))
             {
                 builder.BuildReport(1, pages);
                 PDFReportTemplate pdfReport = (PDFReportTemplate)builder.ReportInfo.ReportObject;
@@ -129,7 +128,7 @@ namespace Velberel.Svg.Export
             MemoryStream stream = new MemoryStream();
             SizeF pageSize = new SizeF(_svgDocuments[0].Width.Value, _svgDocuments[0].Height.Value);
             List<AbstractComponent> pages = ExtractPages(ref pageSize);
-            using (var builder = new PDFReportBuilder(new SizeF(pageSize.Width*zoomFactor, pageSize.Height*zoomFactor), true, PDFReportTemplate.ColorSpace.RGB))
+            using (var builder = new PDFReportBuilder(new SizeF(pageSize.Width*zoomFactor, pageSize.Height*zoomFactor), true, PDFReportTemplate.ColorSpace.Rgb))
             {
                 builder.BuildReport(zoomFactor, pages);
                 PDFReportTemplate pdfReport = (PDFReportTemplate)builder.ReportInfo.ReportObject;
