@@ -4,8 +4,10 @@ using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
 using Velberel.Utils.Fonts;
 using Svg;
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 
 namespace Velberel.Svg.Export
 {
@@ -60,13 +62,30 @@ namespace Velberel.Svg.Export
         public static AbstractLabel ConvertSvgText(SvgText svg)
         {
             AbstractLabel text = new AbstractLabel();
-            text.Location = new PointF(svg.X[0].Value, svg.Y[0].Value - svg.FontSize.Value);
-            text.FontStyle.Font = FontManager.Instance.GetFont(svg.FontFamily , svg.FontSize.Value ,
-                (svg.FontWeight == SvgFontWeight.Bold ? FontStyle.Bold : FontStyle.Regular) |
-                (svg.FontStyle == SvgFontStyle.Italic ? FontStyle.Italic : FontStyle.Regular));
+            Font font = GetFont(svg);
+            text.Location = new PointF(svg.X[0].Value, svg.Y[0].Value - font.Size);
+            text.FontStyle.Font = font;
             text.FontStyle.ForegroundColor = GetColorFromSvgPaintServer(svg.Fill);
             text.Text = svg.Text;
             return text;
+        }
+
+        /// <summary>
+        /// The font of a text: font-family, font-size, font-weight and font-style, or else the "font" attribute
+        /// as the report framework's SVG engine writes it ("family, size, style=..."), in which no size is found
+        /// when it is read as a CSS font shorthand
+        /// </summary>
+        private static Font GetFont(SvgText svg)
+        {
+            if (svg.FontSize.Value > 0)
+            {
+                return FontManager.Instance.GetFont(svg.FontFamily, svg.FontSize.Value,
+                    (svg.FontWeight == SvgFontWeight.Bold ? FontStyle.Bold : FontStyle.Regular) |
+                    (svg.FontStyle == SvgFontStyle.Italic ? FontStyle.Italic : FontStyle.Regular));
+            }
+            string[] parts = svg.Font.Split(new[] { ',' }, 3);
+            return FontManager.Instance.GetFont(parts[0].Trim(), float.Parse(parts[1], CultureInfo.InvariantCulture),
+                parts.Length > 2 ? (FontStyle)Enum.Parse(typeof(FontStyle), parts[2].Replace("style=", "")) : FontStyle.Regular);
         }
     }
 }
