@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core"
+PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core poppler-utils"
 SUDO=""
 if [ "$(id -u)" -ne 0 ]; then SUDO=sudo; fi
 missing=""
