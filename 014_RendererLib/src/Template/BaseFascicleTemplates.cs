@@ -44,11 +44,14 @@ namespace RendererLib.Template {
 
         public virtual List<TemplateObject> GetTemplateByEditorialPageInfo(EditorialPageInfo pageInfo, string type) {
             string sectionName = string.Empty;
-            string templatePath = this.GetTemplatePathByFascicleType(type);
+            string templatePath = this.GetTemplatePathByFascicleType(type, pageInfo.IsLeftPage);
             TemplateParser parser = new TemplateParser();
             parser.Parse(templatePath);
             TemplatePageRepository repository = new TemplatePageRepository();
-            repository.RegisterLeftTemplate(parser.ObjectPageList);
+            if (pageInfo.IsLeftPage)
+                repository.RegisterLeftTemplate(parser.ObjectPageList);
+            else
+                repository.RegisterRightTemplate(parser.ObjectPageList);
 
             if (pageInfo.GetType() == typeof(SymbolsPageInfo))
                 sectionName = "symbols";
@@ -63,8 +66,8 @@ namespace RendererLib.Template {
             if (pageInfo.GetType() == typeof(InfoTravelPageInfo))
                 sectionName = "travelinfo";
 
-            if (repository.ExistPageTemplate(sectionName, true))
-                return repository.GetTemplate(sectionName, true);
+            if (repository.ExistPageTemplate(sectionName, pageInfo.IsLeftPage))
+                return repository.GetTemplate(sectionName, pageInfo.IsLeftPage);
 
             return null;
         }

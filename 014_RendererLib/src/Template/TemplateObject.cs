@@ -27,7 +27,27 @@ namespace RendererLib.Template
             PageBand,
             Image,
             Simboli,
-            DelimitatoreY
+            DelimitatoreY,
+            Counter,
+            Description,
+            Direction,
+            SymbolsImage,
+            TitleBand,
+            BOXAREA,
+            BOX_VARIABLE,
+            Box,
+            COLUMNS,
+            Container,
+            FillableBox,
+            ImageContainer,
+            RTF,
+            Rectangle,
+            TEXTAREAFREE,
+            pdfImage,
+            ExtendedNotes,
+            Id,
+            EditorialBand,
+            IndexColumn
         }
 
         private string _tagName = string.Empty;
@@ -183,7 +203,7 @@ namespace RendererLib.Template
                     if (expr.Contains(objExpr))
                     {
 
-                        foreach (KeyValuePair<string, string> pair in _extendedAttributes)
+                        foreach (KeyValuePair<string, string> pair in obj._extendedAttributes)
                         {
                             if (expr.Contains(pair.Key))
                             {

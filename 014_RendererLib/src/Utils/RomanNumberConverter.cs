@@ -60,7 +60,7 @@ namespace RendererLib.Utils
             switch (d)
             {
                 case 0:
-                    return " ";
+                    return String.Empty;
                 case 1:
                     return String.Format("{0}", symbol[l][0]);
                 case 2:

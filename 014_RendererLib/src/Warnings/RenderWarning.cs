@@ -80,6 +80,11 @@ namespace RendererLib.Warnings
                     return "Quadro";
                 case RenderWarningType.Simboli:
                     return "Simboli";
+                case RenderWarningType.TEXT_OUT_OF_BOUNDS:
+                    return "Testo fuori dai limiti";
+                case RenderWarningType.TableImpact:
+                case RenderWarningType.TableTooLarge:
+                    return "Ingombro quadro";
                 default:
                     return "Generico";
             }

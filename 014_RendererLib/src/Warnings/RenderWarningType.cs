@@ -11,6 +11,11 @@ namespace RendererLib.Warnings
         Notes,
         Table,
         Locality,
-        Simboli
+        Simboli,
+        TEXT_OUT_OF_BOUNDS,
+        FASCICLE_WARNING,
+        Warning,
+        TableImpact,
+        TableTooLarge
     }
 }

@@ -8,6 +8,8 @@ using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 using System;
+using System.Drawing;
+using ReportFramework.RTF;
 using ReportFramework.Engine.Abstraction.Components.Impl;
 using Velberel.Utils;
 
@@ -59,6 +61,18 @@ namespace RendererLib.Renderers.RTF
 
         public List<AbstractGroup> Pages {
         	get {return pages;}
+        	protected set {pages = value;}
+        }
+        
+        /// <summary>
+        /// Renders the RTF text in one column of the working area size.
+        /// </summary>
+        /// <param name="workingArea">the area of the page that holds the text</param>
+        protected RTFRenderer RenderComponents(RectangleF workingArea)
+        {
+            RTFRenderer rtfRenderer = new RTFRenderer(rtfText, workingArea.Size, pageInfo.EnableSpelling);
+            rtfRenderer.Render(1);
+            return rtfRenderer;
         }
         
         /// <summary>

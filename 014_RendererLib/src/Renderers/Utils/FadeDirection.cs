@@ -8,6 +8,14 @@ namespace RendererLib.Renderers.Utils
 		RightToLeft,
 		LeftToRight,
 		TopToBottom,
-		BottomToTop
+		BottomToTop,
+		None,
+		NONE = None,
+		Horizontal = LeftToRight,
+		Orizzontale = LeftToRight,
+		Vertical = TopToBottom,
+		Verticale = TopToBottom,
+		ToDown = TopToBottom,
+		ColorToWhiteTopDown = TopToBottom
 	}
 }

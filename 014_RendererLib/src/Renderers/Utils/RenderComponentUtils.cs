@@ -53,7 +53,7 @@ namespace RendererLib.Renderers.Utils
         }
         
         public static AbstractComponent CreateRectangleByPageInfo(Fascicolo fascicle, EditorialPageInfo pageInfo, RectangleF rect, Color backColor,
-                                                                  Border border, FadeDirection fadeDirection)
+                                                                  Border border, FadeDirection fadeDirection = FadeDirection.None)
         {
         	return CreateRectangleByPageInfo(fascicle, pageInfo, rect.Location, rect.Size, backColor, border, fadeDirection);
         }

@@ -14,8 +14,8 @@ namespace RendererLib.Renderers.Utils {
             AbstractGroup grp = new AbstractGroup();
             float height = 0;
             float width = 0;
-            if (font.MeasureStringWidth(word) > maxWidth) {
-                List<string> lines = word.Replace("-", " -").CalculateTextLines(font, maxWidth);
+            if (TextUtils.MeasureStringWidth(font, word) > maxWidth) {
+                List<string> lines = TextUtils.CalculateTextLines(word.Replace("-", " -"), font, maxWidth);
                 for (int i = 0; i < lines.Count; i++) {
                     AbstractLabel lbl = new AbstractLabel(lines[i].Trim());
                     lbl.FontStyle = new FontStyleInfo(font);
@@ -52,9 +52,9 @@ namespace RendererLib.Renderers.Utils {
         private static List<string> SplitInLines(Font font, float maxWidth, string[] parts, int startIndex){
             int loopIndex = -1;
             string lastCompose = null;
-            for (int i = startIndex + 1; i < parts.Length; i++) {
+            for (int i = startIndex + 1; i <= parts.Length; i++) {
                 string leftPartWords = string.Join(" ", parts, startIndex, i - startIndex).Replace(" -", "-");
-                if (font.MeasureStringWidth(leftPartWords) < maxWidth) {
+                if (TextUtils.MeasureStringWidth(font, leftPartWords) < maxWidth) {
                     lastCompose = leftPartWords;
                     loopIndex = i;
                 }
@@ -65,7 +65,8 @@ namespace RendererLib.Renderers.Utils {
                 results.Add(lastCompose);
             } else {
                 results.Add(lastCompose);
-                results.AddRange(SplitInLines(font, maxWidth, parts, loopIndex));
+                if (loopIndex < parts.Length)
+                    results.AddRange(SplitInLines(font, maxWidth, parts, loopIndex));
             }
             return results;
         }

@@ -48,7 +48,7 @@ namespace RendererLib.Template.ExprEvaluator {
                         sb = new StringBuilder();
                     }
                 }
-                else if (IsOperator(chr))
+                else if (IsOperator(chr) && !IsSign(rpnExpr, i, sb))
                 {
                     if (sb.Length > 0)
                     {
@@ -93,8 +93,8 @@ namespace RendererLib.Template.ExprEvaluator {
                 if (chr == '\'' || chr == '"')
                     allowStringExpr = !allowStringExpr;
 
-                // parsing operator
-                if (IsOperator(chr))
+                // parsing operator (a '-' after an operator is the sign of the operand)
+                if (IsOperator(chr) && !(op.HasValue && chr == '-'))
                 {
                     if (op == null)
                     {
@@ -109,7 +109,7 @@ namespace RendererLib.Template.ExprEvaluator {
                     // if (op) was found and operand is digit, then reduce 
                     while (ops.Count > 0 && RpnReduce(ops.Peek(), op.Value))
                     {
-                        sb.Append(ops.Pop());
+                        sb.Append(ops.Pop()).Append(' ');
                     }
 
                     ops.Push(op.Value);
@@ -127,6 +127,15 @@ namespace RendererLib.Template.ExprEvaluator {
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// Return true if the '-' at the given index of the RPN expression is the sign of the following operand.
+        /// </summary>
+        private bool IsSign(string rpnExpr, int index, StringBuilder operand)
+        {
+            return rpnExpr[index] == '-' && operand.Length == 0 && index + 1 < rpnExpr.Length
+                && !IsSpace(rpnExpr[index + 1]) && !IsOperator(rpnExpr[index + 1]);
         }
 
         private bool RpnReduce(char op1, char op2)
