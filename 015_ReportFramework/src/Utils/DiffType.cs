@@ -5,5 +5,6 @@ namespace ReportFramework.Utils
 		Unchanged = 0,
 		Inserted = 1,
 		Deleted = 2,
+		Removed = Deleted,
 	}
 }

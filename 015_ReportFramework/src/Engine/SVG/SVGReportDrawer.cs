@@ -32,7 +32,8 @@ namespace ReportFramework.Engine.SVG
             float templatePageHeight = reportTemplate.PageSize.Height;
             int numberOfPage = (int)(location.Y * ZoomFactor / templatePageHeight);
 
-            return reportTemplate.GetPage(numberOfPage);
+            _reportPage = reportTemplate.GetPage(numberOfPage);
+            return _reportPage;
         }
 
         protected PointF GetPageLocation( PointF location )

@@ -218,7 +218,8 @@ namespace ReportFramework.Engine.Abstraction.Components
             {
                 return this.Size.Height;
             }
-            return TextUtils.MeasureString(Font, GetWrapText(width)).Height;
+            float padding = _paddingF.Top + _paddingF.Bottom;
+            return TextUtils.MeasureString(Font, GetWrapText(width - _paddingF.Left - _paddingF.Right)).Height + padding;
         }
 
         public override object Clone()

@@ -17,7 +17,9 @@ namespace ReportFramework.Engine.Abstraction.Components
             Horizontal,
             Slant,
             BackSlant,
-            Custom
+            Custom,
+            VERTICAL = Vertical,
+            DIAGONAL = Custom
         }
 
         #endregion

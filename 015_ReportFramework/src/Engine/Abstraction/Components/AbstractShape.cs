@@ -119,7 +119,12 @@ namespace ReportFramework.Engine.Abstraction.Components {
 			RightBrokenRect = 7,
 			LeftTopTriangle = 8,
 			CurveBandLeft = 9,
-			CurveBandRight = 10
+			CurveBandRight = 10,
+			STAR = Star,
+			ARROW_UP = ArrowUp,
+			ARROW_LEFT = LeftFillArrow,
+			LeftQuarterMoon = CurveBandLeft,
+			RightQuarterMoon = CurveBandRight
 		}
 	}
 }

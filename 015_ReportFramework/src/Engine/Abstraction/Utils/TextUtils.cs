@@ -79,7 +79,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
       return TextUtils.MeasureString(font, new string(chr, 1)).Width;
     }
 
-    public static float MeasureStringWidth(Font font, string text)
+    public static float MeasureStringWidth(this Font font, string text)
     {
       return TextUtils.MeasureString(font, text).Width;
     }
@@ -370,7 +370,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
         stringList.Add(string.Empty);
       return stringList;
     }
-    public static List<string> CalculateTextLines(string text, Font textFont, float maxWidth)
+    public static List<string> CalculateTextLines(this string text, Font textFont, float maxWidth)
     {
       List<string> stringList = new List<string>();
       if (!string.IsNullOrEmpty(text))

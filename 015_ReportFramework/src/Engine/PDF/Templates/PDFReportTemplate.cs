@@ -41,7 +41,8 @@ namespace ReportFramework.Engine.PDF.Templates
         {
             Undefined,
             Rgb, 
-            Cmyk
+            Cmyk,
+            RGB = Rgb
         }
 
         public PDFReportTemplate(SizeF pageSize, Margins pageMargins, bool isLandscape)

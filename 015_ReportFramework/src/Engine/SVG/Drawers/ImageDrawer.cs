@@ -46,7 +46,7 @@ namespace ReportFramework.Engine.SVG.Drawers
             using (MemoryStream ms = new MemoryStream())
             {
                 _imageInfo.Image.Save(ms, ImageFormat.Png);
-                img.AppendFormat(" xlink:href=\"{0}\"", Convert.ToBase64String(ms.ToArray()));
+                img.AppendFormat(" xlink:href=\"data:image/png;base64,{0}\"", Convert.ToBase64String(ms.ToArray()));
             }
             
             img.Append("></image>");

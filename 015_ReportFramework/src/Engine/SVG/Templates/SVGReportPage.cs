@@ -16,7 +16,7 @@ namespace ReportFramework.Engine.SVG.Templates {
         }
         
         public string GetValue(float value) {
-            return string.Format("{0}{1}", value.ToString("#.##", System.Globalization.CultureInfo.InvariantCulture), this.ToString());
+            return string.Format("{0}{1}", value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture), this.ToString());
         }
         
         public override string ToString() {
@@ -69,7 +69,7 @@ namespace ReportFramework.Engine.SVG.Templates {
 			StringBuilder source = new StringBuilder();
 			source.Append(@"<?xml version=""1.0"" encoding=""utf-8""?>");
 			source.Append(@"<!DOCTYPE svg PUBLIC ""-//W3C//DTD SVG 1.1//EN"" ""http://www.w3.org/Graphics/SVG/1.1/DTD/svg11.dtd"">");
-			source.AppendFormat(@"<svg width=""{0}"" height=""{1}"" version=""1.1""  xmlns=""http://www.w3.org/2000/svg"">", 
+			source.AppendFormat(@"<svg width=""{0}"" height=""{1}"" version=""1.1""  xmlns=""http://www.w3.org/2000/svg"" xmlns:xlink=""http://www.w3.org/1999/xlink"">", 
 			                      GetSvgUnitValue(_pageSize.Width), GetSvgUnitValue(_pageSize.Height));
 			source.Append(_svgSource.ToString());
 			source.Append(@"</svg>");
