@@ -1,8 +1,5 @@
 using System;
-using Velberel.TrainTable.Configuration;
 using Velberel.TrainTable.Model;
-using Velberel.TrainTable.Model.Dao;
-using Velberel.TrainTable.Utils;
 using RendererLib.Renderers.Delegate;
 using RendererLib.Renderers.Interfaces;
 using RendererLib.Renderers.Utils;

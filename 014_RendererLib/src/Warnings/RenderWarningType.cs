@@ -1,5 +1,4 @@
 using System;
-using Velberel.TrainTable.Localize;
 using Velberel.TrainTable.Model;
 
 namespace RendererLib.Warnings

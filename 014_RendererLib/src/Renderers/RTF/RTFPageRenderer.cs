@@ -10,7 +10,6 @@ using ReportFramework.Engine.Abstraction.Utils;
 using System;
 using System.Drawing;
 using ReportFramework.RTF;
-using ReportFramework.Engine.Abstraction.Components.Impl;
 using Velberel.Utils;
 
 namespace RendererLib.Renderers.RTF

@@ -3,7 +3,6 @@ using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Abstraction.Styles.Charts;
 using ReportFramework.Engine.Abstraction.Utils;
 using System.Drawing;
 using System.Drawing.Drawing2D;
