@@ -14,8 +14,8 @@ namespace RendererLib.Renderers.Utils {
             AbstractGroup grp = new AbstractGroup();
             float height = 0;
             float width = 0;
-            if (TextUtils.MeasureStringWidth(font, word) > maxWidth) {
-                List<string> lines = TextUtils.CalculateTextLines(word.Replace("-", " -"), font, maxWidth);
+            if (font.MeasureStringWidth(word) > maxWidth) {
+                List<string> lines = word.Replace("-", " -").CalculateTextLines(font, maxWidth);
                 for (int i = 0; i < lines.Count; i++) {
                     AbstractLabel lbl = new AbstractLabel(lines[i].Trim());
                     lbl.FontStyle = new FontStyleInfo(font);
@@ -54,7 +54,7 @@ namespace RendererLib.Renderers.Utils {
             string lastCompose = null;
             for (int i = startIndex + 1; i <= parts.Length; i++) {
                 string leftPartWords = string.Join(" ", parts, startIndex, i - startIndex).Replace(" -", "-");
-                if (TextUtils.MeasureStringWidth(font, leftPartWords) < maxWidth) {
+                if (font.MeasureStringWidth(leftPartWords) < maxWidth) {
                     lastCompose = leftPartWords;
                     loopIndex = i;
                 }
