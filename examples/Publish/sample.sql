@@ -1,0 +1,184 @@
+-- A small sample fascicle, made by hand, for the PRV_* schema (007_VelberelTrainTableData/sql):
+-- fascicle 1 "Milano - Venezia" (version 1, graphic version 1) with two boards, 1 (Milano - Verona) and
+-- 2 (Verona - Venezia), each in both directions, a few trains with their times, notes in Italian and German,
+-- symbols, editorial pages and commercial services.
+-- Load it after the schema: 007_VelberelTrainTableData/sql/setup.sh sample
+
+-- Texts that the code keeps as BLOBs are UTF-16 (little endian) bytes.
+CREATE FUNCTION pg_temp.utf16(t TEXT) RETURNS BYTEA LANGUAGE sql AS $$
+    SELECT COALESCE(string_agg(set_byte(set_byte('\x0000'::BYTEA, 0, ascii(c) % 256), 1, ascii(c) / 256), ''::BYTEA ORDER BY i),
+                    ''::BYTEA)
+      FROM regexp_split_to_table(t, '') WITH ORDINALITY AS s(c, i);
+$$;
+
+INSERT INTO PRV_FASCICLETYPE (IDFASCICLETYPE, DESCRIPTION) VALUES (1, 'Regionale');
+
+INSERT INTO PRV_FASCICLE (IDFASCICLE, VERSION, NAME, STARTDATE, ENDDATE, IDFASCICLETYPE, LASTCHANGEDUSER, LASTCHANGEDDATE)
+VALUES (1, 1, 'Milano - Venezia', DATE '2024-12-15', DATE '2025-06-14', 1, 'sample', DATE '2024-11-01');
+INSERT INTO PRV_FASCICLEEXT (IDFASCICLE, VERSION, GRAPHIC_VERSION, PUUID)
+VALUES (1, 1, 1, '\x00000000000000000000000000000001');
+INSERT INTO PRV_RENDERER (IDFASCICLE, VERSION, GRAPHIC_VERSION, LIBRARY) VALUES (1, 1, 1, 'FascicleRenderer.dll');
+
+INSERT INTO PRV_LOCALITY (IDLOCALITY, NAME, ODNAME, TRAFFIC) VALUES
+    (1, 'Milano Centrale', 'MILANO C.', '0'),
+    (2, 'Brescia', 'BRESCIA', '0'),
+    (3, 'Verona Porta Nuova', 'VERONA P.N.', '0'),
+    (4, 'Vicenza', 'VICENZA', '0'),
+    (5, 'Padova', 'PADOVA', '0'),
+    (6, 'Venezia Santa Lucia', 'VENEZIA S.L.', '0');
+
+INSERT INTO PRV_SYMBOL (SYMBOL, FONTCLASS, DESCRIPTION, RTFDESCRIPTION) VALUES
+    ('R', 'infotra1', 'Regionale Veloce', NULL),
+    ('F', 'infotra1', 'Frecciarossa', NULL),
+    ('E', 'infotra1', 'EuroCity', NULL),
+    ('b', 'infotra2', 'Servizio bar', NULL),
+    ('x', 'infotra2', 'Trasporto bici', NULL),
+    ('c', 'infotra2', 'Coincidenza con autobus', NULL),
+    ('s', 'infotra2', 'Ferma solo per salire', pg_temp.utf16('{\rtf1\ansi Ferma solo per salire\par}'));
+
+INSERT INTO PRV_TABLE (IDTABLE, IDFASCICLE, VERSION, TABLENAME, TABLENUMBER, INCREMENTAL, IDDIRECTION, NOTEPOSITION, PUUID) VALUES
+    (1, 1, 1, 'Milano - Brescia - Verona', '1', 1, 1, 'Bottom', '\x00000000000000000000000000000101'),
+    (2, 1, 1, 'Verona - Brescia - Milano', '1', 1, 2, 'Bottom', '\x00000000000000000000000000000102'),
+    (3, 1, 1, 'Verona - Vicenza - Padova - Venezia', '2', 2, 1, 'Bottom', '\x00000000000000000000000000000103'),
+    (4, 1, 1, 'Venezia - Padova - Vicenza - Verona', '2', 2, 2, 'Bottom', '\x00000000000000000000000000000104');
+
+INSERT INTO PRV_TABLELOCALITY (IDTABLELOCALITY, IDTABLE, IDLOCALITY, IDTABLELOCALITYTYPE, INCREMENTAL, ISFIRST, KM) VALUES
+    (11, 1, 1, 1, 1, '1', '0'), (12, 1, 2, 1, 2, '0', '83'), (13, 1, 3, 1, 3, '0', '148'),
+    (21, 2, 3, 1, 1, '1', '0'), (22, 2, 2, 1, 2, '0', '65'), (23, 2, 1, 1, 3, '0', '148'),
+    (31, 3, 3, 1, 1, '1', '0'), (32, 3, 4, 1, 2, '0', '51'), (33, 3, 5, 1, 3, '0', '81'), (34, 3, 6, 1, 4, '0', '114'),
+    (41, 4, 6, 1, 1, '1', '0'), (42, 4, 5, 1, 2, '0', '33'), (43, 4, 4, 1, 3, '0', '63'), (44, 4, 3, 1, 4, '0', '114');
+INSERT INTO PRV_TABLELOCALITYSYMBOL (IDTABLELOCALITY, SYMBOL, FONTCLASS, INCREMENTAL) VALUES (13, 'c', 'infotra2', 1);
+
+INSERT INTO PRV_TRAIN (IDTRAIN, TYPEDESCR, COMPANY) VALUES
+    (1, 'Regionale Veloce', 'Trenitalia'), (2, 'Frecciarossa', 'Trenitalia'), (3, 'EuroCity', 'DB-ÖBB');
+
+INSERT INTO PRV_TRAINTABLE (IDTRAINTABLE, IDTABLE, IDTRAIN, TRAINNUMBER, TRAINNAME, SYMBOL, FONTCLASS, PERIODICITY, ORIGIN,
+                            DESTINATION, PUUID) VALUES
+    (101, 1, 1, '2085', NULL, 'R', 'infotra1', 'Feriale', 'Milano Centrale', 'Verona Porta Nuova', '\x00000000000000000000000000001101'),
+    (102, 1, 2, '9701', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Venezia Santa Lucia',
+     '\x00000000000000000000000000001102'),
+    (103, 1, 3, '37', 'Brenner', 'E', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Verona Porta Nuova',
+     '\x00000000000000000000000000001103'),
+    (201, 2, 1, '2090', NULL, 'R', 'infotra1', 'Feriale', 'Verona Porta Nuova', 'Milano Centrale', '\x00000000000000000000000000001201'),
+    (202, 2, 2, '9712', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Milano Centrale',
+     '\x00000000000000000000000000001202'),
+    (301, 3, 1, '2210', NULL, 'R', 'infotra1', 'Giornaliero', 'Verona Porta Nuova', 'Venezia Santa Lucia',
+     '\x00000000000000000000000000001301'),
+    (302, 3, 2, '9701', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Venezia Santa Lucia',
+     '\x00000000000000000000000000001302'),
+    (401, 4, 1, '2215', NULL, 'R', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Verona Porta Nuova',
+     '\x00000000000000000000000000001401'),
+    (402, 4, 2, '9712', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Milano Centrale',
+     '\x00000000000000000000000000001402');
+INSERT INTO PRV_TRAINSYMBOL (IDTRAINTABLE, SYMBOL, FONTCLASS, INCREMENTAL) VALUES
+    (101, 'x', 'infotra2', 1), (102, 'b', 'infotra2', 1), (103, 'b', 'infotra2', 1), (202, 'b', 'infotra2', 1),
+    (302, 'b', 'infotra2', 1), (402, 'b', 'infotra2', 1);
+
+-- One time for each train at each locality of its table: 'HH.MM', '|' passes without stopping.
+INSERT INTO PRV_TRAINTIME (IDTRAINTIME, IDTABLELOCALITY, IDTRAINTABLE, TIMEVALUE, STOPSYMBOL, STOPFONTCLASS) VALUES
+    (1011, 11, 101, '06.05', NULL, NULL), (1012, 12, 101, '07.02', 's', 'infotra2'), (1013, 13, 101, '07.45', NULL, NULL),
+    (1021, 11, 102, '08.00', NULL, NULL), (1022, 12, 102, '|', NULL, NULL), (1023, 13, 102, '09.12', NULL, NULL),
+    (1031, 11, 103, '09.25', NULL, NULL), (1032, 12, 103, '10.14', NULL, NULL), (1033, 13, 103, '10.55', NULL, NULL),
+    (2011, 21, 201, '17.15', NULL, NULL), (2012, 22, 201, '18.00', NULL, NULL), (2013, 23, 201, '18.55', NULL, NULL),
+    (2021, 21, 202, '19.48', NULL, NULL), (2022, 22, 202, '|', NULL, NULL), (2023, 23, 202, '21.00', NULL, NULL),
+    (3011, 31, 301, '07.50', NULL, NULL), (3012, 32, 301, '08.22', NULL, NULL), (3013, 33, 301, '08.40', NULL, NULL),
+    (3014, 34, 301, '09.10', NULL, NULL),
+    (3021, 31, 302, '09.15', NULL, NULL), (3022, 32, 302, '|', NULL, NULL), (3023, 33, 302, '09.58', NULL, NULL),
+    (3024, 34, 302, '10.25', NULL, NULL),
+    (4011, 41, 401, '16.50', NULL, NULL), (4012, 42, 401, '17.18', NULL, NULL), (4013, 43, 401, '17.38', NULL, NULL),
+    (4014, 44, 401, '18.10', NULL, NULL),
+    (4021, 41, 402, '18.35', NULL, NULL), (4022, 42, 402, '19.02', NULL, NULL), (4023, 43, 402, '|', NULL, NULL),
+    (4024, 44, 402, '19.45', NULL, NULL);
+
+INSERT INTO PRV_NOTE (IDNOTE, SYMBOL, FONTCLASS) VALUES (1, '1', 'infotra1'), (2, '2', 'infotra1'), (3, '3', 'infotra1');
+INSERT INTO PRV_NOTETEXT (IDNOTE, CULTURE, TEXTNOTE) VALUES
+    (1, 'it-IT', 'Non circola la domenica'), (1, 'de-DE', 'Verkehrt nicht an Sonntagen'),
+    (2, 'it-IT', 'Prenotazione obbligatoria'), (2, 'de-DE', 'Reservierung erforderlich'),
+    (3, 'it-IT', 'Ferma solo per salire'), (3, 'de-DE', 'Hält nur zum Einsteigen');
+INSERT INTO PRV_NOTETABLE (IDTABLE, IDNOTE, INCREMENTAL) VALUES (1, 2, 1);
+INSERT INTO PRV_NOTETRAIN (IDTRAINTABLE, IDNOTE, INCREMENTAL) VALUES (101, 1, 1), (102, 2, 1), (201, 1, 1);
+INSERT INTO PRV_NOTETIME (IDTRAINTIME, IDNOTE, INCREMENTAL) VALUES (1012, 3, 1);
+
+-- Graphic parameters: of the fascicle (its graphic version), of board 1 and of the introduction page.
+INSERT INTO PRV_PARAMETERS (PUUID, GRAPHIC_VERSION, PARAM, PARAMVALUE) VALUES
+    ('\x00000000000000000000000000000001', 1, 'PDFTABLENAMEFORMAT', 'Q%TNUM%%TDIR%'),
+    ('\x00000000000000000000000000000001', 1, 'FirstPageNumber', '3'),
+    ('\x00000000000000000000000000000101', 1, 'TitleFontColor', 'DarkBlue'),
+    ('\x00000000000000000000000000000101', 1, 'TableUserCode', 'MI-VR'),
+    ('\x00000000000000000000000000000201', 1, 'TitleColor', 'DarkRed');
+
+INSERT INTO PRV_TABLEGROUP (IDTABLEGROUP, IDFASCICLE, VERSION, GRAPHIC_VERSION, INCREMENTAL, GROUPNAME, TABLESORTEXPRESSION)
+VALUES (1, 1, 1, 1, 1, 'Linea Milano - Venezia', 'Number');
+INSERT INTO PRV_TABLEGROUPDETAIL (IDTABLEGROUP, IDTABLE, INCREMENTAL) VALUES (1, 1, 1), (1, 2, 2), (1, 3, 3), (1, 4, 4);
+
+INSERT INTO PRV_SYMBOLSECTION (IDSECTION, DESCRIPTION, INCREMENTAL, IDFASCICLETYPE) VALUES
+    (1, 'Categorie dei treni', 1, NULL), (2, 'Servizi', 2, NULL);
+INSERT INTO PRV_SYMBOLSECTIONFASC (IDFASCICLE, VERSION, GRAPHIC_VERSION, SYMBOL, FONTCLASS, SYMBOLINCREMENTAL, IDSECTION, EXTRA) VALUES
+    (1, 1, 1, 'R', 'infotra1', 1, 1, '0'), (1, 1, 1, 'F', 'infotra1', 2, 1, '0'), (1, 1, 1, 'E', 'infotra1', 3, 1, '0'),
+    (1, 1, 1, 'b', 'infotra2', 1, 2, '0'), (1, 1, 1, 'x', 'infotra2', 2, 2, '0'), (1, 1, 1, 'c', 'infotra2', 3, 2, '0'),
+    (1, 1, 1, 's', 'infotra2', 4, 2, '0');
+INSERT INTO PRV_FASCICLELOCSYM (IDFASCICLE, VERSION, GRAPHIC_VERSION, SYMBOL, FONTCLASS) VALUES (1, 1, 1, 'c', 'infotra2');
+
+INSERT INTO PRV_TEMPLATE (IDTEMPLATE, NAME, DESCRIPTION, HEIGHT, WIDTH, ORIENTATION, TYPEOPTION, GRIDSPACE, TBLSPACE)
+VALUES (1, 'Standard', 'Pagina orizzontale 195 x 143', 143, 195, 'Horizontal', 'N', 0, 0);
+INSERT INTO PRV_FASCICLETEMPLATE (IDFASCICLE, VERSION, GRAPHIC_VERSION, IDTEMPLATE) VALUES (1, 1, 1, 1);
+
+INSERT INTO PRV_CLUBEURO (IDCLUB, LOCALITY, DESCRIPTION) VALUES
+    (1, 'Milano Centrale', 'Sala FrecciaClub, binario 21'), (2, 'Venezia Santa Lucia', 'Sala FrecciaClub, atrio');
+INSERT INTO PRV_CLUBEUROFASC (IDFASCICLE, VERSION, GRAPHIC_VERSION, IDCLUB) VALUES (1, 1, 1, 1), (1, 1, 1, 2);
+
+-- Editorial pages.
+INSERT INTO PRV_PAGEINFO (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE, PAGE_TITLE, PAGE_TEXT, PAGE_TEXT2, TABLENUMBER_TITLE,
+                          PRINTORDER, PUUID) VALUES
+    (1, 1, 1, 'INTRODUCTION', 'Introduzione', pg_temp.utf16('{\rtf1\ansi Benvenuti a bordo.\par}'), NULL, NULL, NULL,
+     '\x00000000000000000000000000000201'),
+    (1, 1, 1, 'SYMBOLS', 'Legenda dei simboli', NULL, NULL, NULL, NULL, '\x00000000000000000000000000000202'),
+    (1, 1, 1, 'FINALSUMMARY', 'Riepilogo', pg_temp.utf16('{\rtf1\ansi Orari validi dal 15 dicembre.\par}'),
+     pg_temp.utf16('{\rtf1\ansi Gli orari possono variare.\par}'), NULL, NULL, '\x00000000000000000000000000000203'),
+    (1, 1, 1, 'INFOTRAVEL', 'Informazioni di viaggio', pg_temp.utf16('{\rtf1\ansi Biglietti in stazione e online.\par}'),
+     NULL, NULL, NULL, '\x00000000000000000000000000000204'),
+    (1, 1, 1, 'STRIKESERVICES', 'Servizi garantiti in caso di sciopero',
+     pg_temp.utf16('{\rtf1\ansi Sono garantiti i treni indicati.\par}'), NULL, NULL, NULL, '\x00000000000000000000000000000205'),
+    (1, 1, 1, 'INFOSERVICES', 'Servizi a bordo', pg_temp.utf16('{\rtf1\ansi Bar e trasporto bici.\par}'), NULL, NULL, NULL,
+     '\x00000000000000000000000000000206'),
+    (1, 1, 1, 'FASCICLEINDEX', 'Indice delle località', NULL, NULL, NULL, NULL, '\x00000000000000000000000000000207'),
+    (1, 1, 1, 'TABLESINDEX', 'Indice dei quadri', NULL, NULL, 'Quadro', 'Number', '\x00000000000000000000000000000208'),
+    (1, 1, 1, 'CLUBES', 'FrecciaClub', NULL, NULL, NULL, NULL, '\x00000000000000000000000000000209');
+INSERT INTO PRV_CONSULTTABLE (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE_TITLE, TEXT_KMORIGIN, TEXT_LOCALITY, TEXT_HEADERTRAIN,
+                              TEXT_TABLENUMBER, TEXT_OCCHIELLO, TEXT_DESTINATION, TEXT_NOTE)
+VALUES (1, 1, 1, 'Come si consulta un quadro', pg_temp.utf16('Km dalla stazione di origine'), pg_temp.utf16('Località'),
+        pg_temp.utf16('Numero e categoria del treno'), pg_temp.utf16('Numero del quadro'), pg_temp.utf16('Linea'),
+        pg_temp.utf16('Destinazione del treno'), pg_temp.utf16('Note'));
+INSERT INTO PRV_BUYTICKET (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE_TITLE, TEXT_TICKET1)
+VALUES (1, 1, 1, 'Dove acquistare il biglietto', pg_temp.utf16('{\rtf1\ansi Biglietterie e self service.\par}'));
+INSERT INTO PRV_BUYTICKETROW (IDFASCICLE, VERSION, GRAPHIC_VERSION, INCREMENTAL, RTFDESCRIPTION)
+VALUES (1, 1, 1, 1, pg_temp.utf16('{\rtf1\ansi Biglietteria di stazione\par}'));
+INSERT INTO PRV_USERPAGE (IDUSERPAGE, IDFASCICLE, VERSION, GRAPHIC_VERSION, NAME, TITLE, TEXT)
+VALUES (1, 1, 1, 1, 'Avvisi', 'Avvisi ai viaggiatori', pg_temp.utf16('{\rtf1\ansi Lavori sulla linea in agosto.\par}'));
+
+-- Commercial services.
+INSERT INTO PRV_RP_PAGEINFO (IDFASCICLE, VERSION, GRAPHIC_VERSION, RPTYPE, RPGROUP, PAGE_TITLE, PAGE_TEXT)
+VALUES (1, 1, 1, 1, 0, 'Treni con cuccette', pg_temp.utf16('{\rtf1\ansi Cuccette e vagoni letto.\par}'));
+INSERT INTO PRV_RP_COUCHETTE (IDFASCICLE, VERSION, ORIGIN, DESTINATION, TRAINNUMBER, LASTSTATION, SYMBOL, FONTCLASS, SERCIVE, TYPE)
+VALUES (1, 1, 'Milano Centrale', 'Napoli Centrale', '1901', 'Napoli Centrale', 'R', 'infotra1', 'Cuccette 4 posti', 'N'),
+       (1, 1, 'Venezia Santa Lucia', 'München Hbf', '40237', 'München Hbf', 'E', 'infotra1', 'Vagone letto', 'I');
+INSERT INTO PRV_RP_INFOTRAIN (IDFASCICLE, VERSION, INCREMENTAL, OD, TRAINNUMBER, TRAINNAME, SYMBOL, FONTCLASS, PATH, SERVICES,
+                              DESCRIPTION, DIRECTSERVICE)
+VALUES (1, 1, 1, 'Milano - Venezia', '9701', 'Frecciarossa', 'F', 'infotra1', 'Milano - Verona - Venezia', 'b',
+        'Servizio bar', '1'),
+       (1, 1, 2, 'Milano - Verona', '2085', NULL, 'R', 'infotra1', 'Milano - Brescia - Verona', 'x', 'Trasporto bici', '0');
+INSERT INTO PRV_RP_BRINGONCARS (IDFASCICLE, VERSION, ORIGIN, DESTINATION, ROUTE, ROUTETYPE, TYPE)
+VALUES (1, 1, 'Milano Centrale', 'Bari Centrale', 1, 'Auto al seguito', 'N');
+INSERT INTO PRV_RP_LINKS (IDFASCICLE, VERSION, ROUTE, TRAINNUMBER, ORIGIN, DESTINATION, ORIGINTIME, DESTINATIONTIME, SERVICES,
+                          PERIODICITY, TERMINAL, DIRECTION, TYPE)
+VALUES (1, 1, 1, '9701', 'Milano Centrale', 'Venezia Santa Lucia', '08.00', '10.25', 'b', 'Giornaliero', 'Venezia', 'A', 'N');
+INSERT INTO PRV_RP_GUARANTEED (IDFASCICLE, VERSION, OD, TRAINNUMBER, SYMBOL, FONTCLASS, ORIGIN, DESTINATION, ORIGINTIME,
+                               DESTINATIONTIME, GTYPE)
+VALUES (1, 1, 'Milano - Verona', '2085', 'R', 'infotra1', 'Milano Centrale', 'Verona Porta Nuova', '06.05', '07.45', 'W'),
+       (1, 1, 'Verona - Venezia', '2210', 'R', 'infotra1', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', '09.10', 'H');
+INSERT INTO PRV_RP_REGIONALTRN (IDFASCICLE, VERSION, TRAINNUMBER, REGION, LINE, ORIGIN, DESTINATION, ORIGINTIME, NOTE)
+VALUES (1, 1, '2210', 'Veneto', 'Verona - Venezia', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', NULL);
+INSERT INTO PRV_RP_TIMECHANGE (IDFASCICLE, VERSION, OD, TRAINNUMBER, SYMBOL, FONTCLASS, ORIGIN, DESTINATION, ORIGINTIME,
+                               DESTINATIONTIME, DAYS, TIMEVARIATION)
+VALUES (1, 1, 'Milano - Verona', '2085', 'R', 'infotra1', 'Milano Centrale', 'Verona Porta Nuova', '06.05', '07.45',
+        'Dal 1 al 30 giugno', 'Parte alle 06.15');
