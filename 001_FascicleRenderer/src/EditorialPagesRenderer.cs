@@ -4,14 +4,12 @@ namespace FascicleRenderer
     using ReportFramework.Engine.Abstraction.Layouts;
     using System;
     using System.Collections.Generic;
-    using Velberel.Utils.Loging;
     using Velberel.TrainTable.Model.Loader;
     using Velberel.TrainTable.Model;
     using Velberel.Data;
     using RendererLib.Renderers.Delegate;
     using RendererLib.Renderers;
     using Velberel.TrainTable.Model.Entities.CommercialServices;
-    using ReportFramework.Engine.Abstraction.Style;
     using global::FascicleRenderer.Renderers.Introduction;
     using global::FascicleRenderer.Renderers.StrikeInfo;
     using global::FascicleRenderer.Renderers.Summary;

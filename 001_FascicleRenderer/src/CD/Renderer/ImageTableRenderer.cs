@@ -8,7 +8,7 @@ namespace FascicleRenderer.CD.Renderer
 {
     public class ImageTableRenderer : BaseTableRenderer<System.Drawing.Image>
     {
-        public ImageTableRenderer(global::FascicleRenderer fascicleRenderer, Quadro table, TableRendererInfo info) :
+        public ImageTableRenderer(global::FascicleRenderer.FascicleRenderer fascicleRenderer, Quadro table, TableRendererInfo info) :
             base(fascicleRenderer, table, info)
         {
         }

@@ -1,5 +1,4 @@
 using FascicleRenderer.Infos;
-using ReportFramework.Engine.Abstraction.Binders;
 using ReportFramework.Engine.SVG;
 using RendererLib.Renderers;
 using RendererLib.Renderers.Utils;

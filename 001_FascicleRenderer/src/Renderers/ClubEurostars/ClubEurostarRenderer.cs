@@ -10,7 +10,6 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Utils;
-using RendererLib.Fonts;
 using RendererLib.Renderers;
 using RendererLib.Renderers.Utils;
 using RendererLib.Utils;

@@ -9,6 +9,7 @@ using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction.Components;
 using System.Drawing;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 using Velberel.TrainTable.Model.Context;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.RTF;
@@ -16,7 +17,6 @@ using ReportFramework.Engine.Abstraction.Layouts;
 using Velberel.TrainTable.Model.Entities.CommercialServices;
 using RendererLib.Template;
 using ReportFramework.Engine.Abstraction;
-using Velberel.TrainTable.Model.Localization;
 
 
 namespace FascicleRenderer.Renderers.CommercialServices

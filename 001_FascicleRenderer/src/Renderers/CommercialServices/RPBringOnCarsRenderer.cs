@@ -8,13 +8,13 @@ using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Components;
 using Velberel.Utils;
 using Velberel.Utils.Fonts;
 
 using RendererLib;
-using RendererLib.BaseRenderers.CommercialServices;
 using RendererLib.TableMapping;
 
 using Velberel.TrainTable.Model;

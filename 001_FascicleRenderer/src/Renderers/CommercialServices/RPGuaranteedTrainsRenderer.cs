@@ -3,6 +3,7 @@ using System.Drawing;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 using ReportFramework.Engine.Abstraction.Utils;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Entities.CommercialServices;

@@ -11,12 +11,12 @@ using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.RTF;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 using Velberel.Utils.Fonts;
 using Velberel.TrainTable.Model.Context;
 using System.Windows.Forms;
 using System.Windows;
 using Velberel.TrainTable.Model.Entities.CommercialServices;
-using Velberel.TrainTable.Model.Localization;
 
 namespace FascicleRenderer.Renderers.CommercialServices
 {

@@ -4,6 +4,7 @@ using System.Drawing;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 
 using Velberel.TrainTable.Model;
 using Velberel.Utils.Fonts;
@@ -14,7 +15,6 @@ using ReportFramework.Engine.Abstraction.Utils;
 using RendererLib.Renderers.Utils;
 using ReportFramework.Engine.Abstraction.Layouts;
 
-using ReportFramework.Engine.Abstraction.Binders;
 
 
 namespace FascicleRenderer.Renderers.CommercialServices

@@ -7,7 +7,6 @@ namespace FascicleRenderer.Renderers.HowConsultTable
     using System.IO;
     using System.Linq;
     using Draw.Serialization;
-    using FascicleRenderer.Renderers;
     using ReportFramework.Engine.Abstraction;
     using ReportFramework.Engine.Abstraction.Components;
     using ReportFramework.Engine.Abstraction.Layouts;

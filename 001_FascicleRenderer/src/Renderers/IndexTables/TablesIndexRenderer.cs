@@ -9,10 +9,8 @@ using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.RTF;
 using RendererLib.Renderers.RTF;
-using FascicleRenderer.Renderers.Utils;
 using RendererLib.Template;
 using System.Windows.Forms;
-using Velberel.Utils.Components;
 using ReportFramework.Utils;
 using Velberel.Utils.Fonts;
 

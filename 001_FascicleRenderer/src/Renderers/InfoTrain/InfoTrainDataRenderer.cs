@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Velberel.TrainTable.Data.Serialization.CommercialServices;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
 using Velberel.TrainTable.Model.Entities.CommercialServices;

@@ -10,7 +10,6 @@ using ReportFramework.RTF;
 using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction;
-using FascicleRenderer.Utils.TrainTable;
 
 namespace FascicleRenderer.Renderers.Introduction
 {

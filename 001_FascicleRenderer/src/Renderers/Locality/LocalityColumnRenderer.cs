@@ -14,7 +14,7 @@ using RendererLib.Renderers.Interfaces;
 
 namespace FascicleRenderer.Renderers.Locality
 {
-    public class LocalityColumnRenderer : AbstractRenderer<global::FascicleRenderer>, ILocalityColumnRenderer, IGroupableRenderer
+    public class LocalityColumnRenderer : AbstractRenderer<global::FascicleRenderer.FascicleRenderer>, ILocalityColumnRenderer, IGroupableRenderer
     {
         public const string COMPANY_COMPONENT_NAME = "Company";
         public const string ORIGIN_COMPONENT_NAME = "Origin";
@@ -33,7 +33,7 @@ namespace FascicleRenderer.Renderers.Locality
 
         protected List<TrenoLocalita> localities;
 
-        public LocalityColumnRenderer(global::FascicleRenderer fascicleRenderer, List<TrenoLocalita> localities)
+        public LocalityColumnRenderer(global::FascicleRenderer.FascicleRenderer fascicleRenderer, List<TrenoLocalita> localities)
             : base(fascicleRenderer)
         {
             this.localities = localities;

@@ -2,19 +2,12 @@ using System.Drawing;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Utils;
-using ReportFramework.Engine.Logic.Drawing;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Logic.Layouts;
-using ReportFramework.Engine.Logic.Shapes;
 using Velberel.TrainTable.Model;
 using RendererLib.Renderers;
-using RendererLib.Renderers.Shapes;
-using RendererLib.Renderers.Text;
 using RendererLib.Utils;
-using RendererLib.Drawers;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
-using Velberel.Drawer.Util;
 using RendererLib.Renderers.Interfaces;
 
 namespace FascicleRenderer.Renderers.Locality

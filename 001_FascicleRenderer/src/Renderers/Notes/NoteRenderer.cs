@@ -11,6 +11,7 @@ using ReportFramework.Utils;
 using Velberel.Utils.Fonts;
 using System.Drawing;
 using Velberel.TrainTable.Model;
+using RendererLib.Renderers;
 using RendererLib.Renderers.Interfaces;
 using RendererLib.Renderers.Notes;
 

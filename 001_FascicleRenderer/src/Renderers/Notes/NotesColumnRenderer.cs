@@ -5,20 +5,12 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Utils;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Logic.Layouts;
-using ReportFramework.Engine.Logic.Labels;
-using ReportFramework.Engine.Logic.Shapes;
 using Velberel.TrainTable.Model;
-using Velberel.Data.Serializer;
-using Velberel.Drawer.Common;
 using RendererLib.Renderers;
-using RendererLib.Drawers;
 using RendererLib.Renderers.Notes;
 using RendererLib.Utils;
 using RendererLib.Warnings;
 using ReportFramework.Engine.Abstraction.Components;
-using ReportFramework.Engine.Drawing;
-using RendererLib.Renderers.Text;
 using RendererLib.Renderers.Interfaces;
 
 namespace FascicleRenderer.Renderers.Notes

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Velberel.Designer.Drawer;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Entities.CommercialServices;
 using RendererLib.Renderers.RTF;

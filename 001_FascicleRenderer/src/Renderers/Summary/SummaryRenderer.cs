@@ -5,15 +5,12 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Abstraction.Extensions;
 
 using Velberel.Utils.Fonts;
 using Velberel.TrainTable.Model;
-using Velberel.Designer.Drawer.Drawing.Symbols;
 
 using ReportFramework.RTF;
 
-using FascicleRenderer.Config;
 
 using RendererLib;
 using RendererLib.Renderers;
@@ -22,7 +19,6 @@ using RendererLib.Renderers.Utils;
 
 using RendererLib.Template;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Abstraction.Binders;
 
 namespace FascicleRenderer.Renderers.Summary
 {

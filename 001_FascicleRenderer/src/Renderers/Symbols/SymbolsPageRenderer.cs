@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using FascicleRenderer.Utils;
 using Velberel.TrainTable.Model;
 using RendererLib.Renderers.RTF;
 using ReportFramework.Engine.Abstraction;

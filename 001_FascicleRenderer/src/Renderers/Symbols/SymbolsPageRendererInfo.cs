@@ -1,13 +1,10 @@
-using Velberel.Designer.Drawer;
 using RendererLib.Renderers;
 using System.Drawing.Text;
 using Velberel.TrainTable.Model;
 using Velberel.Utils.Fonts;
 using Velberel.TrainTable.Data.Serialization;
 using Velberel.Data;
-using Velberel.Utils.Backup;
 using RendererLib.Renderers.RTF;
-using Velberel.TrainTable.Model.Entities.Symbols;
 
 namespace FascicleRenderer.Renderers.Symbols
 {

@@ -1,10 +1,7 @@
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Logic.Layouts;
 using Velberel.TrainTable.Model;
-using Velberel.Drawer.Util;
 using RendererLib.Renderers;
-using ReportFramework.Engine.Logic.Shapes;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 using System.Drawing;

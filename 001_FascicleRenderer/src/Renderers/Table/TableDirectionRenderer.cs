@@ -4,14 +4,11 @@ using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
 
 using Velberel.TrainTable.Model;
-using Velberel.Designer.Drawer.Drawing.Symbols;
 using Velberel.Utils.Fonts;
 using System.Drawing;
-using ReportFramework.Engine.Abstraction.Extensions;
 using ReportFramework.Engine.Abstraction.Utils;
 
 
-using FascicleRenderer.Utils.Extensions;
 
 using RendererLib.Renderers.Interfaces;
 using RendererLib.Renderers;

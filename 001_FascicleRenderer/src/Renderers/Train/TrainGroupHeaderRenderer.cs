@@ -1,7 +1,5 @@
 using System.Drawing;
-using FascicleRenderer.Utils.TrainTable;
 using Velberel.TrainTable.Model;
-using Velberel.TrainTable.Model.Common;
 using RendererLib.Renderers;
 using RendererLib.Renderers.Interfaces;
 using RendererLib.Utils;
@@ -9,8 +7,6 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Utils;
-using RendererLib.Utils.TrainTable;
 
 namespace FascicleRenderer.Renderers.Train
 {

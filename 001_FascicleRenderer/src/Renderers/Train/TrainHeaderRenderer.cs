@@ -4,20 +4,16 @@ using System;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Components;
 using System.Collections.Generic;
-using FascicleRenderer.Renderers.Components.InfoNote;
 using ReportFramework.Engine.Abstraction.Styles;
 using Velberel.TrainTable.Model;
 using RendererLib;
 using ReportFramework.Engine.Abstraction;
-using RendererLib.Renderers.Train;
 
 using System.Linq;
 using RendererLib.Renderers.Interfaces;
-using ReportFramework.Engine.Abstraction.Renderers;
 using RendererLib.Renderers;
 
 using System.Drawing.Drawing2D;
-using RendererLib.Components.PeriodicityView;
 using ReportFramework.Engine.Abstraction.Actions;
 
 namespace FascicleRenderer.Renderers.Train {

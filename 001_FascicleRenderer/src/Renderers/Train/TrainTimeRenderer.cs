@@ -11,12 +11,10 @@ namespace FascicleRenderer.Renderers.Train
     using ReportFramework.Engine.Abstraction.Styles;
     using ReportFramework.Engine.Abstraction.Utils;
 
-    using Velberel.Project.Renderer;
     using Velberel.TrainTable.Model;
     using Velberel.Utils.Fonts;
 
     using RendererLib.Renderers;
-    using RendererLib.Renderers.Base;
     using RendererLib.Renderers.Interfaces;
     using RendererLib.Renderers.Times;
 

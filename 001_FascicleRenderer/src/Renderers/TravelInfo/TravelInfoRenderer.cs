@@ -7,17 +7,13 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Abstraction.Extensions;
 using ReportFramework.Engine.Abstraction.Styles;
 
 using Velberel.Utils.Fonts;
 using Velberel.TrainTable.Model;
-using Velberel.Designer.Drawer.Drawing.Symbols;
-using ReportFramework.Engine.Abstraction.Binders;
 
 using ReportFramework.RTF;
 
-using FascicleRenderer.Config;
 
 using RendererLib;
 using RendererLib.Renderers;
