@@ -69,6 +69,7 @@ namespace Velberel.Tests.ReportFramework
                 var row = table.AppendRow();
                 row.Add(table.Columns[0], Label("IC 601", 10));
                 row.Add(table.Columns[1], Label("07:15", 10));
+                row.BackColor = Color.LightYellow;
                 table.CalculateSize(A4);
                 components.Add(table);
             }
@@ -97,16 +98,20 @@ namespace Velberel.Tests.ReportFramework
         public void BitmapBuilderDrawsOneImageAPage()
         {
             var builder = new SDReportBuilder(new SizeF(A4.Width * 2, A4.Height * 2), Color.White, false);
-            builder.BuildReport(2f, Report(true));
+            AbstractComponent[] components = Report(true);
+            builder.BuildReport(2f, components);
             Image[] images = builder.BuildImages();
 
             Bitmap page = Assert.Single(images) as Bitmap;
-            Assert.Equal(Color.LightBlue.ToArgb(), page.GetPixel(60, 70).ToArgb());
-            Assert.True(DarkPixels(page, new Rectangle(20, 20, 200, 20)) > 50, "title drawn");
-
             builder.Save(Path.Combine(_dir, "page"), ImageFormat.Png);
             Assert.Equal(new[] { Path.Combine(_dir, "page_1.Png") }, builder.OutputFiles);
             Assert.True(File.Exists(builder.OutputFiles[0]));
+            Assert.Equal(Color.LightBlue.ToArgb(), page.GetPixel(60, 70).ToArgb());
+            Assert.True(page.GetPixel(60, 60).GetBrightness() < 0.4f && page.GetPixel(180, 60).GetBrightness() < 0.4f, "rectangle borders");
+            AbstractComponent title = components[0];
+            Assert.True(DarkPixels(page, new Rectangle((int)(title.X * 2 + title.Width), (int)title.Y * 2, (int)title.Width, (int)title.Height * 2)) > 20, "title drawn whole at the page scale");
+            AbstractTableRow row = ((AbstractTable)components.Last()).Rows[0];
+            Assert.True(DarkPixels(page, new Rectangle((int)row.X * 2 + 2, (int)row.Y * 2 + 2, 20, (int)row.Height - 2)) > 10, "row text over its background");
         }
 
         [Fact]
@@ -126,6 +131,7 @@ namespace Velberel.Tests.ReportFramework
             Assert.Equal("0", station.GetAttribute("x"));
             Assert.Equal("100;20;0;50", station.GetAttribute("bb"));
             Assert.NotNull(doc.SelectSingleNode("//s:text[contains(., 'Orario ferroviario')]", ns));
+            Assert.Equal("#000000", ((XmlElement)doc.SelectSingleNode("//s:rect[starts-with(@fill, 'url(')]", ns)).GetAttribute("stroke"));
             Assert.StartsWith("data:image/png;base64,", ((XmlElement)doc.SelectSingleNode("//s:image", ns)).GetAttribute("href", "http://www.w3.org/1999/xlink"));
         }
 

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.SysDrawing.Templates;
 
@@ -10,6 +9,8 @@ namespace ReportFramework.Engine.SysDrawing
     /// </summary>
     public abstract class SDReportDrawer : AbstractDrawer
     {
+        private const float MILLIMETRES_PER_POINT = 25.4f / 72f;
+
         private SDReportPage _reportPage = null;
 
         public SDReportDrawer(IReportInfo reportInfo) : base(reportInfo) { }
@@ -46,9 +47,12 @@ namespace ReportFramework.Engine.SysDrawing
             return new SizeF(size.Width * ZoomFactor, size.Height * ZoomFactor);
         }
 
+        /// <summary>
+        /// The font at the scale of the page, whose pixels are millimetres times the zoom
+        /// </summary>
         protected Font GetPageFont(Font font)
         {
-            return FontManager.Instance.GetFont(font.FontFamily.Name, font.Size * ZoomFactor, font.Style);
+            return new Font(font.FontFamily, font.SizeInPoints * MILLIMETRES_PER_POINT * ZoomFactor, font.Style, GraphicsUnit.Pixel);
         }
 
         protected SDReportDrawer CreateDrawer(AbstractComponent component, SDReportPage page)

@@ -62,7 +62,7 @@ namespace ReportFramework.Engine.SVG.Drawers
             
             sb.AppendFormat(" fill=\"url(#{0})\"", gradienName);
 
-            if (!_rectangleInfo.Border.IsNone && _rectangleInfo.Border.Size > 0)
+            if (_rectangleInfo.Border.IsNone && _rectangleInfo.Border.Size > 0)
             {
                 sb.AppendFormat(" stroke=\"{0}\" stroke-width=\"{1}\"",
                     _rectangleInfo.Border.Color.ToHex(), GetSvgUnitValue(_rectangleInfo.Border.Size));

@@ -46,7 +46,7 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
             {
                 graph.FillRectangle(lgBrush, rect);
             }
-            if (!_rectangleInfo.Border.IsNone)
+            if (_rectangleInfo.Border.IsNone)
             {
                 graph.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
             }

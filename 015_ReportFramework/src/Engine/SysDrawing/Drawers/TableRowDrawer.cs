@@ -33,13 +33,13 @@ namespace ReportFramework.Engine.SysDrawing.Drawers {
         public override void Draw() {
             SDReportPage page = GetPage(_tableRowInfo.Location, _tableRowInfo.Height);
             List<AbstractLayoutItem> list = _tableRowInfo.Items;
+            DrawRowBackground(page, _tableRowInfo.BackColor);
             new Parallel<AbstractLayoutItem>(false).Foreach(list, (item) => {
                         if ((item.IsNull == false)) {
                             SDReportDrawer compDrawer = CreateDrawer(item.Component, page);
                             compDrawer.Draw();
                         }
                     });
-            DrawRowBackground(page, _tableRowInfo.BackColor);
             if (_tableRowInfo.Table.ShowColumnLine) {
                 DrawRowColumns(page, GetRowColumns());
             }
