@@ -9,8 +9,6 @@ namespace ReportFramework.Engine.SysDrawing
     /// </summary>
     public abstract class SDReportDrawer : AbstractDrawer
     {
-        private const float MILLIMETRES_PER_POINT = 25.4f / 72f;
-
         private SDReportPage _reportPage = null;
 
         public SDReportDrawer(IReportInfo reportInfo) : base(reportInfo) { }
@@ -48,11 +46,12 @@ namespace ReportFramework.Engine.SysDrawing
         }
 
         /// <summary>
-        /// The font at the scale of the page, whose pixels are millimetres times the zoom
+        /// The font at the scale of the page: its size counts in the units of the layout, as
+        /// TextUtils measures it and the PDF and SVG engines draw it, and a unit is ZoomFactor pixels
         /// </summary>
         protected Font GetPageFont(Font font)
         {
-            return new Font(font.FontFamily, font.SizeInPoints * MILLIMETRES_PER_POINT * ZoomFactor, font.Style, GraphicsUnit.Pixel);
+            return new Font(font.FontFamily, font.Size * ZoomFactor, font.Style, GraphicsUnit.Pixel);
         }
 
         protected SDReportDrawer CreateDrawer(AbstractComponent component, SDReportPage page)

@@ -5,17 +5,17 @@ namespace ReportFramework.Engine.SVG.Drawers {
     using ReportFramework.Engine.Abstraction.Components;
     
     
-    public class SpaceDrawer : SVGReportDrawer {
+    public class SpacerDrawer : SVGReportDrawer {
         
-        public SpaceDrawer(AbstractPageBreak pageBreakInfo, IReportInfo reportInfo) : 
+        public SpacerDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo) : 
                 base(reportInfo) {
         }
         
-        public SpaceDrawer(AbstractPageBreak pageBreakInfo, IReportInfo reportInfo, SVGReportPage page) : 
+        public SpacerDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo, SVGReportPage page) : 
                 base(reportInfo, page) {
         }
         
-        ~SpaceDrawer() {
+        ~SpacerDrawer() {
         }
         
         public override void Draw() {

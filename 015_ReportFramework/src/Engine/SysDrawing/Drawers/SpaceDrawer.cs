@@ -3,14 +3,14 @@ using ReportFramework.Engine.Abstraction.Components;
 
 namespace ReportFramework.Engine.SysDrawing.Drawers
 {
-    public class SpaceDrawer : SDReportDrawer
+    public class SpacerDrawer : SDReportDrawer
     {
 
-        public SpaceDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo) : base(reportInfo) { }
-        public SpaceDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo, SDReportPage page) : base(reportInfo, page) { }
+        public SpacerDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo) : base(reportInfo) { }
+        public SpacerDrawer(AbstractSpacer spacerInfo, IReportInfo reportInfo, SDReportPage page) : base(reportInfo, page) { }
         #region Destructor
 
-        ~SpaceDrawer() { }
+        ~SpacerDrawer() { }
 
         #endregion
         #region Drawer method
