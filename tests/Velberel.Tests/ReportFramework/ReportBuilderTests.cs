@@ -60,6 +60,10 @@ namespace Velberel.Tests.ReportFramework
             station.AddAction(new AbstractAction(AbstractActionType.HighlightNote, new List<string> { "n1", "n2" }, false));
             group.Add(station);
             components.Add(group);
+            var framed = Label("Binario 3", 10);
+            framed.Location = new PointF(150, 10);
+            framed.LineDecorations = LineDecorations.Left_Right;
+            components.Add(framed);
 
             if (withTable)
             {
@@ -132,6 +136,7 @@ namespace Velberel.Tests.ReportFramework
             Assert.Equal("100;20;0;50", station.GetAttribute("bb"));
             Assert.NotNull(doc.SelectSingleNode("//s:text[contains(., 'Orario ferroviario')]", ns));
             Assert.Equal("#000000", ((XmlElement)doc.SelectSingleNode("//s:rect[starts-with(@fill, 'url(')]", ns)).GetAttribute("stroke"));
+            Assert.Equal(new[] { "150", "190.23" }, doc.SelectNodes("//s:line[@x1=@x2]", ns).Cast<XmlElement>().Select(l => l.GetAttribute("x1")));
             Assert.StartsWith("data:image/png;base64,", ((XmlElement)doc.SelectSingleNode("//s:image", ns)).GetAttribute("href", "http://www.w3.org/1999/xlink"));
         }
 

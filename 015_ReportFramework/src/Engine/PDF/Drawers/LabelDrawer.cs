@@ -138,7 +138,17 @@ namespace ReportFramework.Engine.PDF.Drawers {
 				case LineDecorations.Custom :
 					DrawSingleLine(false, SysDraw.Drawing2D.DashStyle.Custom, pgLocation, page);
 					break;
+				case LineDecorations.Left_Right :
+					DrawSideLines(pgLocation, page);
+					break;
 			}
+		}
+		
+		private void DrawSideLines(XPoint pgLocation, PDFReportPage page) {
+			XPen pen = new XPen(_labelInfo.Border.Color.ToXColor(), _labelInfo.Border.Size);
+			double bottom = pgLocation.Y + _labelInfo.Size.Height;
+			page.Graphics.DrawLine(pen, pgLocation.X, pgLocation.Y, pgLocation.X, bottom);
+			page.Graphics.DrawLine(pen, pgLocation.X + _labelInfo.Size.Width, pgLocation.Y, pgLocation.X + _labelInfo.Size.Width, bottom);
 		}
 		
 		private void DrawDoubleLine(bool bottom, SysDraw.Drawing2D.DashStyle style, XPoint pgLocation, PDFReportPage page) {

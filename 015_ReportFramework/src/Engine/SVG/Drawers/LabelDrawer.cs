@@ -207,6 +207,10 @@ namespace ReportFramework.Engine.SVG.Drawers
                 case LineDecorations.Custom:
                     DrawSingleLine(false, DashStyle.Custom, pgLocation, page); 
                     break;
+                case LineDecorations.Left_Right:
+                    DrawLine(new PointF(pgLocation.X, pgLocation.Y), new PointF(pgLocation.X, pgLocation.Y + _labelInfo.Size.Height), page);
+                    DrawLine(new PointF(pgLocation.X + _labelInfo.Size.Width, pgLocation.Y), new PointF(pgLocation.X + _labelInfo.Size.Width, pgLocation.Y + _labelInfo.Size.Height), page);
+                    break;
             }
             
         }
@@ -251,9 +255,14 @@ namespace ReportFramework.Engine.SVG.Drawers
         /// <param name="page">pagina per il disegno</param>
         private void DrawLine(float y, DashStyle style, PointF pgLocation, SVGReportPage page)
         {
-            PointF from = new PointF(pgLocation.X, y);
-            PointF to = new PointF(pgLocation.X + _labelInfo.Size.Width, y);
+            DrawLine(new PointF(pgLocation.X, y), new PointF(pgLocation.X + _labelInfo.Size.Width, y), page);
+        }
 
+        /// <summary>
+        /// disegna la linea tra due punti
+        /// </summary>
+        private void DrawLine(PointF from, PointF to, SVGReportPage page)
+        {
             StringBuilder sbSvg = new StringBuilder();
             sbSvg.AppendFormat("<line x1=\"{0}\" y1=\"{1}\" x2=\"{2}\" y2=\"{3}\" ",
                 GetSvgUnitValue(from.X), GetSvgUnitValue(from.Y), GetSvgUnitValue(to.X), GetSvgUnitValue(to.Y));

@@ -131,7 +131,18 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
                 case LineDecorations.Custom:
                     DrawSingleLine(false, DashStyle.Custom, pgLocation, page);
                     break;
+                case LineDecorations.Left_Right:
+                    DrawSideLines(pgLocation, page);
+                    break;
             }
+        }
+
+        private void DrawSideLines(PointF pgLocation, SDReportPage page)
+        {
+            Pen linePen = new Pen(_labelInfo.Border.Color, _labelInfo.Border.Size);
+            float bottom = pgLocation.Y + _labelInfo.Size.Height;
+            page.Graphics.DrawLine(linePen, pgLocation.X, pgLocation.Y, pgLocation.X, bottom);
+            page.Graphics.DrawLine(linePen, pgLocation.X + _labelInfo.Size.Width, pgLocation.Y, pgLocation.X + _labelInfo.Size.Width, bottom);
         }
 
         private void DrawDoubleLine(bool bottom, DashStyle style, PointF pgLocation, SDReportPage page)
