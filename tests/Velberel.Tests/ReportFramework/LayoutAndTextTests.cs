@@ -6,6 +6,7 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.PDF;
+using ReportFramework.Engine.PDF.Utils;
 using ReportFramework.Engine.SVG;
 using ReportFramework.Engine.SysDrawing;
 using Xunit;
@@ -92,6 +93,18 @@ namespace Velberel.Tests.ReportFramework
             Assert.Equal(lines.Length * oneLine, wrapped.CalculateHeightForWidth(45), 2);
             wrapped.PaddingF = new PaddingF(1, 2, 0, 0);
             Assert.Equal(lines.Length * oneLine + 3, wrapped.CalculateHeightForWidth(45), 2);
+        }
+
+        [Theory]
+        [InlineData("Arial", true, false, "LiberationSans-Bold.ttf")]
+        [InlineData("Century Gothic", false, false, "DejaVuSans.ttf")]
+        [InlineData("DejaVu Serif", false, true, "DejaVuSerif-Italic.ttf")]
+        [InlineData("infotra1", false, true, "LiberationSans-Italic.ttf")]
+        public void FontResolverMapsAFamilyToItsFontFile(string family, bool bold, bool italic, string file)
+        {
+            var info = new PdfFontResolver().ResolveTypeface(family, bold, italic);
+            Assert.Equal(file, Path.GetFileName(info.FaceName));
+            Assert.False(info.MustSimulateBold || info.MustSimulateItalic);
         }
 
         [Fact]
