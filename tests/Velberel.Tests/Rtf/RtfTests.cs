@@ -128,6 +128,10 @@ namespace Velberel.Tests.Rtf
             rtf.Location = new PointF(10, 10);
             rtf.CalculateSize(new SizeF(150, 250));
             Assert.True(rtf.Height > 0);
+            // the centred paragraph after the line break has as much room on its left as on its right
+            List<AbstractRtfLabelCoordinate> centred = rtf.RtfHelper.Coordinates.Where(c => c.RtfAligment == TextJustify.Centered).ToList();
+            Assert.Equal(6, centred.Count);
+            Assert.Equal(centred[0].X, 150 - (centred[5].X + centred[5].LabelInfo.Width), 1);
 
             string file = Path.Combine(Path.GetTempPath(), "rtf-" + Guid.NewGuid().ToString("N") + ".pdf");
             try

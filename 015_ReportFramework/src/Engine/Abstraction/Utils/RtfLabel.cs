@@ -260,7 +260,9 @@ namespace ReportFramework.Engine.Abstraction.Utils
                 }
             }
 
-            tmpCoords.AddRange(coords);
+            AbstractRtfLabelCoordinate[] lastRow = coords.ToArray();
+            CalcXPerRow(ref lastRow);
+            tmpCoords.AddRange(lastRow);
 
             return tmpCoords;
         }
@@ -274,7 +276,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
                 rtfCarettereAllineamentoRiga = coordinate.RtfAligment;
 
 
-                if (coordinate.LabelInfo.Text != ReportConstants.COMMON_NEW_LINE)
+                if (coordinate.LabelInfo.Text != "\n")
                 {
 
 
@@ -305,7 +307,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
             float xPos = newX;
             for (int i = 0; i < labelsWithinRow.Length; i++)
             {
-                if (labelsWithinRow[i].LabelInfo.Text != ReportConstants.COMMON_NEW_LINE)
+                if (labelsWithinRow[i].LabelInfo.Text != "\n")
                 {
                     labelsWithinRow[i].X = xPos;
                     xPos += labelsWithinRow[i].LabelInfo.Size.Width;
