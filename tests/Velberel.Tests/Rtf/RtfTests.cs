@@ -12,7 +12,6 @@ using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.PDF;
 using ReportFramework.Engine.SVG;
 using ReportFramework.RTF;
-using ReportFramework.Utils;
 using Velberel.Utils.Fonts;
 using Xunit;
 
@@ -76,7 +75,6 @@ namespace Velberel.Tests.Rtf
             int[] points = { 3, 5, 7, 9, 11, 14, 16, 18, 21, 24 };
             string rtf = "{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Arial;}}\\pard\\f0\\fs20 La parola " + word + "\\par}";
 
-            CopyDictionariesBesideShadowCopy();
             RTFRenderer renderer = new RTFRenderer(rtf, new SizeF(25, 100), true);
             renderer.Render(1);
 
@@ -155,18 +153,6 @@ namespace Velberel.Tests.Rtf
             Assert.Contains("grassetto", source);
             Assert.Contains("città", source);
             Assert.Contains("giorno", source);
-        }
-
-        private static void CopyDictionariesBesideShadowCopy()
-        {
-            // xunit runs a shadow copy of ReportFramework.dll, and Spell looks for Spell/SpellDict beside it
-            string built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Spell", "SpellDict");
-            string used = Path.Combine(Path.GetDirectoryName(typeof(Spell).Assembly.Location), "Spell", "SpellDict");
-            if (Path.GetFullPath(built) == Path.GetFullPath(used))
-                return;
-            Directory.CreateDirectory(used);
-            foreach (string dict in Directory.GetFiles(built, "*.dic"))
-                File.Copy(dict, Path.Combine(used, Path.GetFileName(dict)), true);
         }
 
         private static string PdfText(string file)
