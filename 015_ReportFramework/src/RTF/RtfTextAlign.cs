@@ -7,5 +7,8 @@ namespace ReportFramework.RTF
 		Right = 2,
 		Justify = 3,
 		Auto = 4,
+		Distribute = 5,
+		Centered = Center,
+		Space = 6,
 	}
 }

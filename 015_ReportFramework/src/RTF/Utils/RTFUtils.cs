@@ -7,7 +7,7 @@ namespace ReportFramework.RTF.Utils
 	{
 		#region [ --- Methods --- ]
 
-		public static bool RTFIsNullOrEmpty(string rtf)
+		public static bool RTFIsNullOrEmpty(this string rtf)
 		{
 			if (!string.IsNullOrEmpty(rtf))
 			{
