@@ -1120,7 +1120,7 @@ namespace FascicleRenderer
             {
                 CommercialServicesLoader loader = new CommercialServicesLoader(TSFAccessManager.Instance, fascicleRenderer.Fascicolo);
 
-                T entity = (T)Activator.CreateInstance(typeof(T)); 
+                T entity = (T)System.Activator.CreateInstance(typeof(T)); 
 
                 switch (entity.Type)
                 {

@@ -8,7 +8,6 @@ using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.RTF;
-using ReportFramework.RTF.Utils;
 using RendererLib.Renderers.RTF;
 using RendererLib.Renderers.RTF.Casts;
 using RendererLib.Renderers.Utils;
