@@ -52,7 +52,7 @@ namespace RendererLib.Renderers.Utils {
         private static List<string> SplitInLines(Font font, float maxWidth, string[] parts, int startIndex){
             int loopIndex = -1;
             string lastCompose = null;
-            for (int i = startIndex + 1; i < parts.Length; i++) {
+            for (int i = startIndex + 1; i <= parts.Length; i++) {
                 string leftPartWords = string.Join(" ", parts, startIndex, i - startIndex).Replace(" -", "-");
                 if (font.MeasureStringWidth(leftPartWords) < maxWidth) {
                     lastCompose = leftPartWords;
@@ -65,7 +65,8 @@ namespace RendererLib.Renderers.Utils {
                 results.Add(lastCompose);
             } else {
                 results.Add(lastCompose);
-                results.AddRange(SplitInLines(font, maxWidth, parts, loopIndex));
+                if (loopIndex < parts.Length)
+                    results.AddRange(SplitInLines(font, maxWidth, parts, loopIndex));
             }
             return results;
         }
