@@ -1,5 +1,4 @@
 using FascicleRenderer;
-using FascicleRenderer.Attributes;
 using Velberel.TrainTable.Model;
 using System;
 using System.Windows.Forms;
@@ -56,7 +55,7 @@ namespace TalteVio
 					if (renderer.ingombro && renderer.tipoIngombro == 'C')
 						MessageBox.Show("Attenzione: NUMERO COLONNE e DIMENSIONE impostate non sono congruenti o sono superiore allo spazio disponibile! \nPotrebbe esserci una sovrapposizione o un comportamento anomalo!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					fascicleRenderer.PageComponentList.AddRange(renderer.Pages.ToArray());
-					fascicleRenderer.IncrementPageNumber(1);
+					fascicleRenderer.IncrementPageNumber(renderer.PageCount);
 				}
 			}
 			catch (Exception ex)

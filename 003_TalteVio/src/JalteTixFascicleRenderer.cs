@@ -24,7 +24,6 @@ using Velberel.TrainTable.Model.Activators;
 using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Utils;
-using RendererLib.Renderers.BaseFascicleRenderer;
 
 
 namespace TalteVio

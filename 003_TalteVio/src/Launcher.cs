@@ -1,7 +1,6 @@
 using RendererLib.Renderers;
 using RendererLib.Renderers.RTF;
 using RendererLib.Launcher;
-using RendererLib.Swap.Abstraction;
 using RendererLib.Template;
 
 namespace TalteVio

@@ -35,6 +35,10 @@ namespace Velberel.TrainTable.Model
         /// </summary>
         Center,
         CENTER = Center,
-        LEFT = Left
+        LEFT = Left,
+        AlignLeft = Left,
+        AlignRight = Right,
+        AlignTop = Top,
+        AlignBottom = Bottom
     }
 }

@@ -71,5 +71,13 @@ namespace Velberel.TrainTable.Model
       }
     }
 
+    /// <summary>
+    /// Codice della lingua della descrizione, per la sillabazione (come il default delle note).
+    /// </summary>
+    public string getIOCode()
+    {
+      return "it-IT";
+    }
+
   }
 }

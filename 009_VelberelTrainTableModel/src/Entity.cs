@@ -283,6 +283,14 @@ namespace Velberel.TrainTable.Model
 
             return retValue;
         }
+
+        /// <summary>
+        /// Ritorna il valore della proprietà di nome propertyName.
+        /// </summary>
+        public object GetValue(string propertyName)
+        {
+            return this.GetType().GetProperty(propertyName).GetValue(this, null);
+        }
         #endregion
     }
 }

@@ -762,6 +762,22 @@ namespace Velberel.TrainTable.Model
             set { _tableUserCode = value; }
         }
 
+        /// <summary>
+        /// Indica se si mostrano le frecce di direzione (impostazione del fascicolo corrente).
+        /// </summary>
+        public bool ShowDirection
+        {
+            get { return Session.Instance.CurrentFascicle.ShowDirection; }
+        }
+
+        /// <summary>
+        /// Font delle località del quadro (quello della prima località).
+        /// </summary>
+        public Font LocalityFont
+        {
+            get { return _localityList[0].LocalityFont; }
+        }
+
         public string TableDirectionString
         {
             get

@@ -382,7 +382,7 @@ namespace FascicleRenderer.CD.Renderer
                 if (isSelectedCell == false && itemPos == _selectedTrainTimeStation && _selectedTrainTimeStation != null && _selectedTrain != null)
                 {
                     var timeLabel = (AbstractLabel)localityGroupItem.FindByName("TimeLabel");
-                    if (timeLabel != null && !string.IsNullOrEmpty(timeLabel.Text) && timeLabel.Text.CompareTo(_selectedTrain) >= 0)
+                    if (timeLabel != null && !string.IsNullOrEmpty(timeLabel.Text) && train.Equals(_selectedTrain))
                     {
                         isSelectedTime = true;
                         isSelectedCell = true;
@@ -644,7 +644,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableDirection");
+            var label = TemplateObject.FindById(train, "TableId");
 
             var height = label.EvalExtendedAttributesSafe(train, "max-height");
             var width = label.EvalExtendedAttributesSafe(train, "max-width");
@@ -664,7 +664,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableDirection");
+            var label = TemplateObject.FindById(train, "TableId");
 
             var height = label.EvalExtendedAttributesSafe(train, "max-height");
             var width = label.EvalExtendedAttributesSafe(train, "max-width");
@@ -685,7 +685,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableId");
+            var label = TemplateObject.FindById(train, "TableDirection");
 
             label.EvalExtendedAttributesSafe(train, "max-height");
             label.EvalExtendedAttributesSafe(train, "max-width");

@@ -169,7 +169,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
 
                 AbstractGroup gg = new AbstractGroup ();
 
-                List<String> description = TextUtils.CalculateTextLinesMultilanguage(club.SplitDescriptionLines(), _pageInfo.DescriptionFont, _columnWidth, club.getIOCode());
+                List<String> description = TextUtils.CalculateTextLines(club.SplitDescriptionLines(), _pageInfo.DescriptionFont, _columnWidth, club.getIOCode());
 
                 int aa = 0;
                 for (int r = 0; r < description.Count; r++)

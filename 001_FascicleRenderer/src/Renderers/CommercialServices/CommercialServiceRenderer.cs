@@ -83,7 +83,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
 
 
             RTFRenderer renderer = new RTFRenderer(this.rpPageInfo.Text, new SizeF(pageBox.Width, pageBox.Height), pageInfo.EnableSpelling);
-            renderer.Render();
+            renderer.Render(1);
             AbstractGroup subTitleLabel = renderer.CalculatePages(0)[0];
             if (!this.GetType().Equals(typeof(RPBringOnCarsRenderer)) && renderer.Pages.Count > 1)
             {

@@ -76,7 +76,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
         protected override void PrepareColumns(AbstractTable table)
         {
             RPPageInfo pageInfo = ((RPPageInfo)base.pageInfo);
-            FontStyleInfo headerFont = pageInfo.HeaderFont;
+            Font headerFont = pageInfo.HeaderFont;
             string[] colTitles = new string[4];
             float[] columnWidths = new float[4];
             float[] percentWidths = new float[4];

@@ -31,7 +31,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
         {
             mappings = new List<ColumnMapping<RPTrainTimeChange>>();
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "TRAINNUMBER", "TrainNumber", CreateCenterLabel));
-            mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "CATEGORY", "Symbol", "FontClass", CreateCategoryLabel));
+            mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "CATEGORY", new string[]{"Symbol", "FontClass"}, CreateCategoryLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "ORIGIN", "Origin", CreateRegularLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "ORIGINTIME", "OriginTime", CreateCenterLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "DESTINATION", "Destination", CreateRegularLabel));

@@ -115,7 +115,7 @@ namespace FascicleRenderer.Renderers.HowConsultTable
             List<AbstractComponent> components = new List<AbstractComponent>();
             RTFRenderer textRenderer = new RTFRenderer(text, new SizeF(width, height), pageInfo.EnableSpelling);
             textRenderer.Location = new PointF(x, y);
-            textRenderer.Render(startPage: 1);
+            textRenderer.Render(1);
             AdjustBoxLocation(textRenderer);
 
             AbstractRectangle rec;
@@ -140,7 +140,7 @@ namespace FascicleRenderer.Renderers.HowConsultTable
             List<AbstractComponent> components = new List<AbstractComponent>();
             RTFRenderer textRenderer = new RTFRenderer(text, new SizeF(width, height), pageInfo.EnableSpelling);
             textRenderer.Location = new PointF(x, y);
-            textRenderer.Render(startPage: 1);
+            textRenderer.Render(1);
             AdjustBoxLocation(textRenderer);
 
             AbstractRectangle rec;

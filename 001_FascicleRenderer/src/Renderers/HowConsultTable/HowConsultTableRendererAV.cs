@@ -173,7 +173,7 @@ namespace FascicleRenderer.Renderers.HowConsultTable
                 {
                     if (dimStattiche == false)
                     {
-                        string familyStd = e.FontItem;
+                        string familyStd = e.FontItem.Name;
                         dimStattiche = true;
                     }
                 }

@@ -213,7 +213,7 @@ namespace FascicleRenderer.Renderers.Notes
                     subLabel.FontStyle = new FontStyleInfo(FontManager.Instance.GetFont(fontLine, System.Drawing.FontStyle.Bold));
                 subLabel.FontStyle.ForegroundColor = colorLine;
                 subLabel.Text = lword.Replace(BOLD_SYMBOL, "");
-                subLabel.Size = subLabel.Font.MeasureWord(subLabel.Text);
+                subLabel.Size = TextUtils.MeasureWord(subLabel.Font, subLabel.Text);
                 subLabel.Location = new PointF(usedWidth, y);
                 usedWidth = subLabel.X + subLabel.Width + 0.36f;
 

@@ -76,8 +76,8 @@ namespace FascicleRenderer.Renderers.StrikeInfo
                     };
 
             var txtRenderer = new RTFRenderer(rtfText, page_box.Size, pageInfo.EnableSpelling);
-            txtRenderer.Render();
-            var txtControl = txtRenderer.CalculatePages()[0];
+            txtRenderer.Render(1);
+            var txtControl = txtRenderer.CalculatePages(0)[0];
 
             if (txtRenderer.Pages.Count > 1)
                 MessageBox.Show("Attenzione: il testo inserito o il Font selezionato per la Pagina di Informazione è troppo grande! Potrebbe essere tagliato dopo la prima pagina!",

@@ -78,7 +78,7 @@ namespace TalteVio.Renderers.Index
 
                 rtfRenderer.CalculateColumnsPerPage(lines, colSize, colCount);
 
-                List<AbstractGroup> pagesFromRtf = rtfRenderer.CalculatePages(new SizeF(FascicleRenderer.Fascicolo.Width, FascicleRenderer.Fascicolo.Height));
+                List<AbstractGroup> pagesFromRtf = rtfRenderer.CalculatePages(new SizeF(FascicleRenderer.Fascicolo.Width, FascicleRenderer.Fascicolo.Height), 0);
 
                 pages = new List<AbstractGroup>(pagesFromRtf.Count);
 

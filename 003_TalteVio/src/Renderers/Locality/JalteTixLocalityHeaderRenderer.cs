@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using FascicleRenderer.Renderers.Locality;
 using Velberel.TrainTable.Model;
-using Velberel.Utils.Languages;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;

@@ -1,4 +1,3 @@
-using TalteVio.Data;
 using ReportFramework.Engine.Abstraction.Layouts;
 using FascicleRenderer.Renderers.Locality;
 using Velberel.TrainTable.Model;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using FascicleRenderer;
 using Velberel.TrainTable.Model;
-using Font=Velberel.TrainTable.Model.Font;
 
 namespace TalteVio.Renderers.Table
 {

@@ -1,6 +1,7 @@
 using FascicleRenderer.Renderers.Table;
 using Velberel.TrainTable.Model;
 using Velberel.Utils.Fonts;
+using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;

@@ -116,6 +116,11 @@ namespace ReportFramework.Engine.Abstraction.Components
             {
                 return this._fontStyleInfo.Font;
             }
+            set
+            {
+                this._fontStyleInfo.Font = value;
+                MeasureText();
+            }
         }
 
         public Border Border

@@ -120,9 +120,15 @@ namespace ReportFramework.Engine.Abstraction.Components {
 			LeftTopTriangle = 8,
 			CurveBandLeft = 9,
 			CurveBandRight = 10,
+			Circle = 11,
+			PaddedLeft = 12,
+			PaddedRight = 13,
+			ArrowEndLeft = 14,
+			ArrowEndRight = 15,
 			STAR = Star,
 			ARROW_UP = ArrowUp,
 			ARROW_LEFT = LeftFillArrow,
+			CIRCLE = Circle,
 			LeftQuarterMoon = CurveBandLeft,
 			RightQuarterMoon = CurveBandRight
 		}
