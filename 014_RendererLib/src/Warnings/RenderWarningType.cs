@@ -1,5 +1,4 @@
 using System;
-using Velberel.TrainTable.Localize;
 using Velberel.TrainTable.Model;
 
 namespace RendererLib.Warnings
@@ -11,6 +10,11 @@ namespace RendererLib.Warnings
         Notes,
         Table,
         Locality,
-        Simboli
+        Simboli,
+        TEXT_OUT_OF_BOUNDS,
+        FASCICLE_WARNING,
+        Warning,
+        TableImpact,
+        TableTooLarge
     }
 }

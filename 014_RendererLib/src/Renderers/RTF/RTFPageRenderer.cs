@@ -8,7 +8,8 @@ using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Utils;
 using System;
-using ReportFramework.Engine.Abstraction.Components.Impl;
+using System.Drawing;
+using ReportFramework.RTF;
 using Velberel.Utils;
 
 namespace RendererLib.Renderers.RTF
@@ -59,6 +60,18 @@ namespace RendererLib.Renderers.RTF
 
         public List<AbstractGroup> Pages {
         	get {return pages;}
+        	protected set {pages = value;}
+        }
+        
+        /// <summary>
+        /// Renders the RTF text in one column of the working area size.
+        /// </summary>
+        /// <param name="workingArea">the area of the page that holds the text</param>
+        protected RTFRenderer RenderComponents(RectangleF workingArea)
+        {
+            RTFRenderer rtfRenderer = new RTFRenderer(rtfText, workingArea.Size, pageInfo.EnableSpelling);
+            rtfRenderer.Render(1);
+            return rtfRenderer;
         }
         
         /// <summary>
