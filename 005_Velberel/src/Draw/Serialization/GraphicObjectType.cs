@@ -13,6 +13,8 @@ namespace Draw.Serialization
         DrawRtfText = 2,
         DrawRectangle = 3,
         DrawImage = 4,
-        NoType = 5
+        NoType = 5,
+        Rtf = DrawRtfText,
+        tPageInfo = DrawRtfText
     }
 }

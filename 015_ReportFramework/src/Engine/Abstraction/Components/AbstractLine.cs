@@ -19,7 +19,8 @@ namespace ReportFramework.Engine.Abstraction.Components
             BackSlant,
             Custom,
             VERTICAL = Vertical,
-            DIAGONAL = Custom
+            DIAGONAL = Custom,
+            RtoL = Custom
         }
 
         #endregion

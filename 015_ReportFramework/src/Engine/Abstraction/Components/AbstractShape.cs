@@ -120,6 +120,7 @@ namespace ReportFramework.Engine.Abstraction.Components {
 			LeftTopTriangle = 8,
 			CurveBandLeft = 9,
 			CurveBandRight = 10,
+			Path = 11,
 			STAR = Star,
 			ARROW_UP = ArrowUp,
 			ARROW_LEFT = LeftFillArrow,

@@ -407,7 +407,7 @@ namespace Velberel.Design.Drawer.Drawers
             }
             AbstractShape shape = new AbstractShape(AbstractShape.ShapeType.Path);
             shape.ShapePath = g;
-            shape.Border = new Border(Border.Position.Bottom, s1); //aggiunto pensllo in ingesso
+            shape.Border = new Border(Border.Bottom, s1); //aggiunto pensllo in ingesso
             shape.Size = new SizeF(width, height);
             shape.Location = location;
             shape.FillColor1 = Color.Black;
@@ -418,7 +418,7 @@ namespace Velberel.Design.Drawer.Drawers
             line.Direction = AbstractLine.Orientation.RtoL; //Direzione linea fisso!!!!
             line.Location = points[0];
             line.EndPoint = points[5];
-            line.Border = new Border(Border.Position.All, s1);
+            line.Border = new Border(Border.All, s1);
             line.BackColor = Color.Black;
 
             //Group freccia

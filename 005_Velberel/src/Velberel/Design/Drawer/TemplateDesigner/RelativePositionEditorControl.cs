@@ -20,7 +20,7 @@ namespace Velberel.Design.Drawer.TemplateDesigner {
     using System.Windows.Forms;
     using Velberel.Design.Drawer.Drawers;
     using Velberel.UI.Dialog;
-    using Velberel.Utils.ExprEvaluator;
+    using RendererLib.Template.ExprEvaluator;
 
     /// <summary>
     /// Gestisce l'editing dei valori per il posizionamento relativo

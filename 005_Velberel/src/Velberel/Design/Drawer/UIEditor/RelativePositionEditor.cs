@@ -95,7 +95,7 @@ namespace Velberel.Design.Drawer.UIEditor
 
                         switch (destinationShape.CurrentRelativePosition.CurrentPositionUnit)
                         {
-                            case RelativePosition.PositionUnit.pixel:
+                            case RelativePosition.PositionUnit.Pixel:
                                 break;
                             // The rectangle is held in pixels, so in mm mode each bound is
                             // converted for display; in pixel mode the values pass through as they
