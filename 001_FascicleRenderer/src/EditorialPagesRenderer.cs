@@ -315,6 +315,8 @@ namespace FascicleRenderer
 
 			LoadSymbolsPageInfo(out symbolsPageInfo);
 
+			symbols.ForEach(symbol => symbol.CreateRTFDescription(symbolsPageInfo.SymbolFont));
+
 			RenderSymbolsPage(symbolsPageInfo,new object[]{symbols});
 		}
 

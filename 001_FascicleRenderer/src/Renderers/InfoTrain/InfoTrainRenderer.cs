@@ -99,6 +99,7 @@ namespace FascicleRenderer.Renderers.InfoTrain {
 				pageInfo2.ShowPageNumber = _infoTrainPageInfo.PrintPageNumberOnFirstPage;
 				//Add footer
 				page.Add(FascicleRenderer.RenderEditorialPage(pageInfo2, "infotrain"));
+				page.Location = new PointF(0, startPage * FascicleRenderer.Fascicolo.Height);
 				pages.Add(page);
 
 				pageInfo.PageNumber++;

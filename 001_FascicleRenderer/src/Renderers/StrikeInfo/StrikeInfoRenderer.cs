@@ -95,6 +95,7 @@ namespace FascicleRenderer.Renderers.StrikeInfo
 
                 CenterInBox(txtControl, page_box);
 
+                page.Location = new PointF(0, startPage * FascicleRenderer.Fascicolo.Height);
                 pages.Add(page);
                 pageInfo.PageNumber++;
                 startPage++;

@@ -90,7 +90,7 @@ namespace FascicleRenderer.Renderers.Symbols
                 colsForPage = RenderColumns(startPage, _pageInfo.Pages + 5, rendererInfo.Columns, rendererInfo.ColumnWidth, rendererInfo.VerticalPadding);
                 for (int i = 0; i < pages.Count; i++)
                 {
-                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * i);
+                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * (startPage + i));
                     pages[i].Add(FascicleRenderer.RenderEditorialPage(_pageInfo, "symbols"));
                     _pageInfo.PageNumber++;
                     _pageInfo.Title = string.Empty;

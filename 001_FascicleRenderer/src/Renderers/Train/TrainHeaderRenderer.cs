@@ -223,7 +223,6 @@ namespace FascicleRenderer.Renderers.Train {
             AbstractComponent symbolTrainNoImage = null;
             if (_trainTable.SymbolTrain.Symbol == "¥" || _trainTable.SymbolTrain.Symbol == "R" || _trainTable.SymbolTrain.Symbol == "I" || _trainTable.SymbolTrain.Symbol == "+")
             {
-                symbolTrainNoImage = RenderTrainSymbolImage(maxWidth, y, symbolTrain.Width);
                 y += symbolTrain.Height;
             }
             else

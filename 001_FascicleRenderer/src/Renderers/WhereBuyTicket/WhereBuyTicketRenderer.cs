@@ -109,7 +109,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
                 {
                     pages[i].Items.Insert(0, bottomBand);    //---> Ordina le rappresentazioni delle pagine
                 }
-                pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * i);                                    //---> Imposta la locazione per ogni pagina
+                pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * (startPage + i));                                    //---> Imposta la locazione per ogni pagina
 
                 //Aggiunge Numero di pagina, disegna l'abbondanza e la linea di funzionamento
                 pages[i].Add( FascicleRenderer.RenderEditorialPage(_pageInfo, "wherebuy") );       //---> Aggiunge la pagina

@@ -93,7 +93,7 @@ namespace TalteVio.Renderers.Symbols
                 pagesDictionarColsY = RenderColumns(startPage, _pageInfo.Pages + 5, best.Columns, best.ColumnWidth, best.VerticalPadding);
                 for (int i = 0; i < pages.Count; i++)
                 {
-                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * i);
+                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * (startPage + i));
                     pages[i].Add(FascicleRenderer.RenderEditorialPage((EditorialPageInfo)_pageInfo, "symbols"));
                     //Incremento il page number
                     _pageInfo.PageNumber += 1;

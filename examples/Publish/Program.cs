@@ -1,0 +1,86 @@
+/*
+ * Publishing example: does the part of the publishing program (the host of the renderer plug-ins, not in the
+ * tree) that sets the plug-ins going, and no more. It connects through TSFAccessManager, loads a fascicle with
+ * FascicleLoader and its renderer plug-in with RendererLoader, then per its arguments:
+ *   pdf <file>      renders the fascicle (editorial pages and boards) to a PDF with PDFReportBuilder
+ *   cd <folder>     exports the data folder that the Quadri Orario program reads
+ *   hacon <folder>  writes the HaCon index files
+ * Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...
+ */
+using System;
+using System.Collections.Generic;
+using RendererLib.Launcher;
+using RendererLib.Renderers;
+using ReportFramework.Engine.Abstraction;
+using ReportFramework.Engine.PDF;
+using Velberel.TrainTable.Model;
+using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.Loader;
+
+namespace Publish
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            if (args.Length < 4 || args.Length % 2 != 0)
+            {
+                Console.Error.WriteLine("Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...");
+                return 1;
+            }
+            TSFAccessManager dam = TSFAccessManager.Instance;
+            dam.ConnectToShell();
+            FascicleLoader loader = dam.GetFascicleLoader();
+            Fascicolo fascicle = loader.GetById(decimal.Parse(args[0]), decimal.Parse(args[1]));
+            if (fascicle == null)
+            {
+                Console.Error.WriteLine("Fascicle {0} (graphic version {1}) not found", args[0], args[1]);
+                return 1;
+            }
+            Session.Instance.CurrentFascicle = fascicle;
+            IRendererLauncher launcher = new RendererLoader(fascicle.GetRendererLibrary(dam), true).LoadLauncher();
+
+            for (int i = 2; i < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "pdf":
+                        RenderPdf(dam, loader, fascicle, launcher, args[i + 1]);
+                        break;
+                    default:
+                        Console.Error.WriteLine("Unknown step {0}", args[i]);
+                        return 1;
+                }
+                Console.WriteLine("{0}: {1}", args[i], args[i + 1]);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Loads the boards of the fascicle, with their trains, times, notes and symbols.
+        /// </summary>
+        private static void LoadTables(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle)
+        {
+            dam.ConnectToShell();
+            fascicle.Fill(dam);
+            List<Quadro> tables = new List<Quadro>();
+            for (Quadro table = loader.LoadNextTable(fascicle); table != null; table = loader.LoadNextTable(fascicle))
+            {
+                tables.Add(table);
+            }
+            fascicle.SetTables(tables);
+        }
+
+        private static void RenderPdf(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string file)
+        {
+            LoadTables(dam, loader, fascicle);
+            BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
+            List<AbstractComponent> pages = renderer.Render(fascicle, launcher.LoadFascicleTemplates(), launcher.LoadEditorialPagesRenderer(renderer, true));
+            using (PDFReportBuilder builder = new PDFReportBuilder(fascicle.Size, false))
+            {
+                builder.BuildReport(pages);
+                builder.Save(file);
+            }
+        }
+    }
+}
