@@ -9,13 +9,23 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using FascicleRenderer.Infos;
 using RendererLib.Launcher;
 using RendererLib.Renderers;
+using RendererLib.Template;
 using ReportFramework.Engine.Abstraction;
+using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.PDF;
+using ReportFramework.Engine.SVG;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.HaCon;
 using Velberel.TrainTable.Model.Loader;
+using Velberel.TrainTable.Model.Serialization;
+using Velberel.Utils.Serialization;
 
 namespace Publish
 {
@@ -46,6 +56,14 @@ namespace Publish
                 {
                     case "pdf":
                         RenderPdf(dam, loader, fascicle, launcher, args[i + 1]);
+                        break;
+                    case "cd":
+                        ExportCd(dam, loader, fascicle, launcher, args[i + 1]);
+                        break;
+                    case "hacon":
+                        Directory.CreateDirectory(args[i + 1]);
+                        HaConGenerator.GenerateTablesFileIndex(fascicle, args[i + 1]);
+                        HaConGenerator.GenerateLocalitiesFileIndex(fascicle, args[i + 1]);
                         break;
                     default:
                         Console.Error.WriteLine("Unknown step {0}", args[i]);
@@ -81,6 +99,52 @@ namespace Publish
                 builder.BuildReport(pages);
                 builder.Save(file);
             }
+        }
+
+        /// <summary>
+        /// Exports the data folder that the Quadri Orario program reads: the fascicle, the tables of localities, notes,
+        /// strings and boards, and per board its data, the widths of its pages and its pages as SVG.
+        /// </summary>
+        private static void ExportCd(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string folder)
+        {
+            Directory.CreateDirectory(folder);
+            dam.ConnectToShell();
+            fascicle.Fill(dam);
+            FascicleSerializer serializer = new FascicleSerializer(dam, folder);
+            serializer.OpenSerializer(fascicle);
+            serializer.SerializeFascicle(fascicle);
+            BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
+            IFascicleTemplates templates = launcher.LoadFascicleTemplates();
+            for (Quadro table = serializer.SerializeNextTable(fascicle); table != null; table = serializer.SerializeNextTable(fascicle))
+            {
+                loader.FillTable(table, fascicle.GraphicVersion, fascicle.Version, fascicle.Id);
+                fascicle.SetTables(new List<Quadro> { table });
+                List<AbstractComponent> pages = renderer.Render(fascicle, templates, launcher.LoadEditorialPagesRenderer(renderer, false));
+
+                TableRendererInfo info = new TableRendererInfo { Pages = pages.Count };
+                List<string> svgPages = new List<string>();
+                foreach (AbstractGroup page in pages)
+                {
+                    // The board on the page: background, localities, their header, train headers, train columns
+                    AbstractGroup board = (AbstractGroup)page.FindByName("Table");
+                    info.PageInfo.Add(new PageRendererInfo
+                    {
+                        Page = (uint)info.PageInfo.Count,
+                        LocalityColumnWidth = board.Items[1].Width,
+                        TrainHeaderHeight = board.Items[3].Height,
+                        TrainColumnWidth = board.Items.Skip(4).Select(column => column.Width).ToArray(),
+                        TableWidth = board.Width,
+                        TableHeight = board.Height
+                    });
+                    page.Location = PointF.Empty;
+                    SVGReportBuilder builder = new SVGReportBuilder(fascicle.Size, false);
+                    builder.BuildReport(new List<AbstractComponent> { page });
+                    svgPages.Add(builder.SvgSource()[0]);
+                }
+                serializer.SerializeTableInfo(table.PDFTableName, info);
+                SerializationHelper.XMLSerialize(svgPages.ToArray(), Path.Combine(folder, string.Format(FascicleSerializer.SVGTABLE_FILENAME, table.PDFTableName)));
+            }
+            serializer.CloseSerializer();
         }
     }
 }
