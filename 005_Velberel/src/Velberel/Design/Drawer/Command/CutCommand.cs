@@ -40,8 +40,6 @@ namespace Velberel.Design.Drawer.Command
         {
             for (int i = 0; i < _itemsToBeCut.Count; i++)
                 _graphicsList.Add(_itemsToBeCut[i]);
-
-            _itemsToBeCut.Clear();
         }
 
         #endregion

@@ -40,10 +40,11 @@ namespace Velberel.Design.Drawer.Command {
 
         /// <summary>
         /// Pushes the command without executing it, so callers run it first when the change is not
-        /// yet made.
+        /// yet made; a new action leaves nothing to redo.
         /// </summary>
         public void AddCommand(ICommand cmd) {
             _undoCommands.Push(cmd);
+            _redoCommands.Clear();
         }
     }
 }

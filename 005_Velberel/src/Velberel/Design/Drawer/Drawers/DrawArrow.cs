@@ -614,6 +614,7 @@ namespace Velberel.Design.Drawer.Drawers
             
             newDrawArrow._arrowOrigin = (PointF) newDrawArrow._pointArray[0];
             newDrawArrow._arrowWidth = _arrowWidth;
+            newDrawArrow._arrowLenght = _arrowLenght;
             newDrawArrow._direction = _direction;
             newDrawArrow.Spessore = Spessore;
             return newDrawArrow;

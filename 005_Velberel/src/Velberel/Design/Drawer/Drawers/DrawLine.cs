@@ -1,6 +1,7 @@
 /*
  * A straight line between two points, each a handle.
  */
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -83,16 +84,22 @@ namespace Velberel.Design.Drawer.Drawers
         }
 
         /// <summary>
-        /// The line widened by a few pixels, so that a click near it hits it.
+        /// A band 7 pixels wide around the line, so that a click near it hits it (built by hand:
+        /// libgdiplus, under Mono, does not widen paths).
         /// </summary>
         protected override void CreateObjects()
         {
+            var dx = _endPoint.X - _startPoint.X;
+            var dy = _endPoint.Y - _startPoint.Y;
+            var length = (float)Math.Sqrt(dx * dx + dy * dy);
+            var nx = length == 0 ? 3.5f : -dy / length * 3.5f;
+            var ny = length == 0 ? 3.5f : dx / length * 3.5f;
             AreaPath = new GraphicsPath();
-            AreaPath.AddLine(_startPoint, _endPoint);
-            using (var pen = new Pen(Color.Black, 7))
+            AreaPath.AddPolygon(new[]
             {
-                AreaPath.Widen(pen);
-            }
+                new PointF(_startPoint.X + nx, _startPoint.Y + ny), new PointF(_endPoint.X + nx, _endPoint.Y + ny),
+                new PointF(_endPoint.X - nx, _endPoint.Y - ny), new PointF(_startPoint.X - nx, _startPoint.Y - ny)
+            });
             AreaRegion = new Region(AreaPath);
         }
 

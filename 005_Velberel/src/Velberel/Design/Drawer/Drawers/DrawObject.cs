@@ -234,12 +234,24 @@ namespace Velberel.Design.Drawer.Drawers
         }
 
         /// <summary>
-        /// Bounds of the shape's area, the values X, Y, Width and Height of a relative position.
+        /// Bounds of the handles, the values X, Y, Width and Height of a relative position.
         /// </summary>
         public RectangleF GetBounds()
         {
-            CreateObjects();
-            return AreaPath == null ? RectangleF.Empty : AreaPath.GetBounds();
+            if (HandleCount == 0)
+            {
+                return RectangleF.Empty;
+            }
+            float left = float.MaxValue, top = float.MaxValue, right = float.MinValue, bottom = float.MinValue;
+            for (var i = 1; i <= HandleCount; i++)
+            {
+                var point = GetHandle(i);
+                left = Math.Min(left, point.X);
+                top = Math.Min(top, point.Y);
+                right = Math.Max(right, point.X);
+                bottom = Math.Max(bottom, point.Y);
+            }
+            return RectangleF.FromLTRB(left, top, right, bottom);
         }
 
         public virtual void Move(float deltaX, float deltaY)

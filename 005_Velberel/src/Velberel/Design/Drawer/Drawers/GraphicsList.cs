@@ -234,7 +234,10 @@ namespace Velberel.Design.Drawer.Drawers
             {
                 if (((DrawObject)_graphicsList[i]).Selected)
                 {
-                    _inMemoryList.Clear();
+                    if (!Found)
+                    {
+                        _inMemoryList.Clear();
+                    }
                     _inMemoryList.Add(_graphicsList[i]);
                     Found = true;
                     _isCut = false;
@@ -354,8 +357,8 @@ namespace Velberel.Design.Drawer.Drawers
                     movedItemsList.Add(this._graphicsList[i]);
                 }
             }
-            // MoveCommand receives the whole list and the offset; the method always returns true.
-            var cmd = new MoveCommand(_graphicsList, delta);
+            // MoveCommand receives the selected items and the offset; the method always returns true.
+            var cmd = new MoveCommand(movedItemsList, delta);
             cmd.Execute();
             _undoRedo.AddCommand(cmd);
 

@@ -1765,15 +1765,15 @@ namespace Velberel.Design.Drawer.TemplateDesigner {
         }
 
         /// <summary>
-        /// On Load, if a formula panel already holds tokens, ShowButtons is called with the
-        /// operator test of that panel's last token.
+        /// On Load, if a formula panel already holds tokens, that panel shows the operators after
+        /// an operand and the operands after an operator.
         /// </summary>
         private void RelativePositionEditorControl_Load(object sender, EventArgs e) {
             if (this.flpX.Controls.Count > 0) {
-                this.ShowButtons(true, RelativePositionHelper.IsOperatorFormula(this.flpX.Controls[this.flpX.Controls.Count - 1].Text));
+                this.ShowButtons(true, !RelativePositionHelper.IsOperatorFormula(this.flpX.Controls[this.flpX.Controls.Count - 1].Text));
             }
             if (this.flpY.Controls.Count > 0) {
-                this.ShowButtons(true, RelativePositionHelper.IsOperatorFormula(this.flpY.Controls[this.flpY.Controls.Count - 1].Text));
+                this.ShowButtons(false, !RelativePositionHelper.IsOperatorFormula(this.flpY.Controls[this.flpY.Controls.Count - 1].Text));
             }
         }
 
