@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
 using Draw.Serialization;
 using Velberel.Design.Drawer.Drawers;
 using Velberel.Utils.Serialization;
@@ -101,6 +102,57 @@ namespace Velberel.Tests.Drawer
             list.Undo();
             list.Redo();
             Assert.Equal(new DrawObject[] { text, image, arrow, line, rect }, Order(list));
+        }
+
+        [Fact]
+        public void APropertyChangedInTheGridAndAZoomAreRecalculatedOnTheShapes()
+        {
+            var canvas = new Canvas();
+            var list = canvas.GraphicsList;
+            var rect = new DrawRectangle(canvas, 10, 10, 100, 50);
+            var arrow = new DrawArrow(canvas, new Point(50, 200), Direzione.Basso, 30);
+            list.Add(rect);
+            list.Add(arrow);
+
+            using (var grid = new PropertyGrid())
+            {
+                grid.SelectedObject = rect;
+                var item = grid.SelectedGridItem;
+                while (item.Parent != null)
+                {
+                    item = item.Parent;
+                }
+                var spessore = Flatten(item).First(x => x.PropertyDescriptor != null && x.PropertyDescriptor.Name == "Spessore");
+                var oldValue = spessore.Value;
+                spessore.PropertyDescriptor.SetValue(rect, 3);
+                rect.Selected = true;
+                list.PropertyChanged(spessore, oldValue);
+            }
+            list.Undo();
+            Assert.Equal(1, rect.Spessore);
+            list.Redo();
+            Assert.Equal(3, rect.Spessore);
+
+            try
+            {
+                DrawObject.Zoom = 2;
+                list.Resize(new SizeF(2, 2), new SizeF(1, 1));
+                Assert.Equal(new RectangleF(20, 20, 200, 100), rect.Rect);
+                Assert.Equal(new PointF(100, 400), arrow.ArrowOrigin);
+                Assert.Equal(60f, arrow.Lunghezza);
+            }
+            finally
+            {
+                DrawObject.Zoom = 1;
+                list.Resize(new SizeF(1, 1), new SizeF(2, 2));
+            }
+            Assert.Equal(new RectangleF(10, 10, 100, 50), rect.Rect);
+            Assert.Equal(30f, arrow.Lunghezza);
+        }
+
+        private static IEnumerable<GridItem> Flatten(GridItem item)
+        {
+            return new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Flatten));
         }
 
         [Fact]
