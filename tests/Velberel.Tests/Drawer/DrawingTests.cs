@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Draw.Serialization;
+using ReportFramework.Engine.Abstraction;
+using ReportFramework.Engine.PDF;
 using Velberel.Design.Drawer.Drawers;
 using Velberel.Utils.Serialization;
 using Xunit;
@@ -233,7 +236,14 @@ namespace Velberel.Tests.Drawer
             list.Add(new DrawImage(canvas, 7, 8, new Bitmap(8, 4)));
 
             var stored = SerializationAdapter.SerializeList(list, 12m);
-            stored.SerializedPdf = new byte[] { 1, 2, 3 };
+            // The host's part: the snapshot of the drawing, through its export to ReportFramework.
+            using (var pdf = new PDFReportBuilder(new SizeF(210, 297), false))
+            using (var ms = new MemoryStream())
+            {
+                pdf.BuildReport(1f, list.GetItemList().Select(x => (AbstractComponent)x.ToAbstractGroup(x)).ToArray());
+                pdf.Save(ms);
+                stored.SerializedPdf = ms.ToArray();
+            }
             string sample;
             using (var ms = new MemoryStream())
             {
@@ -243,7 +253,18 @@ namespace Velberel.Tests.Drawer
             // Read as the how-to-consult page reads HowConsultTablePageInfo.TableSample.
             var read = SerializationHelper.BinaryDeSerialize<SerializationObject>(new MemoryStream(Convert.FromBase64String(sample)));
             Assert.Equal(1, read.GraphicListInfos.Count(x => x.GraphicType == GraphicObjectType.Rtf));
-            Assert.Equal(new byte[] { 1, 2, 3 }, read.SerializedPdf);
+            var file = Path.Combine(Path.GetTempPath(), "drawer-" + Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(file, read.SerializedPdf);
+            try
+            {
+                var process = Process.Start(new ProcessStartInfo("pdftotext", "\"" + file + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+                Assert.Contains("Come si legge", process.StandardOutput.ReadToEnd());
+                process.WaitForExit();
+            }
+            finally
+            {
+                File.Delete(file);
+            }
 
             decimal idTable;
             var back = SerializationAdapter.DeserializeList(read, canvas, out idTable);

@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
-using ReportFramework.Engine.Abstraction.Styles;
 using ReportFramework.Engine.Abstraction.Utils;
 
 namespace Velberel.Design.Drawer.Drawers
@@ -162,7 +161,9 @@ namespace Velberel.Design.Drawer.Drawers
         public override AbstractGroup ToAbstractGroup(DrawObject obj)
         {
             var rectangle = new AbstractRectangle(UnitConverter.PixelsToMillimeterF(_rect.Width), UnitConverter.PixelsToMillimeterF(_rect.Height),
-                new Border(Border.All, UnitConverter.PixelsToMillimeter(Spessore), Stroke));
+                UnitConverter.PixelsToMillimeter(Spessore));
+            rectangle.Border.Color = Stroke;
+            rectangle.BackColor = Fill == Color.Empty ? Color.Transparent : Fill;
             rectangle.Location = new PointF(UnitConverter.PixelsToMillimeterF(_rect.X), UnitConverter.PixelsToMillimeterF(_rect.Y));
             var group = new AbstractGroup();
             group.Add(rectangle);

@@ -105,7 +105,8 @@ namespace Velberel.Design.Drawer.Drawers
             var rect = Rect;
             var text = new AbstractRtf(_rtf);
             text.Location = new PointF(UnitConverter.PixelsToMillimeterF(rect.X), UnitConverter.PixelsToMillimeterF(rect.Y));
-            text.Size = new SizeF(UnitConverter.PixelsToMillimeterF(rect.Width), UnitConverter.PixelsToMillimeterF(rect.Height));
+            var width = UnitConverter.PixelsToMillimeterF(rect.Width);
+            text.Size = new SizeF(width, text.CalculateHeightForWidth(text.Y, 0, 0, width, float.MaxValue, float.MaxValue));
             var group = new AbstractGroup();
             group.Add(text);
             return group;
