@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core poppler-utils"
+PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core poppler-utils libhyphen0 hyphen-it hyphen-de"
 SUDO=""
 if [ "$(id -u)" -ne 0 ]; then SUDO=sudo; fi
 missing=""
