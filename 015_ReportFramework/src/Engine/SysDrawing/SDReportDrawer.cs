@@ -1,5 +1,4 @@
 using System.Drawing;
-using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.SysDrawing.Templates;
 
@@ -46,9 +45,13 @@ namespace ReportFramework.Engine.SysDrawing
             return new SizeF(size.Width * ZoomFactor, size.Height * ZoomFactor);
         }
 
+        /// <summary>
+        /// The font at the scale of the page: its size counts in the units of the layout, as
+        /// TextUtils measures it and the PDF and SVG engines draw it, and a unit is ZoomFactor pixels
+        /// </summary>
         protected Font GetPageFont(Font font)
         {
-            return FontManager.Instance.GetFont(font.FontFamily.Name, font.Size * ZoomFactor, font.Style);
+            return new Font(font.FontFamily, font.Size * ZoomFactor, font.Style, GraphicsUnit.Pixel);
         }
 
         protected SDReportDrawer CreateDrawer(AbstractComponent component, SDReportPage page)
