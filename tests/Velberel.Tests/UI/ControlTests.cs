@@ -1,0 +1,185 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Velberel;
+using Velberel.UI.ColorPicker;
+using Velberel.UI.ContextMenu;
+using Velberel.UI.DataGridView;
+using Velberel.UI.DataGridView.Columns;
+using Velberel.UI.Dialog;
+using Xunit;
+
+namespace Velberel.Tests.UI
+{
+    [Collection("WinForms")]
+    public class ControlTests
+    {
+        private class DraggedSlider : ColorSlider
+        {
+            public void Drag(int y)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0));
+            }
+        }
+
+        private static Bitmap Solid(Color color)
+        {
+            Bitmap image = new Bitmap(8, 8);
+            using (Graphics g = Graphics.FromImage(image))
+                g.Clear(color);
+            return image;
+        }
+
+        private static Bitmap Draw(Control control)
+        {
+            Bitmap image = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
+            return image;
+        }
+
+        private static Point Center(Rectangle r)
+        {
+            return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
+        [Fact]
+        public void InputBoxCopiesTheTextBackOnOkAndOnCancel()
+        {
+            Ui.Run(() =>
+            {
+                string value = "prima";
+                Ui.WhenShown<Form>(f => { f.Controls.OfType<TextBox>().Single().Text = "nuovo"; ((Button)f.AcceptButton).PerformClick(); });
+                Assert.Equal(DialogResult.OK, DialogUtil.InputBox("Nome", "Nome del modello:", ref value));
+                Assert.Equal("nuovo", value);
+
+                Ui.WhenShown<Form>(f => { f.Controls.OfType<TextBox>().Single().Text = "scartato"; ((Button)f.CancelButton).PerformClick(); });
+                Assert.Equal(DialogResult.Cancel, DialogUtil.InputBox("Nome", "Nome del modello:", ref value));
+                Assert.Equal("scartato", value);
+            });
+        }
+
+        [Fact]
+        public void ExceptionBoxShowsTheMessageAndTheWholeException()
+        {
+            Ui.Run(() =>
+            {
+                string shown = null;
+                Ui.WhenShown<frmException>(f =>
+                {
+                    shown = Ui.Find<Label>(f, "lblMessage").Text + "|" + Ui.Find<TextBox>(f, "txtDetails").Text;
+                    ((Button)f.AcceptButton).PerformClick();
+                });
+                Assert.Equal(DialogResult.OK, DialogUtil.ExceptionBox(new InvalidOperationException("guasto", new IOException("disco pieno"))));
+                Assert.StartsWith("guasto|System.InvalidOperationException: guasto ---> System.IO.IOException: disco pieno", shown);
+            });
+        }
+
+        [Fact]
+        public void GridColumnsDrawTheirButtonImagesAndRtf()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form { Size = new Size(400, 200) };
+                ExtendedGridView grid = new ExtendedGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, RowHeadersVisible = false, AllowDrop = true };
+                DataGridViewImageButtonColumn buttons = new DataGridViewImageButtonColumn { Width = 40, ButtonImageDisabled = Solid(Color.Lime) };
+                DataGridViewRichTextBoxColumn notes = new DataGridViewRichTextBoxColumn { Width = 200 };
+                grid.Columns.AddRange(buttons, notes);
+                form.Controls.Add(grid);
+                form.Show();
+                grid.Rows.Add(null, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red0\green0\blue255;}\f0\fs28\cf1 Nota}");
+                grid.Rows.Add(null, "testo");
+                grid.Rows[1].ReadOnly = true;
+                buttons.ButtonImageNormal = Solid(Color.Red);
+                grid.ClearSelection();
+
+                Bitmap image = Draw(grid);
+                Assert.Equal(Color.Red.ToArgb(), image.GetPixel(Center(grid.GetCellDisplayRectangle(0, 0, false)).X, Center(grid.GetCellDisplayRectangle(0, 0, false)).Y).ToArgb());
+                Assert.Equal(Color.Lime.ToArgb(), image.GetPixel(Center(grid.GetCellDisplayRectangle(0, 1, false)).X, Center(grid.GetCellDisplayRectangle(0, 1, false)).Y).ToArgb());
+                Rectangle note = grid.GetCellDisplayRectangle(1, 0, false);
+                Assert.Contains(Enumerable.Range(note.Left, note.Width).SelectMany(x => Enumerable.Range(note.Top, note.Height).Select(y => image.GetPixel(x, y))), c => c.B > 200 && c.R < 100 && c.G < 100);
+                Assert.Null(notes.CellTemplate.EditType);
+            });
+        }
+
+        [Fact]
+        public void ColorSliderKeepsItsModelsInStepAndScrollsTheHue()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form();
+                DraggedSlider slider = new DraggedSlider();
+                form.Controls.Add(slider);
+                form.Show();
+                slider.Size = new Size(40, 264);
+
+                slider.RGB = Color.FromArgb(255, 128, 0);
+                Assert.Equal(128f / 255f / 6f, slider.HSL.H, 4);
+                Assert.Equal(1f, slider.HSL.S, 3);
+                Assert.Equal(1f, slider.HSL.L, 3);
+                Assert.Equal(new[] { 0f, 0.498f, 1f, 0f }, new[] { slider.CMYK.C, slider.CMYK.M, slider.CMYK.Y, slider.CMYK.K }.Select(v => (float)Math.Round(v, 3)));
+
+                int scrolled = 0;
+                slider.ColorSliderScrolled += (s, e) => scrolled++;
+                slider.Drag(85);
+                Assert.Equal(1, scrolled);
+                Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), slider.RGB.ToArgb());
+                Assert.Equal(1f, slider.CMYK.C, 3);
+            });
+        }
+
+        [Fact]
+        public void ExtendedContextMenuFadesInUpToItsOpacity()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form();
+                ExtendedContextMenu menu = new ExtendedContextMenu { Opacity = 0.6 };
+                menu.Items.Add("Copia");
+                form.ContextMenuStrip = menu;
+                form.Show();
+
+                Stopwatch watch = Stopwatch.StartNew();
+                menu.Show(form, new Point(10, 10));
+                Assert.True(watch.ElapsedMilliseconds >= 80, "opened without the fade-in");
+                Assert.Equal(0.6, menu.Opacity, 3);
+                menu.Close();
+            });
+        }
+
+        [Fact]
+        public void RoundedGroupBoxPaintsCaptionBackgroundBorderAndOnlyItsRoundCorners()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form { BackColor = Color.White };
+                RoundedGroupBox box = new RoundedGroupBox
+                {
+                    Size = new Size(200, 100),
+                    BackgroundColor = Color.Yellow,
+                    BackgroundColorGradient = Color.Yellow,
+                    BackgroundGradientMode = RoundedGroupBox.GroupBoxGradientMode.Vertical,
+                    BorderColor = Color.Blue,
+                    BorderWidth = 2f,
+                    Caption = "",
+                    CaptionBackColor = Color.Lime,
+                    CaptionHeight = 30,
+                    CornerRadius = 10,
+                    Corners = RoundedGroupBox.GroupBoxCorners.North
+                };
+                form.Controls.Add(box);
+                form.Show();
+
+                Bitmap image = Draw(box);
+                Assert.Equal(Color.Lime.ToArgb(), image.GetPixel(100, 15).ToArgb());
+                Assert.Equal(Color.Yellow.ToArgb(), image.GetPixel(100, 60).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(1, 60).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), image.GetPixel(2, 2).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), image.GetPixel(1, 98).ToArgb());
+            });
+        }
+    }
+}
