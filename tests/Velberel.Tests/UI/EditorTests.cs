@@ -26,6 +26,17 @@ namespace Velberel.Tests.UI
                 Ui.Item(editor, "tbrBold").PerformClick();
                 Assert.True(((ToolStripButton)Ui.Item(editor, "tbrBold")).Checked);
 
+                int selectionEvents = 0;
+                doc.SelectionChanged += (s, e) => selectionEvents++;
+                ToolStripComboBox fontName = (ToolStripComboBox)Ui.Item(editor, "cmbFontName");
+                fontName.Focus();
+                Application.DoEvents();
+                fontName.SelectedItem = "DejaVu Serif";
+                Assert.Equal(0, selectionEvents);
+                doc.Select(1, 1);
+                Assert.Equal("DejaVu Serif", doc.SelectionFont.Name);
+                Assert.True(doc.SelectionFont.Bold);
+
                 doc.Select(12, 6);
                 Ui.Item(editor, "tbrCenter").PerformClick();
                 Assert.Equal(RichTextBoxEx.AdvRichTextAlign.Center, doc.SelectionAlignment);
@@ -67,7 +78,9 @@ namespace Velberel.Tests.UI
                 Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), doc.SelectionColor.ToArgb());
 
                 string rtf = editor.RtfText;
-                Assert.Contains(@"\b Hello\b0", rtf);
+                Assert.Contains(@"DejaVu Serif;", rtf);
+                Assert.Contains(@"\b \f1 H", rtf);
+                Assert.Contains(@"o\f0\b0", rtf);
                 Assert.Contains(@"\red0\green0\blue255", rtf);
                 Assert.Contains("1.\tSecond", rtf);
             });
