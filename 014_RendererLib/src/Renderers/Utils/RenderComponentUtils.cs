@@ -3,7 +3,6 @@ using Velberel.Utils.Fonts;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
-using ReportFramework.Engine.Abstraction.Styles.Charts;
 using ReportFramework.Engine.Abstraction.Utils;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -53,7 +52,7 @@ namespace RendererLib.Renderers.Utils
         }
         
         public static AbstractComponent CreateRectangleByPageInfo(Fascicolo fascicle, EditorialPageInfo pageInfo, RectangleF rect, Color backColor,
-                                                                  Border border, FadeDirection fadeDirection)
+                                                                  Border border, FadeDirection fadeDirection = FadeDirection.None)
         {
         	return CreateRectangleByPageInfo(fascicle, pageInfo, rect.Location, rect.Size, backColor, border, fadeDirection);
         }
