@@ -1,12 +1,12 @@
 /*
  * RichTextBox with lists, a Justify alignment and a print document. Setting BulletType or
- * BulletStyle writes a list marker (a dot, or a number or letter in the chosen style) followed by a
- * tab at the start of every paragraph of the selection, numbering them 1, 2, 3 or a, b, c from the
- * first; the NoNumber style, or SelectionBullet = false, takes the markers away. The markers are text, so they
- * show and are kept in the RTF on every runtime (Mono's RichTextBox keeps no paragraph numbering).
- * Justify is set with EM_SETPARAFORMAT where the Win32 rich edit control is there; Mono's text box
- * cannot justify, so there it aligns left. A font set on an empty selection is applied to what
- * Paste inserts there. PrintDocument prints the text with the control's font.
+ * BulletStyle writes a list marker (a dot, or a number or letter in the chosen style) followed by
+ * a tab at the start of every paragraph of the selection, numbering them 1, 2, 3 or a, b, c from
+ * the first; the NoNumber style, or SelectionBullet = false, takes the markers away. The markers
+ * are text, so they show and are kept in the RTF on every runtime (Mono's RichTextBox keeps no
+ * paragraph numbering). Justify is set with EM_SETPARAFORMAT where the Win32 rich edit control is
+ * there; Mono's text box cannot justify, so there it aligns left. A font set on an empty selection
+ * is applied to what Paste inserts there. PrintDocument prints the text with the control's font.
  */
 using System;
 using System.Collections.Generic;
