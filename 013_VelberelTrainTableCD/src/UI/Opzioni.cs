@@ -14,7 +14,6 @@ using Velberel.UI;
 using System.Security.Cryptography;
 using System.Xml.Linq;
 using System.Diagnostics;
-using Velberel.TrainTable.CD.UI.RiepilogoModifiche;
 
 namespace Velberel.TrainTable.CD.UI
 {

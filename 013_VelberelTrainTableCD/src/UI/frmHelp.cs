@@ -4,7 +4,6 @@
  * The other two PDFs are named by constants and turned into full paths through the serializer
  * context in OpenFile. A missing file only shows a message box, and the dialog stays open.
  */
-using Velberel.TrainTable.CD.FileManager;
 using Velberel.TrainTable.CD.Properties;
 using Velberel.TrainTable.Data.Serialization;
 using Velberel.UI;

@@ -1,5 +1,5 @@
 using Velberel.TrainTable.CD.UI.SVG.UserControls;
-using Svg;
+using Velberel.Svg;
 using System.Collections.Generic;
 
 namespace Velberel.TrainTable.CD.UI.SVG.ActionRunner

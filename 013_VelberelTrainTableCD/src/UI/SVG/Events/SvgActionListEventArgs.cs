@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Velberel.TrainTable.CD.UI.SVG.UserControls;
-using Svg;
+using Velberel.Svg;
 
 namespace Velberel.TrainTable.CD.UI.SVG.Events
 {

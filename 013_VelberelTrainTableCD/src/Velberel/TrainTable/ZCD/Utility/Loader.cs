@@ -1,6 +1,5 @@
 using System.Reflection;
 using Velberel.TrainTable.Model.Context;
-using Velberel.Utils.Resources;
 using Velberel.Utils.Reflection;
 using System;
 using RendererLib.Launcher;
@@ -29,7 +28,7 @@ namespace Velberel.TrainTable.ZCD.Utility
         {
             try
             {
-                var rendererAssemblyName = fascicle.GetRendererLibrary();
+                var rendererAssemblyName = fascicle.GetRendererLibrary(null);
 
                 return rendererAssemblyName;
             }
