@@ -163,16 +163,6 @@ namespace Velberel.TrainTable.CD.UI
             this.Text = "Quadri Orario - " + this.lblTitolo.Text;
         }
 
-        public int PageCount
-        {
-            get { return this.pages.Count; }
-        }
-
-        public int CurrentPage
-        {
-            get { return this.currentPage; }
-        }
-
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
