@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Configuration;
 using System.Drawing;
 using System.IO;
@@ -102,23 +103,38 @@ namespace Velberel.Tests.Program
         }
 
         /// <summary>
-        /// Sets a setting of the running configuration (null removes it), restored on Dispose. Mono reads its
-        /// settings from the configuration object that its configuration system keeps, which is changed here.
+        /// Sets a setting of the running configuration (null removes it), restored on Dispose. Mono's
+        /// configuration system builds the settings anew from its configuration object at each read, and
+        /// that object is changed here; once System.Web has taken the configuration over (the table cache
+        /// does), the settings it hands out are kept, and they are changed instead.
         /// </summary>
         public void Set(string key, string value)
         {
-            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Configuration config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system, null);
-            KeyValueConfigurationCollection settings = config.AppSettings.Settings;
+            NameValueCollection settings = ConfigurationManager.AppSettings;
             if (!this._saved.ContainsKey(key))
             {
-                this._saved.Add(key, settings[key] == null ? null : settings[key].Value);
+                this._saved.Add(key, settings[key]);
             }
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            PropertyInfo property = system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (property != null)
+            {
+                KeyValueConfigurationCollection kept = ((Configuration)property.GetValue(system, null)).AppSettings.Settings;
+                kept.Remove(key);
+                if (value != null)
+                {
+                    kept.Add(key, value);
+                }
+                return;
+            }
+            PropertyInfo readOnly = typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance);
+            readOnly.SetValue(settings, false, null);
             settings.Remove(key);
             if (value != null)
             {
                 settings.Add(key, value);
             }
+            readOnly.SetValue(settings, true, null);
         }
 
         public void Dispose()
