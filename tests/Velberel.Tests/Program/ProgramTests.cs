@@ -19,9 +19,10 @@ using static Velberel.Tests.Program.ProgramFixture;
 namespace Velberel.Tests.Program
 {
     /// <summary>
-    /// Quadri Orario run from its Main on a data folder, driven through its forms.
+    /// Quadri Orario run from its Main on a data folder, driven through its forms (alone: WinForms and the
+    /// settings are shared by the whole test process).
     /// </summary>
-    [Collection("Session")]
+    [Collection("WinForms")]
     public class ProgramTests : IDisposable
     {
         private readonly ProgramFixture _data = new ProgramFixture();
