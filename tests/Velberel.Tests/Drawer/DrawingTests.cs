@@ -31,6 +31,7 @@ namespace Velberel.Tests.Drawer
         public float DrawAreaWidth { get; set; }
     }
 
+    [Collection("WinForms")]
     public class DrawingTests
     {
         private const string Rtf = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Come si legge il quadro\par}";

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Velberel.Tests.Drawer
 {
+    [Collection("WinForms")]
     public class RelativePositionTests
     {
         /// <summary>
