@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core poppler-utils libhyphen0 hyphen-it hyphen-de"
+PACKAGES="mono-complete xvfb xauth fonts-liberation fonts-dejavu-core poppler-utils libhyphen0 hyphen-it hyphen-de postgresql"
 SUDO=""
 if [ "$(id -u)" -ne 0 ]; then SUDO=sudo; fi
 missing=""
@@ -19,5 +19,7 @@ fi
 export MONO_IOMAP=all
 dotnet build Velberel.sln -c Release
 if [ "${1:-}" = "test" ]; then
+    # PostgreSQL on 127.0.0.1 with the PRV_* schema and the sample fascicle, for the database tests
+    007_VelberelTrainTableData/sql/setup.sh sample
     xvfb-run -a dotnet test Velberel.sln -c Release --no-build
 fi
