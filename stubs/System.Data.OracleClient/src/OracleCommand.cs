@@ -280,11 +280,13 @@ namespace System.Data.OracleClient
 
         /// <summary>
         /// A parameter sent as text of no declared type, so that the server gives it the type its place needs.
+        /// An empty text (or the char '\0') is NULL, as Oracle takes it.
         /// </summary>
         private static NpgsqlParameter Untyped(string name, object value)
         {
             var p = new NpgsqlParameter { ParameterName = name, NpgsqlDbType = NpgsqlDbType.Unknown };
-            if (value == null || value == DBNull.Value)
+            string text = value as string ?? (value is char ? value.ToString() : null);
+            if (value == null || value == DBNull.Value || (text != null && text.TrimEnd('\0').Length == 0))
             {
                 p.Value = DBNull.Value;
             }

@@ -78,7 +78,7 @@ namespace System.Data.OracleClient
                 _connection = new NpgsqlConnection(ToNpgsql(_connectionString));
                 _connection.Open();
             }
-            catch (Exception e) when (e is NpgsqlException || e is ArgumentException || e is System.Net.Sockets.SocketException)
+            catch (Exception e) when (e is NpgsqlException || e is ArgumentException || e is FormatException)
             {
                 _connection = null;
                 throw new OracleException(e);
