@@ -11,6 +11,7 @@ namespace Velberel.Tests.Database
     /// The data layer (004) over the Oracle client stand-in, against the sample database that
     /// 007_VelberelTrainTableData/sql/setup.sh loads.
     /// </summary>
+    [Collection("Session")]
     public class DataAccessManagerTests : IDisposable
     {
         private readonly DataAccessManager _dam = new DataAccessManager();
