@@ -4,14 +4,12 @@ namespace FascicleRenderer
     using ReportFramework.Engine.Abstraction.Layouts;
     using System;
     using System.Collections.Generic;
-    using Velberel.Utils.Loging;
     using Velberel.TrainTable.Model.Loader;
     using Velberel.TrainTable.Model;
     using Velberel.Data;
     using RendererLib.Renderers.Delegate;
     using RendererLib.Renderers;
     using Velberel.TrainTable.Model.Entities.CommercialServices;
-    using ReportFramework.Engine.Abstraction.Style;
     using global::FascicleRenderer.Renderers.Introduction;
     using global::FascicleRenderer.Renderers.StrikeInfo;
     using global::FascicleRenderer.Renderers.Summary;
@@ -316,6 +314,8 @@ namespace FascicleRenderer
 			SymbolsPageInfo symbolsPageInfo = new SymbolsPageInfo();
 
 			LoadSymbolsPageInfo(out symbolsPageInfo);
+
+			symbols.ForEach(symbol => symbol.CreateRTFDescription(symbolsPageInfo.SymbolFont));
 
 			RenderSymbolsPage(symbolsPageInfo,new object[]{symbols});
 		}
@@ -1122,7 +1122,7 @@ namespace FascicleRenderer
             {
                 CommercialServicesLoader loader = new CommercialServicesLoader(TSFAccessManager.Instance, fascicleRenderer.Fascicolo);
 
-                T entity = (T)Activator.CreateInstance(typeof(T)); 
+                T entity = (T)System.Activator.CreateInstance(typeof(T)); 
 
                 switch (entity.Type)
                 {

@@ -8,13 +8,13 @@ using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Components;
 using Velberel.Utils;
 using Velberel.Utils.Fonts;
 
 using RendererLib;
-using RendererLib.BaseRenderers.CommercialServices;
 using RendererLib.TableMapping;
 
 using Velberel.TrainTable.Model;
@@ -76,7 +76,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
         protected override void PrepareColumns(AbstractTable table)
         {
             RPPageInfo pageInfo = ((RPPageInfo)base.pageInfo);
-            FontStyleInfo headerFont = pageInfo.HeaderFont;
+            Font headerFont = pageInfo.HeaderFont;
             string[] colTitles = new string[4];
             float[] columnWidths = new float[4];
             float[] percentWidths = new float[4];

@@ -4,6 +4,7 @@ using System.Drawing;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Styles;
+using Alignment = ReportFramework.Engine.Abstraction.Styles.Alignment;
 
 using Velberel.TrainTable.Model;
 using Velberel.Utils.Fonts;
@@ -14,7 +15,6 @@ using ReportFramework.Engine.Abstraction.Utils;
 using RendererLib.Renderers.Utils;
 using ReportFramework.Engine.Abstraction.Layouts;
 
-using ReportFramework.Engine.Abstraction.Binders;
 
 
 namespace FascicleRenderer.Renderers.CommercialServices
@@ -31,7 +31,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
         {
             mappings = new List<ColumnMapping<RPTrainTimeChange>>();
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "TRAINNUMBER", "TrainNumber", CreateCenterLabel));
-            mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "CATEGORY", "Symbol", "FontClass", CreateCategoryLabel));
+            mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "CATEGORY", new string[]{"Symbol", "FontClass"}, CreateCategoryLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "ORIGIN", "Origin", CreateRegularLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "ORIGINTIME", "OriginTime", CreateCenterLabel));
             mappings.Add(new ColumnMapping<RPTrainTimeChange>(table, "DESTINATION", "Destination", CreateRegularLabel));

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Velberel.Designer.Drawer;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Entities.CommercialServices;
 using RendererLib.Renderers.RTF;
@@ -77,8 +76,8 @@ namespace FascicleRenderer.Renderers.StrikeInfo
                     };
 
             var txtRenderer = new RTFRenderer(rtfText, page_box.Size, pageInfo.EnableSpelling);
-            txtRenderer.Render();
-            var txtControl = txtRenderer.CalculatePages()[0];
+            txtRenderer.Render(1);
+            var txtControl = txtRenderer.CalculatePages(0)[0];
 
             if (txtRenderer.Pages.Count > 1)
                 MessageBox.Show("Attenzione: il testo inserito o il Font selezionato per la Pagina di Informazione è troppo grande! Potrebbe essere tagliato dopo la prima pagina!",
@@ -96,6 +95,7 @@ namespace FascicleRenderer.Renderers.StrikeInfo
 
                 CenterInBox(txtControl, page_box);
 
+                page.Location = new PointF(0, startPage * FascicleRenderer.Fascicolo.Height);
                 pages.Add(page);
                 pageInfo.PageNumber++;
                 startPage++;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using FascicleRenderer.Utils;
 using Velberel.TrainTable.Model;
 using RendererLib.Renderers.RTF;
 using ReportFramework.Engine.Abstraction;
@@ -91,7 +90,7 @@ namespace FascicleRenderer.Renderers.Symbols
                 colsForPage = RenderColumns(startPage, _pageInfo.Pages + 5, rendererInfo.Columns, rendererInfo.ColumnWidth, rendererInfo.VerticalPadding);
                 for (int i = 0; i < pages.Count; i++)
                 {
-                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * i);
+                    pages[i].Location = new PointF(0, FascicleRenderer.Fascicolo.Height * (startPage + i));
                     pages[i].Add(FascicleRenderer.RenderEditorialPage(_pageInfo, "symbols"));
                     _pageInfo.PageNumber++;
                     _pageInfo.Title = string.Empty;

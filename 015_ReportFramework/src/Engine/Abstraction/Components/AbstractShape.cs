@@ -120,9 +120,16 @@ namespace ReportFramework.Engine.Abstraction.Components {
 			LeftTopTriangle = 8,
 			CurveBandLeft = 9,
 			CurveBandRight = 10,
+			Path = 11,
+			Circle = 12,
+			PaddedLeft = 13,
+			PaddedRight = 14,
+			ArrowEndLeft = 15,
+			ArrowEndRight = 16,
 			STAR = Star,
 			ARROW_UP = ArrowUp,
 			ARROW_LEFT = LeftFillArrow,
+			CIRCLE = Circle,
 			LeftQuarterMoon = CurveBandLeft,
 			RightQuarterMoon = CurveBandRight
 		}
