@@ -23,8 +23,6 @@ namespace Velberel.Tests.Database
     [Collection("Session")]
     public class PublishingDataTests
     {
-        private const string NoRenderer = "The renderer plug-in FascicleRenderer.dll (001) is not in the build yet: mapping an entity activates it";
-
         private static TSFAccessManager Dam
         {
             get
@@ -51,7 +49,7 @@ namespace Velberel.Tests.Database
             Assert.True(TSFAccessManager.Instance.IsOpenConnection());
         }
 
-        [Fact(Skip = NoRenderer)]
+        [Fact]
         public void LoadsTheSampleFascicleWithItsBoardsTrainsTimesNotesAndSymbols()
         {
             Fascicolo fascicle = LoadSample();
@@ -83,7 +81,7 @@ namespace Velberel.Tests.Database
             Assert.Contains(first.Notes, n => n.TextNote == "Prenotazione obbligatoria");
         }
 
-        [Fact(Skip = NoRenderer)]
+        [Fact]
         public void SavesATemplateAPageInfoAndATrainTimeThroughTheGateways()
         {
             Fascicolo fascicle = LoadSample();
@@ -130,7 +128,7 @@ namespace Velberel.Tests.Database
             }
         }
 
-        [Fact(Skip = NoRenderer)]
+        [Fact]
         public void LoadsTheEditorialPagesAndTheCommercialServices()
         {
             Fascicolo fascicle = LoadSample();
@@ -151,7 +149,7 @@ namespace Velberel.Tests.Database
             Assert.Equal("2210", Assert.Single(commercial.LoadRPGuaranteedTrains(RPGroup.HolyDay)).TrainNumber);
         }
 
-        [Fact(Skip = NoRenderer)]
+        [Fact]
         public void TheWebLayoutFlagIsReadAndSetThroughOutputParameters()
         {
             Fascicolo fascicle = LoadSample();
@@ -169,7 +167,7 @@ namespace Velberel.Tests.Database
             }
         }
 
-        [Fact(Skip = NoRenderer)]
+        [Fact]
         public void WritesTheHaConIndexesOfTheSampleFascicle()
         {
             Fascicolo fascicle = LoadSample();
