@@ -89,7 +89,10 @@ namespace Publish
             fascicle.SetTables(tables);
         }
 
-        private static void RenderPdf(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string file)
+        /// <summary>
+        /// Renders the fascicle with its boards and editorial pages to a PDF.
+        /// </summary>
+        public static void RenderPdf(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string file)
         {
             LoadTables(dam, loader, fascicle);
             BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();

@@ -92,6 +92,10 @@ namespace Velberel.TrainTable.Model.Serialization
             SerializationHelper.XMLSerialize<List<string>>(_serilizerContext.StringTable, Path.Combine(_serilizerContext.Folder, STRINGTABLE_FILENAME));
             SerializationHelper.XMLSerialize<List<Data.Serialization.Infos.TableFinderInfo>>(_serilizerContext.TableFinderInfoTable, Path.Combine(_serilizerContext.Folder, TABLEFINDER_FILENAME));
 
+            if (!_serilizerContext.IsDataZipFile)
+            {
+                return;
+            }
             if (Files != null && Files.Length > 0)
             {
                 Velberel.Zip.ZipCompressionManager.Instance.CreateZipFile(

@@ -56,7 +56,7 @@ namespace Velberel.Tests.Model
             Assert.Equal(FontManager.Instance.GetFont("Arial", 2f, FontStyle.Regular), read.LocalitySymbols[0].Font);
         }
 
-        [Fact(Skip = "The renderer plug-in FascicleRenderer.dll (001) is not in the build yet: mapping the board's row activates it")]
+        [Fact]
         public void ReadsABoardsTitleFromItsDataFile()
         {
             // GetTableTitle reads the folder of the settings, as the program does

@@ -37,7 +37,7 @@ namespace Velberel.Tests.Model
             return Row("PUUID", puuid, "PARAM", name, "PARAMVALUE", value);
         }
 
-        [Fact(Skip = "The renderer plug-in FascicleRenderer.dll (001) is not in the build yet: BaseActivator cannot load its Activator")]
+        [Fact]
         public void MapsABoardWhoseEntitiesTheRendererActivates()
         {
             Fascicolo fascicle = new Fascicolo { Type = "TLN", AllTableFont = FontManager.Instance.GetFont("Arial", 2.2f, FontStyle.Italic) };

@@ -644,7 +644,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableId");
+            var label = TemplateObject.FindById(train, "TableDirection");
 
             var height = label.EvalExtendedAttributesSafe(train, "max-height");
             var width = label.EvalExtendedAttributesSafe(train, "max-width");
@@ -664,7 +664,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableId");
+            var label = TemplateObject.FindById(train, "TableDirection");
 
             var height = label.EvalExtendedAttributesSafe(train, "max-height");
             var width = label.EvalExtendedAttributesSafe(train, "max-width");
@@ -685,7 +685,7 @@ namespace FascicleRenderer.CD.Renderer
 
             var train = this._fascicleRenderer.GetTemplateObjects(this._fascicleRenderer.IsPageLeft((uint)page));
 
-            var label = TemplateObject.FindById(train, "TableDirection");
+            var label = TemplateObject.FindById(train, "TableId");
 
             label.EvalExtendedAttributesSafe(train, "max-height");
             label.EvalExtendedAttributesSafe(train, "max-width");

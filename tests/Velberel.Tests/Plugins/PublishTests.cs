@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using FascicleRenderer.Infos;
+using RendererLib.Launcher;
+using Velberel.TrainTable.Model;
+using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.Loader;
+using Velberel.TrainTable.Model.Serialization;
+using Xunit;
+
+namespace Velberel.Tests.Plugins
+{
+    /// <summary>
+    /// The renderer plug-ins as their host, the publishing example (examples/Publish), loads them, on the sample
+    /// fascicle of the database that 007_VelberelTrainTableData/sql/setup.sh loads.
+    /// </summary>
+    [Collection("Session")]
+    public class PublishTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "publish-" + Guid.NewGuid().ToString("N"));
+
+        public PublishTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>
+        /// The text of each page of a PDF, as pdftotext lays it out.
+        /// </summary>
+        internal static string[] PdfPages(string pdf)
+        {
+            var info = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(info))
+            {
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text.Split('\f').Take(text.Split('\f').Length - 1).ToArray();
+            }
+        }
+
+        private static string[] Lines(string page)
+        {
+            return page.Split('\n').Select(line => line.Trim()).Where(line => line.Length > 0).ToArray();
+        }
+
+        private static string BoardPage(string[] pages, string name)
+        {
+            return pages.Single(page => page.Contains(name) && page.Contains("Km"));
+        }
+
+        private string PublishPdf()
+        {
+            string pdf = Path.Combine(_dir, "sample.pdf");
+            Assert.Equal(0, Publish.Program.Main(new[] { "1", "1", "pdf", pdf }));
+            return pdf;
+        }
+
+        [Fact]
+        public void FascicleRendererPrintsEachBoardWithItsStationsTrainsTimesNotesAndPageNumber()
+        {
+            string[] pages = PdfPages(PublishPdf());
+
+            string board = BoardPage(pages, "Milano - Brescia - Verona");
+            foreach (string text in new[] { "Milano Centrale", "Brescia", "Verona Porta Nuova", "2085", "9701", "37", "2090", "9712",
+                "06.05", "07.02", "10.55", "17.15", "21.00", "Prenotazione obbligatoria" })
+            {
+                Assert.Contains(text, board);
+            }
+            // the return board is printed beside the going one, after the first page number of the sample (3)
+            Assert.Equal("3", Lines(board).Last());
+
+            board = BoardPage(pages, "Verona - Vicenza - Padova - Venezia");
+            foreach (string text in new[] { "Vicenza", "Padova", "Venezia Santa Lucia", "2210", "2215", "07.50", "09.10", "19.45" })
+            {
+                Assert.Contains(text, board);
+            }
+            Assert.Equal("4", Lines(board).Last());
+        }
+
+        [Fact]
+        public void EditorialPagesStandEachOnItsPageBeforeAndAfterTheBoards()
+        {
+            string[] pages = PdfPages(PublishPdf());
+
+            string[][] expected =
+            {
+                new[] { "Introduzione", "Benvenuti" },
+                new[] { "Come si consulta un quadro" },
+                new[] { "Legenda dei simboli", "Regionale", "Frecciarossa", "Servizio", "Coincidenza" },
+                new[] { "FrecciaClub", "Sala FrecciaClub, binario 21" },
+                new[] { "Dove acquistare il biglietto", "Biglietteria" },
+                new[] { "Indice delle località", "Brescia, 1", "Verona Porta Nuova, 1, 2" },
+                new[] { "Indice dei quadri", "Milano - Brescia - Verona", "Verona - Vicenza - Padova -" },
+                null,
+                null,
+                new[] { "Servizi a bordo", "Bar" },
+                new[] { "Servizi a bordo", "9701", "FRECCIAROSSA", "Milano - Verona - Venezia" },
+                new[] { "Servizi garantiti in caso di sciopero", "garantiti" },
+                new[] { "Informazioni di viaggio", "Biglietti in stazione" },
+                new[] { "Avvisi ai viaggiatori", "Lavori" },
+                new[] { "Riepilogo", "Orari validi dal 15 dicembre", "Gli orari possono" },
+            };
+            Assert.Equal(expected.Length, pages.Length);
+            for (int i = 0; i < expected.Length; i++)
+            {
+                if (expected[i] != null)
+                {
+                    Assert.Equal(expected[i][0], Lines(pages[i])[0]);
+                    foreach (string text in expected[i].Skip(1))
+                    {
+                        Assert.Contains(text, pages[i]);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TalteVioLaysOutTheSameFascicle()
+        {
+            TSFAccessManager dam = TSFAccessManager.Instance;
+            dam.ConnectToShell();
+            FascicleLoader loader = dam.GetFascicleLoader();
+            Fascicolo fascicle = loader.GetById(1, 1);
+            Session.Instance.CurrentFascicle = fascicle;
+            IRendererLauncher launcher = new RendererLoader("TalteVio.dll", true).LoadLauncher();
+            string pdf = Path.Combine(_dir, "taltevio.pdf");
+
+            Publish.Program.RenderPdf(dam, loader, fascicle, launcher, pdf);
+
+            string[] pages = PdfPages(pdf);
+            Assert.Equal(15, pages.Length);
+            // the board's name stands in a band along the side, the notes under the board
+            string board = BoardPage(pages, "Milano - Brescia - Verona");
+            string[] lines = Lines(board);
+            Assert.Contains("2085", lines.First(line => line.Contains("9701")));
+            Assert.True(Array.FindIndex(lines, line => line.Contains("Prenotazione obbligatoria")) > Array.FindIndex(lines, line => line.Contains("Verona Porta Nuova")));
+            // the editorial titles stand in the band too, at the foot of the page's text
+            Assert.Equal("Introduzione", Lines(pages[0])[1]);
+        }
+
+        [Fact]
+        public void CdExportIsReadBackByTheProgramsReaders()
+        {
+            Assert.Equal(0, Publish.Program.Main(new[] { "1", "1", "cd", _dir, "hacon", _dir }));
+
+            FascicleSerializer serializer = new FascicleSerializer(_dir);
+            Assert.Equal("Milano - Venezia", serializer.DeSerializeFascicle().Name);
+            TableRendererInfo info = serializer.DeSerializeTableInfo("Q1A");
+            Assert.Equal(1, info.Pages);
+            Assert.Equal(3, info.PageInfo[0].TrainColumnWidth.Length);
+
+            TableDeserializer reader = new TableDeserializer(_dir);
+            reader.OpenDeSerializer();
+            Assert.Equal("Milano - Brescia - Verona", reader.GetTableTitle("Q1A"));
+            // the board is made through the activator of the fascicle's plug-in, which sets its defaults
+            Assert.True(reader.DeSerializeTable("Q1A").ShowLocalitySymbols);
+            string page = Assert.Single(reader.DeSerializeTableSVG("Q1A"));
+            Assert.Contains("Milano Centrale", page);
+            Assert.Contains(">2085<", page);
+
+            Assert.Equal("1_A|Milano - Brescia - Verona|Q1A.PDF", File.ReadAllLines(Path.Combine(_dir, "tables.txt"))[0]);
+            Assert.Contains("Venezia Santa Lucia", File.ReadAllLines(Path.Combine(_dir, "bahnhof_tables.txt")));
+        }
+    }
+}
