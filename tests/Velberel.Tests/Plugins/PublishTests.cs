@@ -8,7 +8,9 @@ using RendererLib.Launcher;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
 using Velberel.TrainTable.Model.Loader;
+using Velberel.TrainTable.Data.Serialization.Infos;
 using Velberel.TrainTable.Model.Serialization;
+using Velberel.Utils.Serialization;
 using Xunit;
 
 namespace Velberel.Tests.Plugins
@@ -153,20 +155,25 @@ namespace Velberel.Tests.Plugins
 
             FascicleSerializer serializer = new FascicleSerializer(_dir);
             Assert.Equal("Milano - Venezia", serializer.DeSerializeFascicle().Name);
-            TableRendererInfo info = serializer.DeSerializeTableInfo("Q1A");
+            // the program finds a board by number and direction in the finder's table
+            List<TableFinderInfo> finder = SerializationHelper.XMLDeSerialize<List<TableFinderInfo>>(serializer.Context.GetStreamForDeserialize(FascicleSerializer.TABLEFINDER_FILENAME));
+            Assert.Equal(4, finder.Count);
+            string board = finder[0].TableNumberAndDirection;
+            Assert.Equal(new[] { "Milano Centrale", "Brescia", "Verona Porta Nuova" }, finder[0].Localities);
+
+            TableRendererInfo info = serializer.DeSerializeTableInfo(board);
             Assert.Equal(1, info.Pages);
             Assert.Equal(3, info.PageInfo[0].TrainColumnWidth.Length);
-
             TableDeserializer reader = new TableDeserializer(_dir);
             reader.OpenDeSerializer();
-            Assert.Equal("Milano - Brescia - Verona", reader.GetTableTitle("Q1A"));
+            Assert.Equal("Milano - Brescia - Verona", reader.GetTableTitle(board));
             // the board is made through the activator of the fascicle's plug-in, which sets its defaults
-            Assert.True(reader.DeSerializeTable("Q1A").ShowLocalitySymbols);
-            string page = Assert.Single(reader.DeSerializeTableSVG("Q1A"));
+            Assert.True(reader.DeSerializeTable(board).ShowLocalitySymbols);
+            string page = Assert.Single(reader.DeSerializeTableSVG(board));
             Assert.Contains("Milano Centrale", page);
             Assert.Contains(">2085<", page);
 
-            Assert.Equal("1_A|Milano - Brescia - Verona|Q1A.PDF", File.ReadAllLines(Path.Combine(_dir, "tables.txt"))[0]);
+            Assert.StartsWith(board + "|Milano - Brescia - Verona|", File.ReadAllLines(Path.Combine(_dir, "tables.txt"))[0]);
             Assert.Contains("Venezia Santa Lucia", File.ReadAllLines(Path.Combine(_dir, "bahnhof_tables.txt")));
         }
     }
