@@ -113,6 +113,9 @@ namespace Publish
             Directory.CreateDirectory(folder);
             dam.ConnectToShell();
             fascicle.Fill(dam);
+            // The program reads a board's files by its number and direction (TableFinderInfo.TableNumberAndDirection)
+            string pdfTableNameFormat = fascicle.PDFTableNameFormat;
+            fascicle.PDFTableNameFormat = "%TNUM%_%TDIR%";
             FascicleSerializer serializer = new FascicleSerializer(dam, folder);
             serializer.OpenSerializer(fascicle);
             serializer.SerializeFascicle(fascicle);
@@ -148,6 +151,7 @@ namespace Publish
                 SerializationHelper.XMLSerialize(svgPages.ToArray(), Path.Combine(folder, string.Format(FascicleSerializer.SVGTABLE_FILENAME, table.PDFTableName)));
             }
             serializer.CloseSerializer();
+            fascicle.PDFTableNameFormat = pdfTableNameFormat;
         }
     }
 }
