@@ -89,7 +89,10 @@ namespace Publish
             fascicle.SetTables(tables);
         }
 
-        private static void RenderPdf(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string file)
+        /// <summary>
+        /// Renders the fascicle with its boards and editorial pages to a PDF.
+        /// </summary>
+        public static void RenderPdf(TSFAccessManager dam, FascicleLoader loader, Fascicolo fascicle, IRendererLauncher launcher, string file)
         {
             LoadTables(dam, loader, fascicle);
             BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
@@ -110,6 +113,9 @@ namespace Publish
             Directory.CreateDirectory(folder);
             dam.ConnectToShell();
             fascicle.Fill(dam);
+            // The program reads a board's files by its number and direction (TableFinderInfo.TableNumberAndDirection)
+            string pdfTableNameFormat = fascicle.PDFTableNameFormat;
+            fascicle.PDFTableNameFormat = "%TNUM%_%TDIR%";
             FascicleSerializer serializer = new FascicleSerializer(dam, folder);
             serializer.OpenSerializer(fascicle);
             serializer.SerializeFascicle(fascicle);
@@ -145,6 +151,7 @@ namespace Publish
                 SerializationHelper.XMLSerialize(svgPages.ToArray(), Path.Combine(folder, string.Format(FascicleSerializer.SVGTABLE_FILENAME, table.PDFTableName)));
             }
             serializer.CloseSerializer();
+            fascicle.PDFTableNameFormat = pdfTableNameFormat;
         }
     }
 }
