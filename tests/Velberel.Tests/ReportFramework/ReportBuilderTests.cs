@@ -140,6 +140,77 @@ namespace Velberel.Tests.ReportFramework
             Assert.StartsWith("data:image/png;base64,", ((XmlElement)doc.SelectSingleNode("//s:image", ns)).GetAttribute("href", "http://www.w3.org/1999/xlink"));
         }
 
+        private static AbstractShape Shape(AbstractShape.ShapeType type, float x, float y, float width, float height, Color fill)
+        {
+            return new AbstractShape(type) { Location = new PointF(x, y), Size = new SizeF(width, height), Padding = 0.05f, FillColor1 = fill, FillColor2 = fill };
+        }
+
+        /// <summary>
+        /// The shapes of the localities column and of the TalteVio localities header (band and arrow end pairs in one box),
+        /// drawn by the three engines: each pixel (in mm) holds the fill of the shape that covers it, or the white page.
+        /// </summary>
+        [Fact]
+        public void EachEngineDrawsTheLocalityShapes()
+        {
+            Func<AbstractComponent[]> shapes = () => new AbstractComponent[]
+            {
+                Shape(AbstractShape.ShapeType.CIRCLE, 10, 10, 10, 10, Color.Blue),
+                Shape(AbstractShape.ShapeType.ARROW_UP, 30, 10, 10, 10, Color.Blue),
+                Shape(AbstractShape.ShapeType.ARROW_LEFT, 50, 10, 10, 10, Color.Blue),
+                Shape(AbstractShape.ShapeType.PaddedRight, 10, 30, 40, 8, Color.Gray),
+                Shape(AbstractShape.ShapeType.ArrowEndRight, 10, 30, 40, 8, Color.Red),
+                Shape(AbstractShape.ShapeType.PaddedLeft, 10, 45, 40, 8, Color.Gray),
+                Shape(AbstractShape.ShapeType.ArrowEndLeft, 10, 45, 40, 8, Color.Red),
+            };
+            var expected = new Dictionary<PointF, Color>
+            {
+                { new PointF(15, 15), Color.Blue }, { new PointF(10.8f, 10.8f), Color.White },
+                { new PointF(35, 18), Color.Blue }, { new PointF(31, 11), Color.White },
+                { new PointF(55, 15), Color.Blue }, { new PointF(52, 11), Color.White },
+                { new PointF(20, 34), Color.Gray }, { new PointF(47, 34), Color.Red }, { new PointF(49.5f, 30.5f), Color.White },
+                { new PointF(40, 49), Color.Gray }, { new PointF(13, 49), Color.Red }, { new PointF(10.5f, 45.5f), Color.White },
+            };
+
+            var sd = new SDReportBuilder(new SizeF(A4.Width * 2, A4.Height * 2), Color.White, false);
+            sd.BuildReport(2f, shapes());
+            var bitmap = (Bitmap)sd.BuildImages()[0];
+
+            string file = Path.Combine(_dir, "shapes.pdf");
+            var pdf = new PDFReportBuilder(A4, false);
+            pdf.BuildReport(1f, shapes());
+            pdf.Save(file);
+            Process.Start(new ProcessStartInfo("pdftoppm", "-r 50.8 -png -singlefile \"" + file + "\" \"" + Path.Combine(_dir, "shapes") + "\"") { UseShellExecute = false }).WaitForExit();
+            var pdfPage = new Bitmap(Path.Combine(_dir, "shapes.png"));
+
+            foreach (var pixel in expected)
+            {
+                foreach (Bitmap page in new[] { bitmap, pdfPage })
+                {
+                    Color actual = page.GetPixel((int)(pixel.Key.X * 2), (int)(pixel.Key.Y * 2));
+                    Assert.True(Math.Abs(actual.R - pixel.Value.R) + Math.Abs(actual.G - pixel.Value.G) + Math.Abs(actual.B - pixel.Value.B) < 12,
+                        string.Format("{0} at {1}: {2}", page == bitmap ? "bitmap" : "pdf", pixel.Key, actual));
+                }
+            }
+
+            var svg = new SVGReportBuilder(A4, false);
+            svg.BuildReport(1f, shapes());
+            var doc = new XmlDocument();
+            doc.LoadXml(Assert.Single(svg.SvgSource()));
+            var ns = new XmlNamespaceManager(doc.NameTable);
+            ns.AddNamespace("s", "http://www.w3.org/2000/svg");
+            XmlElement[] paths = doc.SelectNodes("//s:path", ns).Cast<XmlElement>().ToArray();
+            Assert.Equal(7, paths.Length);
+            Assert.Contains("C", paths[0].GetAttribute("d"));
+            Assert.Equal("M44.95 30.05L49.95 34L44.95 37.95L44.95 30.05 Z", paths[4].GetAttribute("d"));
+            Assert.Equal("M15.05 45.05L10.05 49L15.05 52.95L15.05 45.05 Z", paths[6].GetAttribute("d"));
+            Assert.Equal(new[] { "#0000ff", "#0000ff", "#0000ff", "#808080", "#ff0000", "#808080", "#ff0000" }, paths.Select(p =>
+            {
+                string id = p.GetAttribute("fill").Substring("url(#".Length).TrimEnd(')');
+                string style = ((XmlElement)doc.SelectSingleNode("//s:linearGradient[@id='" + id + "']/s:stop", ns)).GetAttribute("style");
+                return style.Substring("stop-color:".Length, 7);
+            }));
+        }
+
         internal static int DarkPixels(Bitmap bitmap, Rectangle area)
         {
             int count = 0;

@@ -126,9 +126,10 @@ namespace ReportFramework.Engine.Abstraction.Components {
 			PaddedRight = 14,
 			ArrowEndLeft = 15,
 			ArrowEndRight = 16,
+			ArrowLeft = 17,
 			STAR = Star,
 			ARROW_UP = ArrowUp,
-			ARROW_LEFT = LeftFillArrow,
+			ARROW_LEFT = ArrowLeft,
 			CIRCLE = Circle,
 			LeftQuarterMoon = CurveBandLeft,
 			RightQuarterMoon = CurveBandRight

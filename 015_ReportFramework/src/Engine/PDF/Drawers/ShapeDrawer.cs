@@ -276,6 +276,42 @@ namespace ReportFramework.Engine.PDF.Drawers
                     path.AddBezier(bpoints[0], bpoints[1], bpoints[2], bpoints[3]);
 
                     break;
+                case AbstractShape.ShapeType.ArrowLeft:
+                    float middleY = (float)((ePoint.Y - sPoint.Y) / 2 + sPoint.Y);
+                    path.AddLine(ePoint.X, sPoint.Y, sPoint.X, middleY);
+                    path.AddLine(sPoint.X, middleY, ePoint.X, ePoint.Y);
+                    path.AddLine(ePoint.X, ePoint.Y, ePoint.X, sPoint.Y);
+                    break;
+                case AbstractShape.ShapeType.Circle:
+                    path.AddEllipse(sPoint.X + _shapeInfo.Padding, sPoint.Y + _shapeInfo.Padding, size.Width - _shapeInfo.Padding * 2, size.Height - _shapeInfo.Padding * 2);
+                    break;
+                case AbstractShape.ShapeType.PaddedLeft:
+                case AbstractShape.ShapeType.PaddedRight:
+                case AbstractShape.ShapeType.ArrowEndLeft:
+                case AbstractShape.ShapeType.ArrowEndRight:
+                    // the band leaves, on its side, the room of the arrow end that the other shape of the pair fills
+                    float hx12 = (float)size.Height - _shapeInfo.Padding * 2;
+                    float wx12 = (float)size.Width - _shapeInfo.Padding * 2;
+
+                    float xStartx12 = (float)sPoint.X + _shapeInfo.Padding;
+                    float yStartx12 = (float)sPoint.Y + _shapeInfo.Padding;
+                    float arrowEnd = 5 * ZoomFactor;
+                    bool left = _shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.ArrowEndLeft;
+
+                    if (_shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.PaddedRight)
+                    {
+                        path.AddRectangle(left ? xStartx12 + arrowEnd : xStartx12, yStartx12, wx12 - arrowEnd, hx12);
+                    }
+                    else
+                    {
+                        float baseX = left ? xStartx12 + arrowEnd : xStartx12 + wx12 - arrowEnd;
+                        float tipX = left ? xStartx12 : xStartx12 + wx12;
+                        path.AddLine(baseX, yStartx12, tipX, yStartx12 + hx12 / 2);
+                        path.AddLine(tipX, yStartx12 + hx12 / 2, baseX, yStartx12 + hx12);
+                        path.AddLine(baseX, yStartx12 + hx12, baseX, yStartx12);
+                    }
+
+                    break;
                 default:
                     PointF[] points = new PointF[_shapeInfo.ShapePath.PathData.Points.Length];
                     for (int i = 0; i < _shapeInfo.ShapePath.PathData.Points.Length; i++)

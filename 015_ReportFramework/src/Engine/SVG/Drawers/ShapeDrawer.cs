@@ -302,6 +302,52 @@ namespace ReportFramework.Engine.SVG.Drawers
                     }
                     break;
 
+                case AbstractShape.ShapeType.ArrowLeft:
+
+                    {
+                        float yMiddle = ((objRightBottom.Y - objLocationInPage.Y) / 2.0f + objLocationInPage.Y);
+
+                        xPath.AddLine(objRightBottom.X, objLocationInPage.Y, objLocationInPage.X, yMiddle);
+                        xPath.AddLine(objLocationInPage.X, yMiddle, objRightBottom.X, objRightBottom.Y);
+                        xPath.AddLine(objRightBottom.X, objRightBottom.Y, objRightBottom.X, objLocationInPage.Y);
+
+                        break;
+                    }
+
+                case AbstractShape.ShapeType.Circle:
+                    xPath.AddEllipse(objLocationInPage.X + _shapeInfo.Padding, objLocationInPage.Y + _shapeInfo.Padding,
+                        sizeObj.Width - _shapeInfo.Padding * 2, sizeObj.Height - _shapeInfo.Padding * 2);
+                    break;
+
+                case AbstractShape.ShapeType.PaddedLeft:
+                case AbstractShape.ShapeType.PaddedRight:
+                case AbstractShape.ShapeType.ArrowEndLeft:
+                case AbstractShape.ShapeType.ArrowEndRight:
+
+                    {
+                        // the band leaves, on its side, the room of the arrow end that the other shape of the pair fills
+                        float h = (sizeObj.Height - this._shapeInfo.Padding * 2);
+                        float w = (sizeObj.Width - this._shapeInfo.Padding * 2);
+                        float x = objLocationInPage.X + _shapeInfo.Padding;
+                        float y = objLocationInPage.Y + _shapeInfo.Padding;
+                        float arrowEnd = 5 * this.ZoomFactor;
+                        bool left = _shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.ArrowEndLeft;
+
+                        if (_shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.PaddedRight)
+                        {
+                            xPath.AddRectangle(new RectangleF(left ? x + arrowEnd : x, y, w - arrowEnd, h));
+                        }
+                        else
+                        {
+                            float baseX = left ? x + arrowEnd : x + w - arrowEnd;
+                            float tipX = left ? x : x + w;
+                            xPath.AddLine(baseX, y, tipX, y + h / 2);
+                            xPath.AddLine(tipX, y + h / 2, baseX, y + h);
+                            xPath.AddLine(baseX, y + h, baseX, y);
+                        }
+                    }
+                    break;
+
                 default:
 
                     {
@@ -325,7 +371,8 @@ namespace ReportFramework.Engine.SVG.Drawers
             sb.AppendFormat("<path d=\"{0}\"", strPath);
             if (_shapeInfo.FillColor1 != Color.Transparent && _shapeInfo.FillColor2 != Color.Transparent)
             {
-                var gradID = string.Format("grad{0}", _shapeInfo.Name);
+                // shapes without a name share the id only when they share the colours
+                var gradID = string.Format("grad{0}{1}{2}", _shapeInfo.Name, _shapeInfo.FillColor1.ToHex(), _shapeInfo.FillColor2.ToHex()).Replace("#", "");
                 StringBuilder gradSb = new StringBuilder();
                 gradSb.Append("<defs>");
                 gradSb.AppendFormat("<linearGradient id=\"{0}\" x1=\"0%\" y1=\"0%\" x2=\"100%\" y2=\"0%\">", gradID);
@@ -353,13 +400,20 @@ namespace ReportFramework.Engine.SVG.Drawers
         string ConvetGraphicsPathToString(GraphicsPath xPath)
         {
             StringBuilder strPath = new StringBuilder();
-            for (int i = 0; i < xPath.PathData.Points.Length; i++)
+            PathData data = xPath.PathData;
+            int curvePoints = 0;
+            for (int i = 0; i < data.Points.Length; i++)
             {
-                PointF p = xPath.PathData.Points[i];
+                PointF p = data.Points[i];
 
                 if (i == 0)
                 {
                     strPath.AppendFormat("M{0} {1}", GetSvgUnitValue(p.X), GetSvgUnitValue(p.Y));
+                }
+                else if ((data.Types[i] & (byte)PathPointType.PathTypeMask) == (byte)PathPointType.Bezier)
+                {
+                    // a cubic Bezier segment takes three points after one "C"
+                    strPath.AppendFormat("{0}{1} {2}", curvePoints++ % 3 == 0 ? "C" : " ", GetSvgUnitValue(p.X), GetSvgUnitValue(p.Y));
                 }
                 else
                 {

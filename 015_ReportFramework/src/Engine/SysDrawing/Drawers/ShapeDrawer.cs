@@ -37,7 +37,7 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
 
             PointF globalLocation = GetPageLocation(_shapeInfo.Location);
             SizeF globalSize = GetObjectSize(_shapeInfo.Size);
-            PointF globalSizePoint = globalLocation;
+            PointF globalSizePoint = new PointF(globalLocation.X + globalSize.Width, globalLocation.Y + globalSize.Height);
 
             GraphicsPath gp = new GraphicsPath();
 
@@ -267,6 +267,50 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
                         gp.AddLine(p4, p5);
                         gp.AddLine(p5, p6);
                         gp.AddBezier(bezierPoints[0], bezierPoints[1], bezierPoints[2], bezierPoints[3]);
+
+                        break;
+                    }
+                case AbstractShape.ShapeType.ArrowLeft:
+                    {
+                        float middle = (globalSizePoint.Y - globalLocation.Y) / 2f + globalLocation.Y;
+                        gp.AddLine(globalSizePoint.X, globalLocation.Y, globalLocation.X, middle);
+                        gp.AddLine(globalLocation.X, middle, globalSizePoint.X, globalSizePoint.Y);
+                        gp.AddLine(globalSizePoint.X, globalSizePoint.Y, globalSizePoint.X, globalLocation.Y);
+                        break;
+                    }
+                case AbstractShape.ShapeType.Circle:
+                    {
+                        gp.AddEllipse(globalLocation.X + _shapeInfo.Padding, globalLocation.Y + _shapeInfo.Padding,
+                            globalSize.Width - _shapeInfo.Padding * 2, globalSize.Height - _shapeInfo.Padding * 2);
+                        break;
+                    }
+                case AbstractShape.ShapeType.PaddedLeft:
+                case AbstractShape.ShapeType.PaddedRight:
+                case AbstractShape.ShapeType.ArrowEndLeft:
+                case AbstractShape.ShapeType.ArrowEndRight:
+                    {
+                        // the band leaves, on its side, the room of the arrow end that the other shape of the pair fills
+                        float height = globalSize.Height - _shapeInfo.Padding * 2;
+                        float width = globalSize.Width - _shapeInfo.Padding * 2;
+
+                        float x = globalLocation.X + _shapeInfo.Padding;
+                        float y = globalLocation.Y + _shapeInfo.Padding;
+
+                        float arrowEnd = 5 * ZoomFactor;
+                        bool left = _shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.ArrowEndLeft;
+
+                        if (_shapeInfo.Type == AbstractShape.ShapeType.PaddedLeft || _shapeInfo.Type == AbstractShape.ShapeType.PaddedRight)
+                        {
+                            gp.AddRectangle(new RectangleF(left ? x + arrowEnd : x, y, width - arrowEnd, height));
+                        }
+                        else
+                        {
+                            float baseX = left ? x + arrowEnd : x + width - arrowEnd;
+                            float tipX = left ? x : x + width;
+                            gp.AddLine(baseX, y, tipX, y + height / 2);
+                            gp.AddLine(tipX, y + height / 2, baseX, y + height);
+                            gp.AddLine(baseX, y + height, baseX, y);
+                        }
 
                         break;
                     }
