@@ -5,7 +5,7 @@
 -- Flags are '1'/'0'; texts and images that the code keeps as BLOBs are bytea (texts as UTF-16 bytes).
 -- Entities whose graphic parameters are kept in PRV_PARAMETERS carry a PUUID (16 bytes).
 
--- New ids (the sample data keeps below 1000).
+-- New ids (a data set loaded with its own ids sets the sequence past them).
 CREATE SEQUENCE PRV_ID_SEQ START WITH 1000;
 
 CREATE TABLE PRV_FASCICLETYPE (
@@ -188,11 +188,11 @@ CREATE TABLE PRV_NOTE (
     FONTCLASS VARCHAR(50)
 );
 
+-- The text of a note, in its culture: one text a note (the CD's note table keys a text by the note's id).
 CREATE TABLE PRV_NOTETEXT (
-    IDNOTE NUMERIC NOT NULL REFERENCES PRV_NOTE ON DELETE CASCADE,
+    IDNOTE NUMERIC PRIMARY KEY REFERENCES PRV_NOTE ON DELETE CASCADE,
     CULTURE VARCHAR(10) NOT NULL,
-    TEXTNOTE VARCHAR(2000),
-    PRIMARY KEY (IDNOTE, CULTURE)
+    TEXTNOTE VARCHAR(2000)
 );
 
 -- Where a note stands: on a table, a train or a time; each place has its own PUUID.
@@ -442,7 +442,7 @@ CREATE TABLE PRV_RP_INFOTRAIN (
     TRAINNAME VARCHAR(100),
     SYMBOL VARCHAR(10),
     FONTCLASS VARCHAR(50),
-    SYMBOL_RESERVATION VARCHAR(10),
+    SYMBOL_RESERVATION VARCHAR(100),
     FONTCLASS_RESERVATION VARCHAR(50),
     PATH VARCHAR(400),
     SERVICES VARCHAR(400),
@@ -539,6 +539,7 @@ CREATE TABLE PRV_RP_TIMECHANGE (
     FOREIGN KEY (IDFASCICLE, VERSION) REFERENCES PRV_FASCICLE ON DELETE CASCADE
 );
 
-INSERT INTO PRV_DIRECTION (IDDIRECTION, DESCRIPTION, ACRONYM) VALUES (1, 'Going', 'A'), (2, 'Return', 'R');
+INSERT INTO PRV_DIRECTION (IDDIRECTION, DESCRIPTION, ACRONYM, DIRSYMBOL, DIRFONTCLASS) VALUES
+    (1, 'Going', 'A', '»', 'infotra1'), (2, 'Return', 'R', '«', 'infotra1');
 INSERT INTO PRV_TABLELOCALITYTYPE (IDTABLELOCALITYTYPE, DESCRIPTION, ACRONYM) VALUES
     (1, 'Fermata', 'Stop'), (2, 'Bivio', 'Intersection'), (3, 'Deviazione', 'Deviate'), (4, 'Transito', 'Traffic');

@@ -32,6 +32,13 @@ namespace Velberel.TrainTable.Data {
             set { _idTrainTable = value; }
         }
         private string _timeValue;
+        /// <summary>
+        /// Valore dell'orario.
+        /// </summary>
+        public string TimeValue {
+            get { return _timeValue; }
+            set { _timeValue = value; }
+        }
         private char _periodSymbol;
         /// <summary>
         /// Simbolo che viene riportato davanti all'orario.

@@ -52,23 +52,24 @@ INSERT INTO PRV_TABLELOCALITYSYMBOL (IDTABLELOCALITY, SYMBOL, FONTCLASS, INCREME
 INSERT INTO PRV_TRAIN (IDTRAIN, TYPEDESCR, COMPANY) VALUES
     (1, 'Regionale Veloce', 'Trenitalia'), (2, 'Frecciarossa', 'Trenitalia'), (3, 'EuroCity', 'DB-ÖBB');
 
+-- PERIODICITY: the symbol of the days a train runs (none: every day), beside its first and last time.
 INSERT INTO PRV_TRAINTABLE (IDTRAINTABLE, IDTABLE, IDTRAIN, TRAINNUMBER, TRAINNAME, SYMBOL, FONTCLASS, PERIODICITY, ORIGIN,
                             DESTINATION, PUUID) VALUES
-    (101, 1, 1, '2085', NULL, 'R', 'infotra1', 'Feriale', 'Milano Centrale', 'Verona Porta Nuova', '\x00000000000000000000000000001101'),
-    (102, 1, 2, '9701', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Venezia Santa Lucia',
+    (101, 1, 1, '2085', NULL, 'R', 'infotra1', '§', 'Milano Centrale', 'Verona Porta Nuova', '\x00000000000000000000000000001101'),
+    (102, 1, 2, '9701', 'Frecciarossa', 'F', 'infotra1', NULL, 'Milano Centrale', 'Venezia Santa Lucia',
      '\x00000000000000000000000000001102'),
-    (103, 1, 3, '37', 'Brenner', 'E', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Verona Porta Nuova',
+    (103, 1, 3, '37', 'Brenner', 'E', 'infotra1', NULL, 'Milano Centrale', 'Verona Porta Nuova',
      '\x00000000000000000000000000001103'),
-    (201, 2, 1, '2090', NULL, 'R', 'infotra1', 'Feriale', 'Verona Porta Nuova', 'Milano Centrale', '\x00000000000000000000000000001201'),
-    (202, 2, 2, '9712', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Milano Centrale',
+    (201, 2, 1, '2090', NULL, 'R', 'infotra1', '§', 'Verona Porta Nuova', 'Milano Centrale', '\x00000000000000000000000000001201'),
+    (202, 2, 2, '9712', 'Frecciarossa', 'F', 'infotra1', NULL, 'Venezia Santa Lucia', 'Milano Centrale',
      '\x00000000000000000000000000001202'),
-    (301, 3, 1, '2210', NULL, 'R', 'infotra1', 'Giornaliero', 'Verona Porta Nuova', 'Venezia Santa Lucia',
+    (301, 3, 1, '2210', NULL, 'R', 'infotra1', NULL, 'Verona Porta Nuova', 'Venezia Santa Lucia',
      '\x00000000000000000000000000001301'),
-    (302, 3, 2, '9701', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Milano Centrale', 'Venezia Santa Lucia',
+    (302, 3, 2, '9701', 'Frecciarossa', 'F', 'infotra1', NULL, 'Milano Centrale', 'Venezia Santa Lucia',
      '\x00000000000000000000000000001302'),
-    (401, 4, 1, '2215', NULL, 'R', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Verona Porta Nuova',
+    (401, 4, 1, '2215', NULL, 'R', 'infotra1', NULL, 'Venezia Santa Lucia', 'Verona Porta Nuova',
      '\x00000000000000000000000000001401'),
-    (402, 4, 2, '9712', 'Frecciarossa', 'F', 'infotra1', 'Giornaliero', 'Venezia Santa Lucia', 'Milano Centrale',
+    (402, 4, 2, '9712', 'Frecciarossa', 'F', 'infotra1', NULL, 'Venezia Santa Lucia', 'Milano Centrale',
      '\x00000000000000000000000000001402');
 INSERT INTO PRV_TRAINSYMBOL (IDTRAINTABLE, SYMBOL, FONTCLASS, INCREMENTAL) VALUES
     (101, 'x', 'infotra2', 1), (102, 'b', 'infotra2', 1), (103, 'b', 'infotra2', 1), (202, 'b', 'infotra2', 1),
@@ -90,13 +91,14 @@ INSERT INTO PRV_TRAINTIME (IDTRAINTIME, IDTABLELOCALITY, IDTRAINTABLE, TIMEVALUE
     (4021, 41, 402, '18.35', NULL, NULL), (4022, 42, 402, '19.02', NULL, NULL), (4023, 43, 402, '|', NULL, NULL),
     (4024, 44, 402, '19.45', NULL, NULL);
 
-INSERT INTO PRV_NOTE (IDNOTE, SYMBOL, FONTCLASS) VALUES (1, '1', 'infotra1'), (2, '2', 'infotra1'), (3, '3', 'infotra1');
+-- A note has one text, in its culture (the language its words are hyphenated in): the EuroCity's note is German.
+INSERT INTO PRV_NOTE (IDNOTE, SYMBOL, FONTCLASS) VALUES (1, '1', 'infotra1'), (2, '*', 'infotra1'), (3, '3', 'infotra1'),
+    (4, '4', 'infotra1');
 INSERT INTO PRV_NOTETEXT (IDNOTE, CULTURE, TEXTNOTE) VALUES
-    (1, 'it-IT', 'Non circola la domenica'), (1, 'de-DE', 'Verkehrt nicht an Sonntagen'),
-    (2, 'it-IT', 'Prenotazione obbligatoria'), (2, 'de-DE', 'Reservierung erforderlich'),
-    (3, 'it-IT', 'Ferma solo per salire'), (3, 'de-DE', 'Hält nur zum Einsteigen');
+    (1, 'it-IT', 'Non circola la domenica'), (2, 'it-IT', 'Prenotazione obbligatoria'), (3, 'it-IT', 'Ferma solo per salire'),
+    (4, 'de-DE', 'Kurswagen nach München Hbf');
 INSERT INTO PRV_NOTETABLE (IDTABLE, IDNOTE, INCREMENTAL) VALUES (1, 2, 1);
-INSERT INTO PRV_NOTETRAIN (IDTRAINTABLE, IDNOTE, INCREMENTAL) VALUES (101, 1, 1), (102, 2, 1), (201, 1, 1);
+INSERT INTO PRV_NOTETRAIN (IDTRAINTABLE, IDNOTE, INCREMENTAL) VALUES (101, 1, 1), (103, 4, 1), (201, 1, 1);
 INSERT INTO PRV_NOTETIME (IDTRAINTIME, IDNOTE, INCREMENTAL) VALUES (1012, 3, 1);
 
 -- Graphic parameters: of the fascicle (its graphic version), of board 1 and of the introduction page.
@@ -145,10 +147,53 @@ INSERT INTO PRV_PAGEINFO (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE, PAGE_TITLE
     (1, 1, 1, 'TABLESINDEX', 'Indice dei quadri', NULL, NULL, 'Quadro', 'Number', '\x00000000000000000000000000000208'),
     (1, 1, 1, 'CLUBES', 'FrecciaClub', NULL, NULL, NULL, NULL, '\x00000000000000000000000000000209');
 INSERT INTO PRV_CONSULTTABLE (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE_TITLE, TEXT_KMORIGIN, TEXT_LOCALITY, TEXT_HEADERTRAIN,
-                              TEXT_TABLENUMBER, TEXT_OCCHIELLO, TEXT_DESTINATION, TEXT_NOTE)
+                              TEXT_TABLENUMBER, TEXT_OCCHIELLO, TEXT_DESTINATION, TEXT_NOTE, PUUID)
 VALUES (1, 1, 1, 'Come si consulta un quadro', pg_temp.utf16('Km dalla stazione di origine'), pg_temp.utf16('Località'),
         pg_temp.utf16('Numero e categoria del treno'), pg_temp.utf16('Numero del quadro'), pg_temp.utf16('Linea'),
-        pg_temp.utf16('Destinazione del treno'), pg_temp.utf16('Note'));
+        pg_temp.utf16('Destinazione del treno'), pg_temp.utf16('Note'), '\x00000000000000000000000000000210');
+-- The drawing of the sample board on the how-to-consult page: a serialized 005 drawing with its PDF snapshot, as
+-- base64 text (made by TableSample.cs beside this file).
+INSERT INTO PRV_PARAMETERS (PUUID, GRAPHIC_VERSION, PARAM, PARAMBLOB) VALUES ('\x00000000000000000000000000000210', 1, 'TableSample', pg_temp.utf16(
+    'AAEAAAD/////AQAAAAAAAAAMAgAAAE9WZWxiZXJlbC5EZXNpZ25lci5EcmF3ZXIsIFZlcnNpb249MC4wLjAuMCwgQ3VsdHVyZT1uZXV0cmFsLCBQdW'
+    'JsaWNLZXlUb2tlbj1udWxsBQEAAAAmRHJhdy5TZXJpYWxpemF0aW9uLlNlcmlhbGl6YXRpb25PYmplY3QFAAAADF9ncmFwaGljTGlzdApfdGFibGVJ'
+    'bmZvDl9zZXJpYWxpemVkUGRmDF9zY3JlZW5JbWFnZQtfcHJpbnRJbWFnZQMEBwQEowFTeXN0ZW0uQ29sbGVjdGlvbnMuR2VuZXJpYy5MaXN0YDFbW0'
+    'RyYXcuU2VyaWFsaXphdGlvbi5HcmFwaGljU2VyaWFsaXphdGlvbk9iamVjdCwgVmVsYmVyZWwuRGVzaWduZXIuRHJhd2VyLCBWZXJzaW9uPTAuMC4w'
+    'LjAsIEN1bHR1cmU9bmV1dHJhbCwgUHVibGljS2V5VG9rZW49bnVsbF1dK0RyYXcuU2VyaWFsaXphdGlvbi5UYWJsZVNlcmlhbGl6YXRpb25PYmplY3'
+    'QCAAAAAitEcmF3LlNlcmlhbGl6YXRpb24uSW1hZ2VTZXJpYWxpemF0aW9uT2JqZWN0AgAAACtEcmF3LlNlcmlhbGl6YXRpb24uSW1hZ2VTZXJpYWxp'
+    'emF0aW9uT2JqZWN0AgAAAAIAAAAJAwAAAAkEAAAACQUAAAAJBgAAAAkHAAAABAMAAACjAVN5c3RlbS5Db2xsZWN0aW9ucy5HZW5lcmljLkxpc3RgMV'
+    'tbRHJhdy5TZXJpYWxpemF0aW9uLkdyYXBoaWNTZXJpYWxpemF0aW9uT2JqZWN0LCBWZWxiZXJlbC5EZXNpZ25lci5EcmF3ZXIsIFZlcnNpb249MC4w'
+    'LjAuMCwgQ3VsdHVyZT1uZXV0cmFsLCBQdWJsaWNLZXlUb2tlbj1udWxsXV0DAAAABl9pdGVtcwVfc2l6ZQhfdmVyc2lvbgQAAC9EcmF3LlNlcmlhbG'
+    'l6YXRpb24uR3JhcGhpY1NlcmlhbGl6YXRpb25PYmplY3RbXQIAAAAICAkIAAAABAAAAAQAAAAFBAAAACtEcmF3LlNlcmlhbGl6YXRpb24uVGFibGVT'
+    'ZXJpYWxpemF0aW9uT2JqZWN0AQAAAAhfaWRUYWJsZQAFAgAAAAExDwUAAAD1AwAAAiVQREYtMS40CiXT9MzhCjEgMCBvYmoKPDwKL0NyZWF0aW9uRG'
+    'F0ZShEOjIwMjYxMjE4MTMzODUyKzAwJzAwJykKL0F1dGhvcihFdmRhdmVsIHNwYSkKL0NyZWF0b3IoRXZkYXZlbCBzcGEpCi9Qcm9kdWNlcihQREZz'
+    'aGFycCBFdmRhdmVsIFNwYSkKPj4KZW5kb2JqCjIgMCBvYmoKPDwKL1R5cGUvQ2F0YWxvZwovUGFnZXMgMyAwIFIKPj4KZW5kb2JqCjMgMCBvYmoKPD'
+    'wKL1R5cGUvUGFnZXMKL0NvdW50IDEKL0tpZHNbNCAwIFJdCj4+CmVuZG9iago0IDAgb2JqCjw8Ci9UeXBlL1BhZ2UKL01lZGlhQm94WzAgMCA0OTAu'
+    'Mzk0IDMxMS44MTFdCi9QYXJlbnQgMyAwIFIKL0NvbnRlbnRzIDUgMCBSCi9SZXNvdXJjZXMKPDwKL1Byb2NTZXQgWy9QREYvVGV4dC9JbWFnZUIvSW'
+    '1hZ2VDL0ltYWdlSV0KL0V4dEdTdGF0ZQo8PAovR1MwIDYgMCBSCj4+Cj4+Ci9Hcm91cAo8PAovQ1MvRGV2aWNlUkdCCi9TL1RyYW5zcGFyZW5jeQo+'
+    'Pgo+PgplbmRvYmoKNSAwIG9iago8PAovTGVuZ3RoIDEzNAovRmlsdGVyL0ZsYXRlRGVjb2RlCj4+CnN0cmVhbQp4nFWMTQrCQAyF9znFO0HMZP4yJx'
+    'DcSZfiSqVQ7KK68PqmwpRKSCDf+3gLKVtMJeUK8fn/bjMWEtaS8SHByXeiy1Vwp8NxEIxv0sZBksIPV7GIeUNWOFjNeNJAwTir2F7raK9l1haqW8I1'
+    'tuJWbFzWdENd6/2IiVf+qwt4PTw/+3wBvgIrbgplbmRzdHJlYW0KZW5kb2JqCjYgMCBvYmoKPDwKL1R5cGUvRXh0R1N0YXRlCi9DQSAxCj4+CmVuZG'
+    '9iagp4cmVmCjAgNwowMDAwMDAwMDAwIDY1NTM1IGYgCjAwMDAwMDAwMTUgMDAwMDAgbiAKMDAwMDAwMDE1MCAwMDAwMCBuIAowMDAwMDAwMTk4IDAw'
+    'MDAwIG4gCjAwMDAwMDAyNTMgMDAwMDAgbiAKMDAwMDAwMDQ3NiAwMDAwMCBuIAowMDAwMDAwNjgxIDAwMDAwIG4gCnRyYWlsZXIKPDwKL0lEWzwyNE'
+    'M5QTVCODU5MzI5MDQwQkIyODk2RjA1REU4RjVGNT48MjRDOUE1Qjg1OTMyOTA0MEJCMjg5NkYwNURFOEY1RjU+XQovSW5mbyAxIDAgUgovUm9vdCAy'
+    'IDAgUgovU2l6ZSA3Cj4+CnN0YXJ0eHJlZgo3MjQKJSVFT0YKDAkAAABRU3lzdGVtLkRyYXdpbmcsIFZlcnNpb249NC4wLjAuMCwgQ3VsdHVyZT1uZX'
+    'V0cmFsLCBQdWJsaWNLZXlUb2tlbj1iMDNmNWY3ZjExZDUwYTNhBQYAAAArRHJhdy5TZXJpYWxpemF0aW9uLkltYWdlU2VyaWFsaXphdGlvbk9iamVj'
+    'dAEAAAAGX2ltYWdlBBRTeXN0ZW0uRHJhd2luZy5JbWFnZQkAAAACAAAACgEHAAAABgAAAAoHCAAAAAABAAAABAAAAAQtRHJhdy5TZXJpYWxpemF0aW'
+    '9uLkdyYXBoaWNTZXJpYWxpemF0aW9uT2JqZWN0AgAAAAkKAAAACQsAAAAJDAAAAAkNAAAABQoAAAAtRHJhdy5TZXJpYWxpemF0aW9uLkdyYXBoaWNT'
+    'ZXJpYWxpemF0aW9uT2JqZWN0DgAAAAxfZ3JhcGhpY1R5cGUDX3gxA194MgNfeTEDX3kyB19ib3JkZXIKX2RpcmVjdGlvbghfcnRmVGV4dAVfcmVjdA'
+    'pfYmFja0NvbG9yBl9pbWFnZQlfc3Blc3NvcmUKX2x1bmdoZXp6YQdfbG9ja2VkBAAAAAAEBAEEBAQAAAAkRHJhdy5TZXJpYWxpemF0aW9uLkdyYXBo'
+    'aWNPYmplY3RUeXBlAgAAAAsLCwskVmVsYmVyZWwuRGVzaWduLkRyYXdlci5EcmF3ZXJzLkJvcmRvAgAAAChWZWxiZXJlbC5EZXNpZ24uRHJhd2VyLk'
+    'RyYXdlcnMuRGlyZXppb25lAgAAABlTeXN0ZW0uRHJhd2luZy5SZWN0YW5nbGVGCQAAABRTeXN0ZW0uRHJhd2luZy5Db2xvcgkAAAAUU3lzdGVtLkRy'
+    'YXdpbmcuSW1hZ2UJAAAACAsBAgAAAAXy////JERyYXcuU2VyaWFsaXphdGlvbi5HcmFwaGljT2JqZWN0VHlwZQEAAAAHdmFsdWVfXwAIAgAAAAAAAA'
+    'AAANxCAADcQgAAoEEAALRCBfH///8kVmVsYmVyZWwuRGVzaWduLkRyYXdlci5EcmF3ZXJzLkJvcmRvAQAAAAd2YWx1ZV9fAAgCAAAAAQAAAAXw////'
+    'KFZlbGJlcmVsLkRlc2lnbi5EcmF3ZXIuRHJhd2Vycy5EaXJlemlvbmUBAAAAB3ZhbHVlX18ACAIAAAAAAAAABhEAAAAABe7///8ZU3lzdGVtLkRyYX'
+    'dpbmcuUmVjdGFuZ2xlRgQAAAABeAF5BXdpZHRoBmhlaWdodAAAAAALCwsLCQAAAAAAAAAAAAAAAAAAAAAAAAAF7f///xRTeXN0ZW0uRHJhd2luZy5D'
+    'b2xvcgQAAAAEbmFtZQV2YWx1ZQprbm93bkNvbG9yBXN0YXRlAQAAAAkHBwkAAAAKAAAAAAAAAAAAAAAACgEAAAAAAAAAAAELAAAACgAAAAHs////8v'
+    '///wAAAAAAAIxCAACMQgAAoEEAALRCAev////x////AQAAAAHq////8P///wAAAAAJEQAAAAHp////7v///wAAAAAAAAAAAAAAAAAAAAAB6P///+3/'
+    '//8KAAAAAAAAAAAAAAAACgEAAAAAAAAAAAEMAAAACgAAAAHn////8v///wAAAAAAAKBBAAAWQwAADEIAAAxCAeb////x////AQAAAAHl////8P///w'
+    'AAAAAJEQAAAAHk////7v///wAAAAAAAAAAAAAAAAAAAAAB4////+3///8KAAAAAAAAAAAAAAAACgEAAAAAAAAAAAENAAAACgAAAAHi////8v///wMA'
+    'AAAAAAAAAAAAAAAAAAAAAAAAAeH////x////AQAAAAHg////8P///wAAAAAJEQAAAAHf////7v///wAAoEEAAKBBAAACQwAAjEIB3v///+3///8KAA'
+    'AAAAAAAAAAAAAACgEAAAAAAAAAAAs='));
 INSERT INTO PRV_BUYTICKET (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE_TITLE, TEXT_TICKET1)
 VALUES (1, 1, 1, 'Dove acquistare il biglietto', pg_temp.utf16('{\rtf1\ansi Biglietterie e self service.\par}'));
 INSERT INTO PRV_BUYTICKETROW (IDFASCICLE, VERSION, GRAPHIC_VERSION, INCREMENTAL, RTFDESCRIPTION)
@@ -162,11 +207,13 @@ VALUES (1, 1, 1, 1, 0, 'Treni con cuccette', pg_temp.utf16('{\rtf1\ansi Cuccette
 INSERT INTO PRV_RP_COUCHETTE (IDFASCICLE, VERSION, ORIGIN, DESTINATION, TRAINNUMBER, LASTSTATION, SYMBOL, FONTCLASS, SERCIVE, TYPE)
 VALUES (1, 1, 'Milano Centrale', 'Napoli Centrale', '1901', 'Napoli Centrale', 'R', 'infotra1', 'Cuccette 4 posti', 'N'),
        (1, 1, 'Venezia Santa Lucia', 'München Hbf', '40237', 'München Hbf', 'E', 'infotra1', 'Vagone letto', 'I');
-INSERT INTO PRV_RP_INFOTRAIN (IDFASCICLE, VERSION, INCREMENTAL, OD, TRAINNUMBER, TRAINNAME, SYMBOL, FONTCLASS, PATH, SERVICES,
-                              DESCRIPTION, DIRECTSERVICE)
-VALUES (1, 1, 1, 'Milano - Venezia', '9701', 'Frecciarossa', 'F', 'infotra1', 'Milano - Verona - Venezia', 'b',
+-- SYMBOL_RESERVATION: the reservation's symbol, or ';' and a text after the train's symbol.
+INSERT INTO PRV_RP_INFOTRAIN (IDFASCICLE, VERSION, INCREMENTAL, OD, TRAINNUMBER, TRAINNAME, SYMBOL, FONTCLASS, SYMBOL_RESERVATION,
+                              FONTCLASS_RESERVATION, PATH, SERVICES, DESCRIPTION, DIRECTSERVICE)
+VALUES (1, 1, 1, 'Milano - Venezia', '9701', 'Frecciarossa', 'F', 'infotra1', 'P', 'infotra2', 'Milano - Verona - Venezia', 'b',
         'Servizio bar', '1'),
-       (1, 1, 2, 'Milano - Verona', '2085', NULL, 'R', 'infotra1', 'Milano - Brescia - Verona', 'x', 'Trasporto bici', '0');
+       (1, 1, 2, 'Milano - Verona', '2085', NULL, 'R', 'infotra1', ';senza prenotazione', 'Arial', 'Milano - Brescia - Verona',
+        'x', 'Trasporto bici', '0');
 INSERT INTO PRV_RP_BRINGONCARS (IDFASCICLE, VERSION, ORIGIN, DESTINATION, ROUTE, ROUTETYPE, TYPE)
 VALUES (1, 1, 'Milano Centrale', 'Bari Centrale', 1, 'Auto al seguito', 'N');
 INSERT INTO PRV_RP_LINKS (IDFASCICLE, VERSION, ROUTE, TRAINNUMBER, ORIGIN, DESTINATION, ORIGINTIME, DESTINATIONTIME, SERVICES,
@@ -182,3 +229,6 @@ INSERT INTO PRV_RP_TIMECHANGE (IDFASCICLE, VERSION, OD, TRAINNUMBER, SYMBOL, FON
                                DESTINATIONTIME, DAYS, TIMEVARIATION)
 VALUES (1, 1, 'Milano - Verona', '2085', 'R', 'infotra1', 'Milano Centrale', 'Verona Porta Nuova', '06.05', '07.45',
         'Dal 1 al 30 giugno', 'Parte alle 06.15');
+
+-- New rows take their ids from PRV_ID_SEQ: past the ids of this sample.
+SELECT setval('PRV_ID_SEQ', (SELECT MAX(IDTRAINTIME) FROM PRV_TRAINTIME)::BIGINT);

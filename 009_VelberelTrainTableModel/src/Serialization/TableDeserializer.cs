@@ -96,10 +96,10 @@ namespace Velberel.TrainTable.Model.Serialization
       List<Velberel.Data.DataRecord> timeRecords = factory.DeSerializeFromMasterXML(Data.Serialization.Factory.SerializerType.Time);
       List<Velberel.Data.DataRecord> timeNoteRecords = factory.DeSerializeFromMasterXML(Data.Serialization.Factory.SerializerType.TimeNote);
       List<Velberel.Data.DataRecord> timeSymbolRecords = factory.DeSerializeFromMasterXML(Data.Serialization.Factory.SerializerType.TimeSymbol);
-      List<Velberel.Data.DataRecord> localityRecords = new List<Velberel.Data.DataRecord>();
+      List<Velberel.Data.DataRecord> localityRecords = factory.DeSerializeFromMasterXML(Data.Serialization.Factory.SerializerType.Locality);
       List<Velberel.Data.DataRecord> noteRecords = new List<Velberel.Data.DataRecord>();
       List<Velberel.Data.DataRecord> notelanguageRecords = new List<Velberel.Data.DataRecord>();
-      List<Velberel.Data.DataRecord> trainAttributeRecords = new List<Velberel.Data.DataRecord>();
+      List<Velberel.Data.DataRecord> trainAttributeRecords = factory.DeSerializeFromMasterXML(Data.Serialization.Factory.SerializerType.TableTrain);
       #endregion
 
       Data.GatewayResult parameters = new Data.GatewayResult(localityRecords);

@@ -73,7 +73,8 @@ namespace Velberel.Tests.Database
             TrenoQuadro regional = first.TrainTables[0];
             Assert.Equal(new[] { "06.05", "07.02", "07.45" }, regional.TrainTimes.Select(t => t.Value).ToArray());
             Assert.Equal("Regionale Veloce", regional.Type);
-            Assert.Contains(regional.Notes, n => n.CultureNote == "de-DE" && n.TextNote == "Verkehrt nicht an Sonntagen");
+            Assert.Equal("Non circola la domenica", Assert.Single(regional.Notes).TextNote);
+            Assert.Equal("de-DE", Assert.Single(first.TrainTables[2].Notes).CultureNote);
             Assert.Equal("x", Assert.Single(regional.Services).Symbol);
             Orario brescia = regional.TrainTimes[1];
             Assert.Equal("s", Assert.Single(brescia.Symbols).Symbol);
@@ -114,10 +115,11 @@ namespace Velberel.Tests.Database
                 var times = (TrainTimeGateway)Dam.GetGateway(GatewayType.Time);
                 times.IdTableLocality = 13;
                 times.IdTrainTable = 102;
+                times.TimeValue = "09.14";
                 times.Insert();
                 List<DataRecord> added = Dam.GetFascicleLoader().LoadAllTrainTimesOfTable(1m)
                     .Where(r => (decimal)r["IDTABLELOCALITY"] == 13m && (decimal)r["IDTRAINTABLE"] == 102m).ToList();
-                Assert.Equal(2, added.Count);
+                Assert.Equal(new[] { "09.12", "09.14" }, added.Select(r => (string)r["TIMEVALUE"]).OrderBy(v => v).ToArray());
                 times.Id = (int)added.Max(r => (decimal)r["IDTRAINTIME"]);
                 times.Delete();
                 Assert.Equal(9, Dam.GetFascicleLoader().LoadAllTrainTimesOfTable(1m).Count);

@@ -7,6 +7,7 @@ using FascicleRenderer.Infos;
 using RendererLib.Launcher;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.Finder;
 using Velberel.TrainTable.Model.Loader;
 using Velberel.TrainTable.Data.Serialization.Infos;
 using Velberel.TrainTable.Model.Serialization;
@@ -72,10 +73,12 @@ namespace Velberel.Tests.Plugins
 
             string board = BoardPage(pages, "Milano - Brescia - Verona");
             foreach (string text in new[] { "Milano Centrale", "Brescia", "Verona Porta Nuova", "2085", "9701", "37", "2090", "9712",
-                "06.05", "07.02", "10.55", "17.15", "21.00", "Prenotazione obbligatoria" })
+                "06.05", "07.02", "10.55", "17.15", "21.00", "Prenotazione obbligatoria", "Ferma solo per salire", "Kurswagen nach München Hbf" })
             {
                 Assert.Contains(text, board);
             }
+            // a note of a train of each direction stands once
+            Assert.Single(Lines(board), line => line.Contains("Non circola la domenica"));
             // the return board is printed beside the going one, after the first page number of the sample (3)
             Assert.Equal("3", Lines(board).Last());
 
@@ -168,7 +171,15 @@ namespace Velberel.Tests.Plugins
             reader.OpenDeSerializer();
             Assert.Equal("Milano - Brescia - Verona", reader.GetTableTitle(board));
             // the board is made through the activator of the fascicle's plug-in, which sets its defaults
-            Assert.True(reader.DeSerializeTable(board).ShowLocalitySymbols);
+            Quadro table = reader.DeSerializeTable(board);
+            Assert.True(table.ShowLocalitySymbols);
+            // its trains and stations, as the program's train finder reads them: a train's page, the next train at a station
+            TrainTableFinder trains = new TrainTableFinder(info, table);
+            Assert.Equal(new[] { "37", "2085", "9701" }, trains.GetTrainList());
+            bool nextDay;
+            KeyValuePair<int, TrenoQuadro> next = trains.SearchTrainTime("Brescia", "09:00", out nextDay).Value.Value;
+            Assert.Equal("37", next.Value.NumTrain);
+            Assert.Equal("10.14", next.Value.TrainTimes[1].Value);
             string page = Assert.Single(reader.DeSerializeTableSVG(board));
             Assert.Contains("Milano Centrale", page);
             Assert.Contains(">2085<", page);
