@@ -151,16 +151,35 @@ namespace Velberel.Tests.Program
         /// <summary>
         /// Runs the program's Main and, every 100 ms while its message loop runs (also under modal dialogs),
         /// the current step until it returns true, then the next one. The last step must let the program end.
-        /// An error of a step or of a posted action ends the program and is thrown here.
+        /// An error of a step or of a posted action, or a step waiting a minute (an unexpected message box,
+        /// whose text the error gives), ends the program: every form open then or later is closed, and the
+        /// error is thrown here.
         /// </summary>
         public static void RunProgram(params Func<bool>[] steps)
         {
             _error = null;
             int step = 0;
             bool busy = false;
+            DateTime since = DateTime.Now;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
+                if (_error == null && DateTime.Now - since > TimeSpan.FromMinutes(1))
+                {
+                    Form box = MessageBox();
+                    _error = new TimeoutException("Step " + step + " waited a minute" + (box == null ? "" : "; message: " + MessageText(box)));
+                }
+                if (_error != null)
+                {
+                    // modal dialogs end their loops first (a disposed one may keep its loop running), then the rest
+                    List<Form> forms = Application.OpenForms.Cast<Form>().Reverse().ToList();
+                    forms.Where(f => f.Modal).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel);
+                    if (!forms.Any(f => f.Modal))
+                    {
+                        forms.ForEach(f => f.Dispose());
+                    }
+                    return;
+                }
                 if (busy || step >= steps.Length)
                 {
                     return;
@@ -168,22 +187,15 @@ namespace Velberel.Tests.Program
                 busy = true;
                 try
                 {
-                    if (_error == null && steps[step]())
+                    if (steps[step]())
                     {
                         step++;
+                        since = DateTime.Now;
                     }
                 }
                 catch (Exception ex)
                 {
                     _error = ex;
-                }
-                if (_error != null)
-                {
-                    timer.Stop();
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                    {
-                        form.Dispose();
-                    }
                 }
                 busy = false;
             };

@@ -213,7 +213,7 @@ namespace Velberel.Tests.Program
             }
         }
 
-        [Fact(Skip = "The renderer plug-in FascicleRenderer.dll (001) is not in the build yet: the board's title maps a Quadro, which activates it")]
+        [Fact]
         public void OpensABoardZoomsPansHighlightsANoteAndGoesBackToTheSearch()
         {
             PointF noteCorner = new PointF(NoteGroup.Right - 2, NoteGroup.Top + 2);
