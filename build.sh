@@ -12,6 +12,7 @@ for p in $PACKAGES; do
     dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
 done
 if [ -n "$missing" ]; then
+    $SUDO env DEBIAN_FRONTEND=noninteractive dpkg --configure -a
     $SUDO apt-get update
     $SUDO env DEBIAN_FRONTEND=noninteractive apt-get install -y $missing
 fi
