@@ -3,12 +3,13 @@
  * tree) that sets the plug-ins going, and no more. It connects through TSFAccessManager, loads a fascicle with
  * FascicleLoader and its renderer plug-in with RendererLoader, then per its arguments:
  *   pdf <file>      renders the fascicle (editorial pages and boards) to a PDF with PDFReportBuilder
- *   cd <folder>     exports the data folder that the Quadri Orario program reads
+ *   cd <folder>     exports the data folder that the Quadri Orario program reads, with the support guides
  *   hacon <folder>  writes the HaCon index files
  * Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...
  */
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -31,6 +32,9 @@ namespace Publish
 {
     public static class Program
     {
+        /// <summary>The zoom of the board pages exported as SVG (the SVG engine's own, SVGReportInfo.ZoomFactor).</summary>
+        private const float SVG_ZOOM = 5.2f;
+
         public static int Main(string[] args)
         {
             if (args.Length < 4 || args.Length % 2 != 0)
@@ -143,12 +147,22 @@ namespace Publish
                         TableHeight = board.Height
                     });
                     page.Location = PointF.Empty;
-                    SVGReportBuilder builder = new SVGReportBuilder(fascicle.Size, false);
-                    builder.BuildReport(new List<AbstractComponent> { page });
+                    // Drawn at the SVG engine's zoom, as FascicleRenderer's SVGTableRenderer does: the page size takes it too
+                    SVGReportBuilder builder = new SVGReportBuilder(new SizeF(fascicle.Size.Width * SVG_ZOOM, fascicle.Size.Height * SVG_ZOOM), false);
+                    builder.BuildReport(SVG_ZOOM, page);
                     svgPages.Add(builder.SvgSource()[0]);
                 }
                 serializer.SerializeTableInfo(table.PDFTableName, info);
                 SerializationHelper.XMLSerialize(svgPages.ToArray(), Path.Combine(folder, string.Format(FascicleSerializer.SVGTABLE_FILENAME, table.PDFTableName)));
+            }
+            // The support guides (each a PDF and its PNG thumbnail) that the program's support window lists
+            string guides = ConfigurationManager.AppSettings["SupportGuidesFolder"];
+            if (!string.IsNullOrEmpty(guides))
+            {
+                foreach (string guide in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, guides)))
+                {
+                    File.Copy(guide, Path.Combine(folder, Path.GetFileName(guide)), true);
+                }
             }
             serializer.CloseSerializer();
             fascicle.PDFTableNameFormat = pdfTableNameFormat;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using FascicleRenderer.Infos;
 using RendererLib.Launcher;
+using Svg;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
 using Velberel.TrainTable.Model.Finder;
@@ -183,6 +184,9 @@ namespace Velberel.Tests.Plugins
             string page = Assert.Single(reader.DeSerializeTableSVG(board));
             Assert.Contains("Milano Centrale", page);
             Assert.Contains(">2085<", page);
+            // the viewer gives the page the SVG's own size: the board lies within it
+            SvgDocument svg = SvgDocument.FromSvg<SvgDocument>(page);
+            Assert.InRange(svg.Bounds.Right, info.PageInfo[0].TableWidth, svg.GetDimensions().Width);
 
             Assert.StartsWith(board + "|Milano - Brescia - Verona|", File.ReadAllLines(Path.Combine(_dir, "tables.txt"))[0]);
             Assert.Contains("Venezia Santa Lucia", File.ReadAllLines(Path.Combine(_dir, "bahnhof_tables.txt")));
