@@ -53,11 +53,6 @@ namespace System.Data.OracleClient
 
         public new OracleTransaction Transaction { get; set; }
 
-        public new OracleParameterCollection Parameters
-        {
-            get { return _parameters; }
-        }
-
         protected override DbConnection DbConnection
         {
             get { return Connection; }

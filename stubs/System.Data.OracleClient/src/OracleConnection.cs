@@ -18,11 +18,6 @@ namespace System.Data.OracleClient
         {
         }
 
-        public OracleConnection(string connectionString)
-        {
-            ConnectionString = connectionString;
-        }
-
         /// <summary>
         /// The PostgreSQL connection this connection hands on to.
         /// </summary>
@@ -98,11 +93,6 @@ namespace System.Data.OracleClient
             }
         }
 
-        public new OracleTransaction BeginTransaction()
-        {
-            return (OracleTransaction)BeginDbTransaction(IsolationLevel.Unspecified);
-        }
-
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             if (State != ConnectionState.Open)
@@ -118,14 +108,9 @@ namespace System.Data.OracleClient
             return Transaction;
         }
 
-        public new OracleCommand CreateCommand()
-        {
-            return new OracleCommand { Connection = this };
-        }
-
         protected override DbCommand CreateDbCommand()
         {
-            return CreateCommand();
+            return new OracleCommand { Connection = this };
         }
 
         protected override void Dispose(bool disposing)

@@ -18,11 +18,6 @@ namespace System.Data.OracleClient
             _transaction = transaction;
         }
 
-        public new OracleConnection Connection
-        {
-            get { return _connection; }
-        }
-
         protected override DbConnection DbConnection
         {
             get { return _connection; }
