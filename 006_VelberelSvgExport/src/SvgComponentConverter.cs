@@ -37,7 +37,7 @@ namespace Velberel.Svg.Export
         public static AbstractLine ConvertSvgLine(SvgLine svg)
         {
             AbstractLine line = new AbstractLine();
-            line.Direction = AbstractLine.Orientation.Custom;
+            line.Direction = AbstractLine.Orientation.DIAGONAL;
             line.Location = new PointF(svg.StartX.Value, svg.StartY.Value);
             line.EndPoint = new PointF(svg.EndX.Value, svg.EndY.Value);
             line.Border = new Border(15, svg.StrokeWidth.Value, GetColorFromSvgPaintServer(svg.Stroke));

@@ -113,7 +113,7 @@ namespace Velberel.Svg.Export
         {
             SizeF pageSize = new SizeF(_svgDocuments[0].Width.Value, _svgDocuments[0].Height.Value);
             List<AbstractComponent> pages = ExtractPages(ref pageSize);
-            using (var builder = new PDFReportBuilder(pageSize, true, PDFReportTemplate.ColorSpace.Rgb))
+            using (var builder = new PDFReportBuilder(pageSize, true, PDFReportTemplate.ColorSpace.RGB))
             {
                 builder.BuildReport(1, pages);
                 PDFReportTemplate pdfReport = (PDFReportTemplate)builder.ReportInfo.ReportObject;
@@ -128,7 +128,7 @@ namespace Velberel.Svg.Export
             MemoryStream stream = new MemoryStream();
             SizeF pageSize = new SizeF(_svgDocuments[0].Width.Value, _svgDocuments[0].Height.Value);
             List<AbstractComponent> pages = ExtractPages(ref pageSize);
-            using (var builder = new PDFReportBuilder(new SizeF(pageSize.Width*zoomFactor, pageSize.Height*zoomFactor), true, PDFReportTemplate.ColorSpace.Rgb))
+            using (var builder = new PDFReportBuilder(new SizeF(pageSize.Width*zoomFactor, pageSize.Height*zoomFactor), true, PDFReportTemplate.ColorSpace.RGB))
             {
                 builder.BuildReport(zoomFactor, pages);
                 PDFReportTemplate pdfReport = (PDFReportTemplate)builder.ReportInfo.ReportObject;
