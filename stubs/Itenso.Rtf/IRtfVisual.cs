@@ -113,10 +113,6 @@ namespace Itenso.Rtf
 
     public enum RtfVisualImageFormat
     {
-        Bmp,
-        Wmf,
-        Emf,
-        Jpg,
-        Png
+        Jpg
     }
 }
