@@ -1,10 +1,9 @@
 /*
- * An action that the report framework's SVG engine writes on an element: its code comes from the
- * "ac" attribute and its parameters from the "ap" attribute. Both are lists separated by "|"; in
+ * An action that the report framework's SVG engine writes on an element: the "ac" attribute lists
+ * the actions' codes and the "ap" attribute their parameters. Both are lists separated by "|"; in
  * "ap" an empty segment closes the parameters of one action, so ac="1|2" with ap="N1|N2||N3"
  * gives action 1 with N1 and N2, and action 2 with N3.
  */
-using System;
 using System.Collections.Generic;
 
 namespace Velberel.Svg
@@ -13,16 +12,10 @@ namespace Velberel.Svg
     {
         private const char SEPARATOR = '|';
 
-        public SvgAction(int actionCode, List<string> actionParameters)
+        public SvgAction(List<string> actionParameters)
         {
-            this.ActionCode = actionCode;
             this.ActionParameters = actionParameters;
         }
-
-        /// <summary>
-        /// The code of the action (the value of ReportFramework's AbstractActionType).
-        /// </summary>
-        public int ActionCode { get; private set; }
 
         /// <summary>
         /// The component codes the action works on.
@@ -43,7 +36,7 @@ namespace Velberel.Svg
             string[] codes = actionCodes.Split(SEPARATOR);
             string[] parameters = (actionParameters ?? string.Empty).Split(SEPARATOR);
             int index = 0;
-            foreach (string code in codes)
+            for (int action = 0; action < codes.Length; action++)
             {
                 List<string> actionParams = new List<string>();
                 while (index < parameters.Length && parameters[index].Length > 0)
@@ -53,7 +46,7 @@ namespace Velberel.Svg
                 }
                 // skips the empty segment that closes this action's parameters
                 index++;
-                actions.Add(new SvgAction(Convert.ToInt32(code), actionParams));
+                actions.Add(new SvgAction(actionParams));
             }
             return actions;
         }
