@@ -4,7 +4,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Styles;
@@ -49,11 +48,6 @@ namespace Velberel.Design.Drawer.Drawers
         public override PointF GetHandle(int handleNumber)
         {
             return handleNumber == 1 ? _startPoint : _endPoint;
-        }
-
-        public override Cursor GetHandleCursor(int handleNumber)
-        {
-            return Cursors.SizeAll;
         }
 
         public override void Move(float deltaX, float deltaY)

@@ -5,7 +5,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows.Forms;
 using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Utils;
@@ -60,24 +59,6 @@ namespace Velberel.Design.Drawer.Drawers
                     return new PointF(_rect.Left, yCenter);
                 default:
                     return _rect.Location;
-            }
-        }
-
-        public override Cursor GetHandleCursor(int handleNumber)
-        {
-            switch (handleNumber)
-            {
-                case 1:
-                case 5:
-                    return Cursors.SizeNWSE;
-                case 2:
-                case 6:
-                    return Cursors.SizeNS;
-                case 3:
-                case 7:
-                    return Cursors.SizeNESW;
-                default:
-                    return Cursors.SizeWE;
             }
         }
 
