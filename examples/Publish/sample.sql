@@ -34,7 +34,10 @@ INSERT INTO PRV_SYMBOL (SYMBOL, FONTCLASS, DESCRIPTION, RTFDESCRIPTION) VALUES
     ('b', 'infotra2', 'Servizio bar', NULL),
     ('x', 'infotra2', 'Trasporto bici', NULL),
     ('c', 'infotra2', 'Coincidenza con autobus', NULL),
-    ('s', 'infotra2', 'Ferma solo per salire', pg_temp.utf16('{\rtf1\ansi Ferma solo per salire\par}'));
+    ('s', 'infotra2', 'Ferma solo per salire', pg_temp.utf16('{\rtf1\ansi Ferma solo per salire\par}')),
+    ('>', 'infotra2', 'Carrozza bar', NULL),
+    ('I', 'infotra2', 'Carrozza ristorante', NULL),
+    ('j', 'infotra2', 'Accessibile alle persone con disabilità', NULL);
 
 INSERT INTO PRV_TABLE (IDTABLE, IDFASCICLE, VERSION, TABLENAME, TABLENUMBER, INCREMENTAL, IDDIRECTION, NOTEPOSITION, PUUID) VALUES
     (1, 1, 1, 'Milano - Brescia - Verona', '1', 1, 1, 'Bottom', '\x00000000000000000000000000000101'),
@@ -72,7 +75,8 @@ INSERT INTO PRV_TRAINTABLE (IDTRAINTABLE, IDTABLE, IDTRAIN, TRAINNUMBER, TRAINNA
     (402, 4, 2, '9712', 'Frecciarossa', 'F', 'infotra1', NULL, 'Venezia Santa Lucia', 'Milano Centrale',
      '\x00000000000000000000000000001402');
 INSERT INTO PRV_TRAINSYMBOL (IDTRAINTABLE, SYMBOL, FONTCLASS, INCREMENTAL) VALUES
-    (101, 'x', 'infotra2', 1), (102, 'b', 'infotra2', 1), (103, 'b', 'infotra2', 1), (202, 'b', 'infotra2', 1),
+    (101, 'x', 'infotra2', 1), (101, '>', 'infotra2', 2), (101, 'I', 'infotra2', 3), (101, 'j', 'infotra2', 4),
+    (102, 'b', 'infotra2', 1), (103, 'b', 'infotra2', 1), (202, 'b', 'infotra2', 1),
     (302, 'b', 'infotra2', 1), (402, 'b', 'infotra2', 1);
 
 -- One time for each train at each locality of its table: 'HH.MM', '|' passes without stopping.
@@ -118,7 +122,8 @@ INSERT INTO PRV_SYMBOLSECTION (IDSECTION, DESCRIPTION, INCREMENTAL, IDFASCICLETY
 INSERT INTO PRV_SYMBOLSECTIONFASC (IDFASCICLE, VERSION, GRAPHIC_VERSION, SYMBOL, FONTCLASS, SYMBOLINCREMENTAL, IDSECTION, EXTRA) VALUES
     (1, 1, 1, 'R', 'infotra1', 1, 1, '0'), (1, 1, 1, 'F', 'infotra1', 2, 1, '0'), (1, 1, 1, 'E', 'infotra1', 3, 1, '0'),
     (1, 1, 1, 'b', 'infotra2', 1, 2, '0'), (1, 1, 1, 'x', 'infotra2', 2, 2, '0'), (1, 1, 1, 'c', 'infotra2', 3, 2, '0'),
-    (1, 1, 1, 's', 'infotra2', 4, 2, '0');
+    (1, 1, 1, 's', 'infotra2', 4, 2, '0'), (1, 1, 1, '>', 'infotra2', 5, 2, '0'), (1, 1, 1, 'I', 'infotra2', 6, 2, '0'),
+    (1, 1, 1, 'j', 'infotra2', 7, 2, '0');
 INSERT INTO PRV_FASCICLELOCSYM (IDFASCICLE, VERSION, GRAPHIC_VERSION, SYMBOL, FONTCLASS) VALUES (1, 1, 1, 'c', 'infotra2');
 
 INSERT INTO PRV_TEMPLATE (IDTEMPLATE, NAME, DESCRIPTION, HEIGHT, WIDTH, ORIENTATION, TYPEOPTION, GRIDSPACE, TBLSPACE)

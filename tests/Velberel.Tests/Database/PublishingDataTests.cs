@@ -75,7 +75,7 @@ namespace Velberel.Tests.Database
             Assert.Equal("Regionale Veloce", regional.Type);
             Assert.Equal("Non circola la domenica", Assert.Single(regional.Notes).TextNote);
             Assert.Equal("de-DE", Assert.Single(first.TrainTables[2].Notes).CultureNote);
-            Assert.Equal("x", Assert.Single(regional.Services).Symbol);
+            Assert.Equal(new[] { "x", ">", "I", "j" }, regional.Services.Select(s => s.Symbol));
             Orario brescia = regional.TrainTimes[1];
             Assert.Equal("s", Assert.Single(brescia.Symbols).Symbol);
             Assert.Contains(brescia.Notes, n => n.TextNote == "Ferma solo per salire");
@@ -141,7 +141,7 @@ namespace Velberel.Tests.Database
             Assert.Equal("Introduzione", intro.Title);
             Assert.Equal(@"{\rtf1\ansi Benvenuti a bordo.\par}", intro.Text);
             Assert.Equal(Color.DarkRed.ToArgb(), intro.TitleColor.ToArgb());
-            Assert.Equal(new[] { "R", "F", "E", "b", "x", "c", "s" }, editorial.LoadSymbols().Select(s => s.Symbol).ToArray());
+            Assert.Equal(new[] { "R", "F", "E", "b", "x", "c", "s", ">", "I", "j" }, editorial.LoadSymbols().Select(s => s.Symbol).ToArray());
             Assert.Equal(2, editorial.LoadClubEurostar().Count);
             Assert.Equal(new[] { "1", "2" }, editorial.LoadTablesIndex().Select(t => t.TableNumber).ToArray());
             Assert.Equal("Avvisi ai viaggiatori", Assert.Single(editorial.GetAllUserPagePageInfo()).Title);

@@ -41,12 +41,18 @@ namespace Velberel.Tests.Plugins
         /// </summary>
         internal static string[] PdfPages(string pdf)
         {
-            var info = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+            string text = Poppler("pdftotext", "-layout \"" + pdf + "\" -");
+            return text.Split('\f').Take(text.Split('\f').Length - 1).ToArray();
+        }
+
+        private static string Poppler(string tool, string arguments)
+        {
+            var info = new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process p = Process.Start(info))
             {
                 string text = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
-                return text.Split('\f').Take(text.Split('\f').Length - 1).ToArray();
+                return text;
             }
         }
 
@@ -70,7 +76,8 @@ namespace Velberel.Tests.Plugins
         [Fact]
         public void FascicleRendererPrintsEachBoardWithItsStationsTrainsTimesNotesAndPageNumber()
         {
-            string[] pages = PdfPages(PublishPdf());
+            string pdf = PublishPdf();
+            string[] pages = PdfPages(pdf);
 
             string board = BoardPage(pages, "Milano - Brescia - Verona");
             foreach (string text in new[] { "Milano Centrale", "Brescia", "Verona Porta Nuova", "2085", "9701", "37", "2090", "9712",
@@ -82,6 +89,11 @@ namespace Velberel.Tests.Plugins
             Assert.Single(Lines(board), line => line.Contains("Non circola la domenica"));
             // the return board is printed beside the going one, after the first page number of the sample (3)
             Assert.Equal("3", Lines(board).Last());
+            // the plug-in's images: the category image of 2085 and 2090 (R, 90 px wide) and the bar, restaurant and
+            // accessibility images of 2085 (64 px), on that page
+            int page = Array.IndexOf(pages, board) + 1;
+            string[] images = Lines(Poppler("pdfimages", "-list -f " + page + " -l " + page + " \"" + pdf + "\"")).Skip(2).ToArray();
+            Assert.Equal(new[] { "90", "64", "64", "64", "90" }, images.Select(line => line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[3]));
 
             board = BoardPage(pages, "Verona - Vicenza - Padova - Venezia");
             foreach (string text in new[] { "Vicenza", "Padova", "Venezia Santa Lucia", "2210", "2215", "07.50", "09.10", "19.45" })

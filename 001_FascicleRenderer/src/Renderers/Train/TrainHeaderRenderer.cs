@@ -1,6 +1,8 @@
 using ReportFramework.Engine.Abstraction.Utils;
 using System.Drawing;
 using System;
+using System.IO;
+using RendererLib.Template;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.Abstraction.Components;
 using System.Collections.Generic;
@@ -21,6 +23,8 @@ namespace FascicleRenderer.Renderers.Train {
         
         private const float SYMBOL_SPACING = 0.09f;
         private const int MAX_LINE_COUNT = 3;
+        // the plug-in's images: FascicleTemplate/Images beside RendererLib.dll, as InfoTrainRenderer finds them
+        private static readonly string IMAGES_FOLDER = Path.Combine(Path.Combine(Path.GetDirectoryName(typeof(TemplateObject).Assembly.Location), "FascicleTemplate"), "Images");
 
         private TrenoQuadro _trainTable;
 
@@ -76,17 +80,17 @@ namespace FascicleRenderer.Renderers.Train {
                     if (symbol.Symbol == ">" || symbol.Symbol == "R")
                     {
                         imagePath
-                            = @"C:\Users\jdoe\Desktop\prove\bar.png";
+                            = Path.Combine(IMAGES_FOLDER, "bar.png");
                     }
                     if (symbol.Symbol == "I" || symbol.Symbol == "|")
                     {
                         imagePath
-                        = @"C:\Users\jdoe\Desktop\prove\Rist.png";
+                        = Path.Combine(IMAGES_FOLDER, "Rist.png");
                     }
                     if (symbol.Symbol == "+" || symbol.Symbol == "j")
                     {
                         imagePath
-                        = @"C:\Users\jdoe\Desktop\prove\disabili.png";
+                        = Path.Combine(IMAGES_FOLDER, "disabili.png");
                     }
                     Image image = System.Drawing.Image.FromFile(imagePath);
                     symbolImageComponent = new AbstractImage(image);
@@ -223,6 +227,7 @@ namespace FascicleRenderer.Renderers.Train {
             AbstractComponent symbolTrainNoImage = null;
             if (_trainTable.SymbolTrain.Symbol == "¥" || _trainTable.SymbolTrain.Symbol == "R" || _trainTable.SymbolTrain.Symbol == "I" || _trainTable.SymbolTrain.Symbol == "+")
             {
+                symbolTrainNoImage = RenderTrainSymbolImage(maxWidth, y, symbolTrain.Width);
                 y += symbolTrain.Height;
             }
             else
@@ -331,7 +336,7 @@ namespace FascicleRenderer.Renderers.Train {
             trainSymbol.Size = TextUtils.MeasureWord(trainSymbol.Font, trainSymbol.Text);
             //recupero la dimensione dell'immagine da utilizzare
             string imagePath = 
-                  @"C:\Users\jdoe\Desktop\prove\FR_new_90.png";
+                  Path.Combine(IMAGES_FOLDER, "FR_new_90.png");
             Image image = System.Drawing.Image.FromFile(imagePath);
             AbstractImage symbolImageComponent = new AbstractImage(image);
             float rapp = trainSymbol.Width * 100 /image.Width;
