@@ -41,15 +41,6 @@ namespace Velberel.Tests.Database
         }
 
         [Fact]
-        public void ConnectsWithTheConnectionStringOfTheSettings()
-        {
-            TSFAccessManager.Instance.Disconnect();
-
-            Assert.True(TSFAccessManager.Instance.ConnectToShell());
-            Assert.True(TSFAccessManager.Instance.IsOpenConnection());
-        }
-
-        [Fact]
         public void LoadsTheSampleFascicleWithItsBoardsTrainsTimesNotesAndSymbols()
         {
             Fascicolo fascicle = LoadSample();

@@ -12,6 +12,7 @@ using Velberel.TrainTable.CD.UI.Help;
 using Velberel.TrainTable.CD.UI.SVG.UserControls;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
+using Velberel.UI.Dialog;
 using Velberel.Utils.Configuration;
 using Xunit;
 using static Velberel.Tests.Program.ProgramFixture;
@@ -111,6 +112,41 @@ namespace Velberel.Tests.Program
             Exception error = Assert.ThrowsAny<Exception>(() => RunProgram(() => true));
 
             Assert.Equal("Cannot find file " + Path.Combine(missing, ZIP), error.Message);
+        }
+
+        [Fact]
+        public void FontInstallWithoutAWindowsFontFolderShowsTheErrorAndTheStartGoesOn()
+        {
+            // EnableFontInstall = 1 and a Fonts folder beside the running executable, as the installer finds it
+            string fonts = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Fonts");
+            Directory.CreateDirectory(fonts);
+            File.WriteAllBytes(Path.Combine(fonts, "Velberel.ttf"), new byte[0]);
+            this._data.Set("EnableFontInstall", "1");
+            string message = null;
+            try
+            {
+                RunProgram(Steps(new Func<bool>[]
+                {
+                    () =>
+                    {
+                        frmException box = Open<frmException>();
+                        if (box == null)
+                        {
+                            return false;
+                        }
+                        message = Find<Label>(box, "lblMessage").Text;
+                        ((Button)box.AcceptButton).PerformClick();
+                        return true;
+                    },
+                    Started
+                }, Quit(false)));
+            }
+            finally
+            {
+                Directory.Delete(fonts, true);
+            }
+
+            Assert.Equal("Errore durante l'installazione dei font aggiuntivi.", message);
         }
 
         [Fact]

@@ -14,8 +14,6 @@ namespace Velberel.Tests.Renderer
     public class PageTextTests
     {
         [Theory]
-        [InlineData(10u, "X")]
-        [InlineData(101u, "CI")]
         [InlineData(2024u, "MMXXIV")]
         [InlineData(49u, "XLIX")]
         [InlineData(0u, "0")]

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using RendererLib.Launcher;
-using RendererLib.Renderers;
 using RendererLib.Template;
 using Velberel.Utils.Reflection;
 using Xunit;
@@ -9,37 +7,11 @@ using Xunit;
 namespace Velberel.Tests.Renderer
 {
     /// <summary>
-    /// A renderer plug-in is loaded by the file name of its dll, beside RendererLib.dll; this test assembly stands for
-    /// the plug-in with its nested Launcher class.
+    /// A renderer plug-in is loaded by the file name of its dll, beside RendererLib.dll (the plug-in tests load the
+    /// real ones); a dll without a Launcher class is refused.
     /// </summary>
     public class RendererLoaderTests
     {
-        public class Launcher : IRendererLauncher
-        {
-            public bool Browsable
-            {
-                get { return true; }
-            }
-
-            public BaseFascicleRenderer LoadFascicleRenderer() { return null; }
-
-            public IEditorialPagesRenderer LoadEditorialPagesRenderer(bool initializeRenderers) { return null; }
-
-            public IEditorialPagesRenderer LoadEditorialPagesRenderer(object renderer, bool initializeRenderers) { return null; }
-
-            public IFascicleTemplates LoadFascicleTemplates() { return null; }
-        }
-
-        [Fact]
-        public void LauncherIsLoadedByTheFileNameOfThePlugIn()
-        {
-            string plugIn = Path.GetFileName(typeof(RendererLoaderTests).Assembly.Location);
-
-            IRendererLauncher launcher = new RendererLoader(plugIn, true).LoadLauncher();
-
-            Assert.IsType<Launcher>(launcher);
-        }
-
         [Fact]
         public void DllWithoutLauncherIsRefused()
         {
