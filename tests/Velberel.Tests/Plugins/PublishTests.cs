@@ -98,18 +98,18 @@ namespace Velberel.Tests.Plugins
 
             string[][] expected =
             {
-                new[] { "Introduzione", "Benvenuti" },
+                new[] { "Introduzione", "Benvenuti a bordo." },
                 new[] { "Come si consulta un quadro" },
                 new[] { "Legenda dei simboli", "Regionale", "Frecciarossa", "Servizio", "Coincidenza" },
                 new[] { "FrecciaClub", "Sala FrecciaClub, binario 21" },
-                new[] { "Dove acquistare il biglietto", "Biglietteria" },
+                new[] { "Dove acquistare il biglietto", "Biglietteria di stazione" },
                 new[] { "Indice delle località", "Brescia, 1", "Verona Porta Nuova, 1, 2" },
                 new[] { "Indice dei quadri", "Milano - Brescia - Verona", "Verona - Vicenza - Padova -" },
                 null,
                 null,
                 new[] { "Servizi a bordo", "Bar" },
                 new[] { "Servizi a bordo", "9701", "FRECCIAROSSA", "Milano - Verona - Venezia" },
-                new[] { "Servizi garantiti in caso di sciopero", "garantiti" },
+                new[] { "Servizi garantiti in caso di sciopero", "Sono garantiti i treni indicati." },
                 new[] { "Informazioni di viaggio", "Biglietti in stazione" },
                 new[] { "Avvisi ai viaggiatori", "Lavori" },
                 new[] { "Riepilogo", "Orari validi dal 15 dicembre", "Gli orari possono" },

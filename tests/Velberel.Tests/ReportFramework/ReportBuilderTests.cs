@@ -99,6 +99,21 @@ namespace Velberel.Tests.ReportFramework
         }
 
         [Fact]
+        public void PdfBuilderDrawsTimesNewRomanInLiberationSerif()
+        {
+            string file = Path.Combine(_dir, "times.pdf");
+            var builder = new PDFReportBuilder(A4, false);
+            builder.BuildReport(1f, new AbstractLabel("Orario", new FontStyleInfo(FontManager.Instance.GetFont("Times New Roman", 10))));
+            builder.Save(file);
+
+            var process = Process.Start(new ProcessStartInfo("pdffonts", "\"" + file + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            string fonts = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            Assert.Contains("Liberation Serif", fonts);
+            Assert.DoesNotContain("Liberation Sans", fonts);
+        }
+
+        [Fact]
         public void BitmapBuilderDrawsOneImageAPage()
         {
             var builder = new SDReportBuilder(new SizeF(A4.Width * 2, A4.Height * 2), Color.White, false);

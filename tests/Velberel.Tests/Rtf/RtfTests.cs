@@ -11,7 +11,9 @@ using ReportFramework.Engine.Abstraction.RtfParser.Core;
 using ReportFramework.Engine.Abstraction.Utils;
 using ReportFramework.Engine.PDF;
 using ReportFramework.Engine.SVG;
+using ReportFramework.Engine.SysDrawing;
 using ReportFramework.RTF;
+using Velberel.Tests.ReportFramework;
 using Velberel.Utils.Fonts;
 using Xunit;
 
@@ -153,6 +155,38 @@ namespace Velberel.Tests.Rtf
             Assert.Contains("grassetto", source);
             Assert.Contains("città", source);
             Assert.Contains("giorno", source);
+        }
+
+        /// <summary>
+        /// An RTF of a drawing, in a group placed on the second page, is drawn on that page by the PDF and bitmap engines.
+        /// </summary>
+        [Fact]
+        public void AnRtfOfAGroupIsDrawnOnThePageOfItsGroup()
+        {
+            AbstractRtf rtf = new AbstractRtf("{\\rtf1\\ansi Binario tre\\par}") { Location = new PointF(10, 10) };
+            rtf.Size = new SizeF(100, rtf.CalculateHeightForWidth(rtf.Y, 0, 0, 100, float.MaxValue, float.MaxValue));
+            AbstractGroup group = new AbstractGroup { Location = new PointF(0, 297 + 20) };
+            group.Add(rtf);
+
+            string file = Path.Combine(Path.GetTempPath(), "rtf-" + Guid.NewGuid().ToString("N") + ".pdf");
+            try
+            {
+                PDFReportBuilder pdf = new PDFReportBuilder(new SizeF(210, 297), false);
+                pdf.BuildReport(1f, group);
+                pdf.Save(file);
+                Assert.Equal(new[] { "", "Binario tre" }, PdfText(file).Split('\f').Take(2).Select(page => page.Trim()));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            SDReportBuilder sd = new SDReportBuilder(new SizeF(420, 594), Color.White, false);
+            sd.BuildReport(2f, group);
+            Image[] images = sd.BuildImages();
+            Assert.Equal(2, images.Length);
+            Assert.Equal(0, ReportBuilderTests.DarkPixels((Bitmap)images[0], new Rectangle(0, 0, 420, 594)));
+            Assert.True(ReportBuilderTests.DarkPixels((Bitmap)images[1], new Rectangle(20, 60, 200, 20)) > 10);
         }
 
         private static string PdfText(string file)

@@ -80,9 +80,9 @@ namespace ReportFramework.Engine.Abstraction.Utils
             .Select(p => p.RowNumber)
             .Max() + 1;
         }
-        public RtfHelper CloneWith(string rtf, float x)
+        public RtfHelper CloneWith(string rtf, float x, float y)
         {
-            return new RtfHelper(x, _y, _y1, _y2, _width, _height, _pageHeight, rtf);
+            return new RtfHelper(x, y, _y1, _y2, _width, _height, _pageHeight, rtf);
         }
         private void BuildInternalRtf(float x, float y, float y1, float y2, float width, float height, float pageHeight, string rtf)
         {

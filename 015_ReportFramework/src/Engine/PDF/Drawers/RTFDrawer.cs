@@ -32,7 +32,7 @@ namespace ReportFramework.Engine.PDF.Drawers
 
         public override void Draw()
         {
-            var rtf = _rtfInfo.RtfHelper.CloneWith(_rtfInfo.RtfText, _rtfInfo.X);
+            var rtf = _rtfInfo.RtfHelper.CloneWith(_rtfInfo.RtfText, _rtfInfo.X, _rtfInfo.Y);
             var coordinates = rtf.Coordinates;
             if (coordinates.Count < 1)
             {

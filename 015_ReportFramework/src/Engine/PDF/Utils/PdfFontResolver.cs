@@ -4,7 +4,7 @@
  * fonts-liberation and fonts-dejavu-core), of Windows, or of the private fonts folder that
  * FontManager reads from the settings. Windows family names go to their metric twins, any other
  * family is looked up by its name without spaces, and an unknown family falls back to
- * Liberation Sans.
+ * Liberation Sans. Only .ttf files are taken: PDFsharp cannot embed the CFF outlines of an .otf.
  */
 using System;
 using System.Collections.Generic;
@@ -42,6 +42,10 @@ namespace ReportFramework.Engine.PDF.Utils
 
         private readonly Dictionary<string, string> _files = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, byte[]> _data = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>
+        /// Family each face name (the font file) was answered for: PDFsharp names a font by its face
+        /// </summary>
+        private readonly Dictionary<string, string> _faceFamilies = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public PdfFontResolver()
         {
@@ -55,7 +59,7 @@ namespace ReportFramework.Engine.PDF.Utils
                 {
                     string extension = Path.GetExtension(file);
                     string name = Path.GetFileNameWithoutExtension(file);
-                    if ((extension.Equals(".ttf", StringComparison.OrdinalIgnoreCase) || extension.Equals(".otf", StringComparison.OrdinalIgnoreCase))
+                    if (extension.Equals(".ttf", StringComparison.OrdinalIgnoreCase)
                         && !_files.ContainsKey(name))
                     {
                         _files.Add(name, file);
@@ -80,6 +84,11 @@ namespace ReportFramework.Engine.PDF.Utils
 
         public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
         {
+            string family;
+            if (_faceFamilies.TryGetValue(familyName, out family))
+            {
+                familyName = family;
+            }
             string stem;
             if (!_aliases.TryGetValue(familyName, out stem))
             {
@@ -94,6 +103,7 @@ namespace ReportFramework.Engine.PDF.Utils
                 string file;
                 if (_files.TryGetValue(stem + suffix, out file))
                 {
+                    _faceFamilies[file] = familyName;
                     return new FontResolverInfo(file);
                 }
             }
@@ -102,6 +112,7 @@ namespace ReportFramework.Engine.PDF.Utils
                 string file;
                 if (_files.TryGetValue(stem + suffix, out file))
                 {
+                    _faceFamilies[file] = familyName;
                     return new FontResolverInfo(file, isBold, isItalic);
                 }
             }

@@ -36,7 +36,7 @@ namespace ReportFramework.Engine.SVG.Drawers
 
         public override void Draw()
         {
-            var rtfHelper = _rtfInfo.RtfHelper.CloneWith( _rtfInfo.RtfText, _rtfInfo.X ); ;
+            var rtfHelper = _rtfInfo.RtfHelper.CloneWith( _rtfInfo.RtfText, _rtfInfo.X, _rtfInfo.Y ); ;
             var coordinates = rtfHelper.Coordinates;
             if( coordinates.Count < 1 )return;
 

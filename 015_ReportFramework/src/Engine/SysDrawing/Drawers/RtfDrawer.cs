@@ -41,7 +41,7 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
 
 		public override void Draw()
 		{
-			var rtfHelper        = _rtfInfo.RtfHelper.CloneWith(_rtfInfo.RtfText, _rtfInfo.X);
+			var rtfHelper        = _rtfInfo.RtfHelper.CloneWith(_rtfInfo.RtfText, _rtfInfo.X, _rtfInfo.Y);
 			var rtfCoordinateset = rtfHelper.Coordinates;
 
 			if(rtfCoordinateset.Count < 1)
