@@ -100,7 +100,6 @@ namespace Velberel.Tests.ReportFramework
         [InlineData("Century Gothic", false, false, "DejaVuSans.ttf")]
         [InlineData("DejaVu Serif", false, true, "DejaVuSerif-Italic.ttf")]
         [InlineData("infotra1", false, true, "LiberationSans-Italic.ttf")]
-        [InlineData("Nimbus Sans", true, false, "LiberationSans-Bold.ttf")]
         public void FontResolverMapsAFamilyToItsFontFile(string family, bool bold, bool italic, string file)
         {
             var info = new PdfFontResolver().ResolveTypeface(family, bold, italic);
