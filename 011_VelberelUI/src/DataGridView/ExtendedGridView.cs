@@ -103,9 +103,8 @@ namespace Velberel.UI.DataGridView
                             this.DragDropRectangle = new Rectangle(new Point(e.X - (dragSize.Width / 2), 
                                 e.Y - (dragSize.Height / 2)), dragSize);
                             this.DragDropSourceIndex = this.HitTest(e.X, e.Y).ColumnIndex;
-                            this.DoDragDrop(this.Columns[info.ColumnIndex], DragDropEffects.Move);
-
                             DragDropType = DragDropOperationType.Column;
+                            this.DoDragDrop(this.Columns[info.ColumnIndex], DragDropEffects.Move);
                         }
                         else
                         {
@@ -136,9 +135,8 @@ namespace Velberel.UI.DataGridView
                                 selectedRows.Add(row);
                             }
 
-                            this.DoDragDrop(selectedRows, DragDropEffects.Move);
-
                             DragDropType = DragDropOperationType.Row;
+                            this.DoDragDrop(selectedRows, DragDropEffects.Move);
                         }
                         else
                         {

@@ -209,6 +209,9 @@ namespace Velberel.Tests.Drawer
             Assert.Equal(40f, pastedArrow.Lunghezza);
             Assert.Equal(new PointF(60, 210), pastedArrow.ArrowOrigin);
             list.Undo();
+            list.Redo();
+            Assert.Equal(new RectangleF(20, 20, 100, 50), pastedRect.Rect);
+            list.Undo();
             Assert.Equal(new DrawObject[] { arrow, line, rect }, Order(list));
 
             list.UnselectAll();
@@ -216,13 +219,38 @@ namespace Velberel.Tests.Drawer
             list.CutSelection();
             Assert.Equal(new DrawObject[] { arrow, rect }, Order(list));
             list.Undo();
-            Assert.Contains(line, Order(list));
+            Assert.Equal(new DrawObject[] { arrow, line, rect }, Order(list));
             list.Redo();
             Assert.DoesNotContain(line, Order(list));
             list.PasteSelection();
             Assert.IsType<DrawLine>(list[0]);
             Assert.Equal(new PointF(210, 20), list[0].GetHandle(1));
             Assert.False(list.AreItemsInMemory());
+        }
+
+        private static Rectangle Ink(Action<Graphics> draw)
+        {
+            using (var bitmap = new Bitmap(300, 40))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.White);
+                    draw(g);
+                }
+                var ink = Enumerable.Range(0, 300).SelectMany(x => Enumerable.Range(0, 40).Select(y => new Point(x, y))).Where(p => bitmap.GetPixel(p.X, p.Y).G < 128).ToList();
+                return Rectangle.FromLTRB(ink.Min(p => p.X), ink.Min(p => p.Y), ink.Max(p => p.X), ink.Max(p => p.Y));
+            }
+        }
+
+        [Fact]
+        public void ATextIsDrawnAtItsPointSizeWithTheSpacesBetweenItsRuns()
+        {
+            var text = new DrawRtfText(new Canvas(), new RectangleF(0, 0, 300, 40), Bordo.Nessuno,
+                @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0\fs20 Come {\cf1 si} legge\par}");
+            using (var font = new Font("Arial", 10))
+            {
+                Assert.Equal(Ink(g => g.DrawString("Come si legge", font, Brushes.Black, 0, 0)), Ink(text.Draw));
+            }
         }
 
         [Fact]

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using Velberel;
 using Velberel.UI.ColorPicker;
@@ -23,6 +25,75 @@ namespace Velberel.Tests.UI
             {
                 OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0));
                 OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0));
+            }
+        }
+
+        /// <summary>
+        /// A user's drag through the X server: a press at the start point starts the drag, the
+        /// pointer moves to the drop point and, once the grid is dragged over, is let go there.
+        /// </summary>
+        private class DraggedGrid : ExtendedGridView
+        {
+            private readonly ManualResetEvent draggedOver = new ManualResetEvent(false);
+
+            [StructLayout(LayoutKind.Sequential, Size = 192)]
+            private struct XButtonEvent
+            {
+                public int type;
+                public IntPtr serial;
+                public int send_event;
+                public IntPtr display, window, root, subwindow, time;
+                public int x, y, x_root, y_root, state, button, same_screen;
+            }
+
+            [DllImport("libX11")]
+            private static extern IntPtr XOpenDisplay(IntPtr name);
+            [DllImport("libX11")]
+            private static extern int XWarpPointer(IntPtr display, IntPtr src, IntPtr dest, int srcX, int srcY, uint srcWidth, uint srcHeight, int x, int y);
+            [DllImport("libX11")]
+            private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XButtonEvent e);
+            [DllImport("libX11")]
+            private static extern int XFlush(IntPtr display);
+            [DllImport("libX11")]
+            private static extern int XCloseDisplay(IntPtr display);
+
+            public void Drag(Point from, Point to)
+            {
+                IntPtr window = Handle;
+                Thread user = new Thread(() =>
+                {
+                    IntPtr display = XOpenDisplay(IntPtr.Zero);
+                    Thread.Sleep(100);
+                    XWarpPointer(display, IntPtr.Zero, window, 0, 0, 0, 0, to.X, to.Y);
+                    Send(display, window, 6, 64, to);
+                    Send(display, window, 6, 64, to);
+                    XFlush(display);
+                    draggedOver.WaitOne(5000);
+                    Thread.Sleep(100);
+                    Send(display, window, 5, 8, to);
+                    XCloseDisplay(display);
+                });
+                bool dropped = false;
+                EventHandler done = (s, e) => dropped = true;
+                DragDropCompleted += done;
+                draggedOver.Reset();
+                user.Start();
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+                for (Stopwatch watch = Stopwatch.StartNew(); !dropped && watch.ElapsedMilliseconds < 5000; Thread.Sleep(10))
+                    Application.DoEvents();
+                DragDropCompleted -= done;
+            }
+
+            protected override void OnDragOver(DragEventArgs e)
+            {
+                base.OnDragOver(e);
+                draggedOver.Set();
+            }
+
+            private static void Send(IntPtr display, IntPtr window, int type, int mask, Point at)
+            {
+                XButtonEvent e = new XButtonEvent { type = type, window = window, x = at.X, y = at.Y, button = type == 5 ? 1 : 0, same_screen = 1 };
+                XSendEvent(display, window, false, (IntPtr)mask, ref e);
             }
         }
 
@@ -102,6 +173,30 @@ namespace Velberel.Tests.UI
                 Rectangle note = grid.GetCellDisplayRectangle(1, 0, false);
                 Assert.Contains(Enumerable.Range(note.Left, note.Width).SelectMany(x => Enumerable.Range(note.Top, note.Height).Select(y => image.GetPixel(x, y))), c => c.B > 200 && c.R < 100 && c.G < 100);
                 Assert.Null(notes.CellTemplate.EditType);
+            });
+        }
+
+        [Fact]
+        public void GridRowsAndColumnsAreDraggedToTheirDropPlace()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form { Size = new Size(400, 200) };
+                DraggedGrid grid = new DraggedGrid { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowDrop = true };
+                grid.Columns.Add("A", "A");
+                grid.Columns.Add("B", "B");
+                form.Controls.Add(grid);
+                form.Show();
+                grid.Rows.Add("1", "x");
+                grid.Rows.Add("2", "y");
+                grid.Rows.Add("3", "z");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+
+                grid.Drag(Center(grid.GetCellDisplayRectangle(0, 0, false)), Center(grid.GetCellDisplayRectangle(0, 2, false)));
+                Assert.Equal(new object[] { "2", "3", "1" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                grid.Drag(Center(grid.GetCellDisplayRectangle(0, -1, false)), Center(grid.GetCellDisplayRectangle(1, -1, false)));
+                Assert.Equal(new[] { "B", "A" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
             });
         }
 

@@ -2,6 +2,8 @@
 
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using Velberel.Design.Drawer.Drawers;
 
 #endregion
 
@@ -11,6 +13,7 @@ namespace Velberel.Design.Drawer.Command
     {
         private readonly IList _graphicsList;
         private readonly ArrayList _itemsToBeCut;
+        private readonly List<State> _cut = new List<State>();
 
         public CutCommand(IList graphicsList, IList inMemory)
         {
@@ -19,6 +22,11 @@ namespace Velberel.Design.Drawer.Command
 
             //Fill
             _itemsToBeCut.AddRange(inMemory);
+            for (int i = 0; i < graphicsList.Count; i++)
+            {
+                if (_itemsToBeCut.Contains(graphicsList[i]))
+                    _cut.Add(new State { Obj = (DrawObject)graphicsList[i], Zorder = i });
+            }
         }
 
         private CutCommand()
@@ -38,8 +46,8 @@ namespace Velberel.Design.Drawer.Command
 
         public void UnExecute()
         {
-            for (int i = 0; i < _itemsToBeCut.Count; i++)
-                _graphicsList.Add(_itemsToBeCut[i]);
+            foreach (State state in _cut)
+                _graphicsList.Insert(state.Zorder, state.Obj);
         }
 
         #endregion

@@ -1,6 +1,6 @@
 /*
  * Inserts a prepared set of shapes on top of the drawing as one reversible action. Execute walks
- * the items from last to first, shifts each by 10,10, selects it and inserts it at 0, and
+ * the items from last to first, selects each and inserts it at 0, and
  * UnExecute removes those same instances from the list.
  */
 using System.Collections;
@@ -28,7 +28,6 @@ namespace Velberel.Design.Drawer.Command
             for (var i = n - 1; i >= 0; i--)
             {
                 var o = (DrawObject)_toBePasted[i];
-                o.Move(10, 10);
                 o.Selected = true;
                 // Walking backwards while inserting at 0 keeps item 0 of the paste list topmost.
                 _graphicsList.Insert(0, o);

@@ -17,6 +17,11 @@ namespace Velberel.Design.Drawer.Drawers
         #region fields
         private readonly string _rtf;
         private readonly Bordo _border;
+        // Runs follow one another as measured, their trailing spaces included.
+        private static readonly StringFormat RunFormat = new StringFormat(StringFormat.GenericTypographic)
+        {
+            FormatFlags = StringFormat.GenericTypographic.FormatFlags | StringFormatFlags.MeasureTrailingSpaces
+        };
         #endregion
 
         #region constructors
@@ -84,16 +89,19 @@ namespace Velberel.Design.Drawer.Drawers
                     lineHeight = 0;
                     continue;
                 }
-                var size = g.MeasureString(element.Text, element.FontItem);
+                // The reader's font sizes are millimetres.
+                var font = new Font(element.FontItem.FontFamily, element.FontItem.Size, element.FontItem.Style, GraphicsUnit.Millimeter);
+                var size = g.MeasureString(element.Text, font, PointF.Empty, RunFormat);
                 if (x > rect.X && x + size.Width > rect.Right)
                 {
                     x = rect.X;
                     y += lineHeight;
                     lineHeight = 0;
                 }
+                using (font)
                 using (var brush = new SolidBrush(element.ForeColor.IsEmpty ? Stroke : element.ForeColor))
                 {
-                    g.DrawString(element.Text, element.FontItem, brush, x, y);
+                    g.DrawString(element.Text, font, brush, x, y, RunFormat);
                 }
                 x += size.Width;
                 lineHeight = Math.Max(lineHeight, size.Height);

@@ -262,7 +262,9 @@ namespace Velberel.Design.Drawer.Drawers
                 var objectsToBePasted = new System.Collections.ArrayList();
                 for (var i = n - 1; i >= 0; i--)
                 {
-                    objectsToBePasted.Add(((DrawObject)_inMemoryList[i]).Clone());
+                    var copy = (DrawObject)((DrawObject)_inMemoryList[i]).Clone();
+                    copy.Move(10, 10);
+                    objectsToBePasted.Add(copy);
                 }
                 if (_inMemoryList.Count > 0)
                 {
