@@ -66,7 +66,7 @@ namespace Velberel.Svg.Export
             text.Location = new PointF(svg.X[0].Value, svg.Y[0].Value - font.Size);
             text.FontStyle.Font = font;
             text.FontStyle.ForegroundColor = GetColorFromSvgPaintServer(svg.Fill);
-            text.Text = svg.Text;
+            text.Text = svg.Text ?? string.Empty;
             return text;
         }
 

@@ -75,6 +75,14 @@ namespace ReportFramework.PDF.Compression
                                         fiFile.Name, ex.Message));
                 }
             }
+            else
+            {
+                // the compressor gave an error code: the file stays as it was
+                File.AppendAllText(strStatLogFile,
+                    string.Format("\n[{0}] File {1} ERROR: not compressed (code {2})",
+                                    DateTime.Now.ToLongTimeString(),
+                                    fiFile.Name, SUCCESS));
+            }
             return SUCCESS;
         }
     }

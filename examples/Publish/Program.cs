@@ -4,7 +4,9 @@
  * FascicleLoader and its renderer plug-in with RendererLoader, then per its arguments:
  *   pdf <file>      renders the fascicle (editorial pages and boards) to a PDF with PDFReportBuilder
  *   cd <folder>     exports the data folder that the Quadri Orario program reads, with the support guides
- *   hacon <folder>  writes the HaCon index files
+ *   hacon <folder>  writes the HaCon index files and beside them each board's PDF under the name that tables.txt
+ *                   gives it, from the board's SVG pages in the data folder of a cd step before it (SvgExporter),
+ *                   then compressed (PDFCompressor)
  * Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...
  */
 using System;
@@ -21,6 +23,9 @@ using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Layouts;
 using ReportFramework.Engine.PDF;
 using ReportFramework.Engine.SVG;
+using ReportFramework.PDF.Compression;
+using Svg;
+using Velberel.Svg.Export;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
 using Velberel.TrainTable.Model.HaCon;
@@ -53,6 +58,7 @@ namespace Publish
             }
             Session.Instance.CurrentFascicle = fascicle;
             IRendererLauncher launcher = new RendererLoader(fascicle.GetRendererLibrary(dam), true).LoadLauncher();
+            string dataFolder = null;
 
             for (int i = 2; i < args.Length; i += 2)
             {
@@ -63,11 +69,18 @@ namespace Publish
                         break;
                     case "cd":
                         ExportCd(dam, loader, fascicle, launcher, args[i + 1]);
+                        dataFolder = args[i + 1];
                         break;
                     case "hacon":
+                        if (dataFolder == null)
+                        {
+                            Console.Error.WriteLine("hacon: the board PDFs are made from the data folder: put cd <folder> before hacon");
+                            return 1;
+                        }
                         Directory.CreateDirectory(args[i + 1]);
                         HaConGenerator.GenerateTablesFileIndex(fascicle, args[i + 1]);
                         HaConGenerator.GenerateLocalitiesFileIndex(fascicle, args[i + 1]);
+                        ExportTablePdfs(dataFolder, args[i + 1]);
                         break;
                     default:
                         Console.Error.WriteLine("Unknown step {0}", args[i]);
@@ -166,6 +179,21 @@ namespace Publish
             }
             serializer.CloseSerializer();
             fascicle.PDFTableNameFormat = pdfTableNameFormat;
+        }
+
+        /// <summary>
+        /// Writes each board of tables.txt (number_direction|name|PDF) to its PDF beside it, from the board's SVG pages
+        /// in the data folder, read as the program reads them, and compresses the PDF.
+        /// </summary>
+        private static void ExportTablePdfs(string dataFolder, string folder)
+        {
+            TableDeserializer reader = new TableDeserializer(dataFolder);
+            foreach (string[] entry in File.ReadAllLines(Path.Combine(folder, "tables.txt")).Select(line => line.Split('|')))
+            {
+                string pdf = Path.Combine(folder, entry[2]);
+                new SvgExporter(reader.DeSerializeTableSVG(entry[0]).Select(page => SvgDocument.FromSvg<SvgDocument>(page)).ToArray()).ExportToPDF(pdf);
+                PDFCompressor.Compress(pdf, CompressionQuality.Max);
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using ReportFramework.PDF.Compression;
 using Xunit;
@@ -30,7 +31,10 @@ namespace Velberel.Tests.Compression
 
             Assert.NotEqual(0, PDFCompressor.Compress(file, CompressionQuality.Max));
             Assert.Equal(_pdf, File.ReadAllBytes(file));
-            Assert.Equal(new[] { file }, Directory.GetFiles(_dir));
+            // no temporary or backup file is left; the log says so
+            string log = Path.Combine(_dir, "CompressionStat.log");
+            Assert.Equal(new[] { log, file }, Directory.GetFiles(_dir).OrderBy(f => f));
+            Assert.Contains("File report.pdf ERROR: not compressed", File.ReadAllText(log));
 
             string outFile = Path.Combine(_dir, "out.pdf");
             Assert.NotEqual(0, PDFCompressor.Compress(file, outFile, CompressionQuality.Low));

@@ -191,5 +191,19 @@ namespace Velberel.Tests.Plugins
             Assert.StartsWith(board + "|Milano - Brescia - Verona|", File.ReadAllLines(Path.Combine(_dir, "tables.txt"))[0]);
             Assert.Contains("Venezia Santa Lucia", File.ReadAllLines(Path.Combine(_dir, "bahnhof_tables.txt")));
         }
+
+        [Fact]
+        public void HaconStepWritesTheBoardPdfsThatTablesTxtNames()
+        {
+            Assert.Equal(0, Publish.Program.Main(new[] { "1", "1", "cd", Path.Combine(_dir, "Data"), "hacon", _dir }));
+
+            Assert.Equal(new[] { "Q1A.PDF", "Q1R.PDF", "Q2A.PDF", "Q2R.PDF" },
+                File.ReadAllLines(Path.Combine(_dir, "tables.txt")).Select(line => line.Split('|')[2]).Where(pdf => File.Exists(Path.Combine(_dir, pdf))));
+            string board = Assert.Single(PdfPages(Path.Combine(_dir, "Q1A.PDF")));
+            foreach (string text in new[] { "Milano - Brescia - Verona", "Milano Centrale", "Brescia", "Verona Porta Nuova", "2085", "06.05", "07.02", "10.55" })
+            {
+                Assert.Contains(text, board);
+            }
+        }
     }
 }
