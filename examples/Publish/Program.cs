@@ -5,7 +5,8 @@
  *   pdf <file>      renders the fascicle (editorial pages and boards) to a PDF with PDFReportBuilder
  *   cd <folder>     exports the data folder that the Quadri Orario program reads, with the support guides
  *   hacon <folder>  writes the HaCon index files
- * Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...
+ *   services <file> renders the commercial-service pages of the fascicle to a PDF
+ * Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder> | services <file>)...
  */
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using System.Linq;
 using FascicleRenderer.Infos;
 using RendererLib.Launcher;
 using RendererLib.Renderers;
+using RendererLib.Renderers.Delegate;
 using RendererLib.Template;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Layouts;
@@ -23,6 +25,7 @@ using ReportFramework.Engine.PDF;
 using ReportFramework.Engine.SVG;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.Entities.CommercialServices;
 using Velberel.TrainTable.Model.HaCon;
 using Velberel.TrainTable.Model.Loader;
 using Velberel.TrainTable.Model.Serialization;
@@ -39,7 +42,7 @@ namespace Publish
         {
             if (args.Length < 4 || args.Length % 2 != 0)
             {
-                Console.Error.WriteLine("Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder>)...");
+                Console.Error.WriteLine("Usage: Publish.exe <fascicle id> <graphic version> (pdf <file> | cd <folder> | hacon <folder> | services <file>)...");
                 return 1;
             }
             TSFAccessManager dam = TSFAccessManager.Instance;
@@ -68,6 +71,9 @@ namespace Publish
                         Directory.CreateDirectory(args[i + 1]);
                         HaConGenerator.GenerateTablesFileIndex(fascicle, args[i + 1]);
                         HaConGenerator.GenerateLocalitiesFileIndex(fascicle, args[i + 1]);
+                        break;
+                    case "services":
+                        RenderCommercialServices(dam, fascicle, launcher, args[i + 1]);
                         break;
                     default:
                         Console.Error.WriteLine("Unknown step {0}", args[i]);
@@ -104,6 +110,37 @@ namespace Publish
             using (PDFReportBuilder builder = new PDFReportBuilder(fascicle.Size, false))
             {
                 builder.BuildReport(pages);
+                builder.Save(file);
+            }
+        }
+
+        /// <summary>
+        /// Renders the commercial-service pages of the fascicle (its page infos of each type and group) to a PDF, each
+        /// through the editorial pages renderer's entry for its page info; the renderer loads the page's rows.
+        /// </summary>
+        private static void RenderCommercialServices(TSFAccessManager dam, Fascicolo fascicle, IRendererLauncher launcher, string file)
+        {
+            BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
+            renderer.Initialize(fascicle, launcher.LoadFascicleTemplates());
+            IEditorialPagesRenderer editorial = launcher.LoadEditorialPagesRenderer(renderer, false);
+            dam.ConnectToShell();
+            CommercialServicesLoader loader = new CommercialServicesLoader(dam, fascicle);
+            foreach (RPType type in Enum.GetValues(typeof(RPType)))
+            {
+                foreach (RPGroup group in Enum.GetValues(typeof(RPGroup)))
+                {
+                    // a page of the fascicle has its page info in the database; the loader makes a blank one otherwise
+                    RPPageInfo page = loader.GetRpPageInfoByType((decimal)type, (decimal)group);
+                    PageWithParamsRendererDelegate render = editorial.GetRenderWithParamsDelegateFromEntity(page);
+                    if (page.IdFascicle == fascicle.Id && render != null)
+                    {
+                        render(page, null);
+                    }
+                }
+            }
+            using (PDFReportBuilder builder = new PDFReportBuilder(fascicle.Size, false))
+            {
+                builder.BuildReport(renderer.PageComponentList);
                 builder.Save(file);
             }
         }

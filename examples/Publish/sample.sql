@@ -203,7 +203,14 @@ VALUES (1, 1, 1, 1, 'Avvisi', 'Avvisi ai viaggiatori', pg_temp.utf16('{\rtf1\ans
 
 -- Commercial services.
 INSERT INTO PRV_RP_PAGEINFO (IDFASCICLE, VERSION, GRAPHIC_VERSION, RPTYPE, RPGROUP, PAGE_TITLE, PAGE_TEXT)
-VALUES (1, 1, 1, 1, 0, 'Treni con cuccette', pg_temp.utf16('{\rtf1\ansi Cuccette e vagoni letto.\par}'));
+VALUES (1, 1, 1, 1, 0, 'Treni con cuccette', pg_temp.utf16('{\rtf1\ansi Cuccette e vagoni letto.\par}')),
+-- RPTYPE 2 cars carried, 3 guaranteed trains, 5 links, 6 regional trains, 7 time changes; RPGROUP 0 all, 5 the group
+-- in which FascicleRenderer's own calls look for the pages whose rows are not grouped
+       (1, 1, 1, 2, 5, 'Auto al seguito', pg_temp.utf16('{\rtf1\ansi Auto e moto al seguito del viaggiatore.\par}')),
+       (1, 1, 1, 3, 0, 'Treni garantiti', pg_temp.utf16('{\rtf1\ansi Treni garantiti nei giorni feriali e festivi.\par}')),
+       (1, 1, 1, 5, 0, 'Collegamenti', pg_temp.utf16('{\rtf1\ansi Collegamenti diretti.\par}')),
+       (1, 1, 1, 6, 5, 'Treni regionali', pg_temp.utf16('{\rtf1\ansi Treni regionali per regione e linea.\par}')),
+       (1, 1, 1, 7, 5, 'Variazioni di orario', pg_temp.utf16('{\rtf1\ansi Treni con orario variato.\par}'));
 INSERT INTO PRV_RP_COUCHETTE (IDFASCICLE, VERSION, ORIGIN, DESTINATION, TRAINNUMBER, LASTSTATION, SYMBOL, FONTCLASS, SERCIVE, TYPE)
 VALUES (1, 1, 'Milano Centrale', 'Napoli Centrale', '1901', 'Napoli Centrale', 'R', 'infotra1', 'Cuccette 4 posti', 'N'),
        (1, 1, 'Venezia Santa Lucia', 'München Hbf', '40237', 'München Hbf', 'E', 'infotra1', 'Vagone letto', 'I');
@@ -215,20 +222,25 @@ VALUES (1, 1, 1, 'Milano - Venezia', '9701', 'Frecciarossa', 'F', 'infotra1', 'P
        (1, 1, 2, 'Milano - Verona', '2085', NULL, 'R', 'infotra1', ';senza prenotazione', 'Arial', 'Milano - Brescia - Verona',
         'x', 'Trasporto bici', '0');
 INSERT INTO PRV_RP_BRINGONCARS (IDFASCICLE, VERSION, ORIGIN, DESTINATION, ROUTE, ROUTETYPE, TYPE)
-VALUES (1, 1, 'Milano Centrale', 'Bari Centrale', 1, 'Auto al seguito', 'N');
+VALUES (1, 1, 'Milano Centrale', 'Bari Centrale', 1, 'Auto al seguito', 'N'),
+       (1, 1, 'Verona Porta Nuova', 'Düsseldorf Hbf', 2, '<->', 'I');
 INSERT INTO PRV_RP_LINKS (IDFASCICLE, VERSION, ROUTE, TRAINNUMBER, ORIGIN, DESTINATION, ORIGINTIME, DESTINATIONTIME, SERVICES,
                           PERIODICITY, TERMINAL, DIRECTION, TYPE)
-VALUES (1, 1, 1, '9701', 'Milano Centrale', 'Venezia Santa Lucia', '08.00', '10.25', 'b', 'Giornaliero', 'Venezia', 'A', 'N');
+VALUES (1, 1, 1, '9701', 'Milano Centrale', 'Venezia S. Lucia', '08.00', '10.25', 'b', 'Giornaliero', 'Venezia', 'A', 'N'),
+       (1, 1, 1, '9712', 'Venezia S. Lucia', 'Milano Centrale', '18.35', '21.00', 'b', 'Sabato', 'Milano', 'R', 'N');
 INSERT INTO PRV_RP_GUARANTEED (IDFASCICLE, VERSION, OD, TRAINNUMBER, SYMBOL, FONTCLASS, ORIGIN, DESTINATION, ORIGINTIME,
                                DESTINATIONTIME, GTYPE)
 VALUES (1, 1, 'Milano - Verona', '2085', 'R', 'infotra1', 'Milano Centrale', 'Verona Porta Nuova', '06.05', '07.45', 'W'),
        (1, 1, 'Verona - Venezia', '2210', 'R', 'infotra1', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', '09.10', 'H');
 INSERT INTO PRV_RP_REGIONALTRN (IDFASCICLE, VERSION, TRAINNUMBER, REGION, LINE, ORIGIN, DESTINATION, ORIGINTIME, NOTE)
-VALUES (1, 1, '2210', 'Veneto', 'Verona - Venezia', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', NULL);
+VALUES (1, 1, '2210', 'Veneto', 'Verona - Venezia', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', NULL),
+       (1, 1, '2215', 'Veneto', 'Verona - Venezia', 'Venezia Santa Lucia', 'Verona Porta Nuova', '16.50', 'Ferma a Padova e Vicenza');
 INSERT INTO PRV_RP_TIMECHANGE (IDFASCICLE, VERSION, OD, TRAINNUMBER, SYMBOL, FONTCLASS, ORIGIN, DESTINATION, ORIGINTIME,
                                DESTINATIONTIME, DAYS, TIMEVARIATION)
 VALUES (1, 1, 'Milano - Verona', '2085', 'R', 'infotra1', 'Milano Centrale', 'Verona Porta Nuova', '06.05', '07.45',
-        'Dal 1 al 30 giugno', 'Parte alle 06.15');
+        'Dal 1 al 30 giugno', 'Parte alle 06.15'),
+       (1, 1, 'Verona - Venezia', '2210', 'R', 'infotra1', 'Verona Porta Nuova', 'Venezia Santa Lucia', '07.50', '09.10',
+        'Dal 1 al 15 luglio', 'Parte alle 07.40');
 
 -- New rows take their ids from PRV_ID_SEQ: past the ids of this sample.
 SELECT setval('PRV_ID_SEQ', (SELECT MAX(IDTRAINTIME) FROM PRV_TRAINTIME)::BIGINT);

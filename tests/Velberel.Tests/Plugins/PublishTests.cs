@@ -129,6 +129,23 @@ namespace Velberel.Tests.Plugins
         }
 
         [Fact]
+        public void CommercialServicePagesShowEachTheirTitleAndRows()
+        {
+            string pdf = Path.Combine(_dir, "services.pdf");
+            Assert.Equal(0, Publish.Program.Main(new[] { "1", "1", "services", pdf }));
+
+            string[] pages = PdfPages(pdf);
+            Assert.Equal(new[] { "Treni con cuccette", "Auto al seguito", "Treni garantiti", "Collegamenti", "Treni regionali", "Variazioni di orario" },
+                pages.Select(page => Lines(page)[0]));
+            Assert.Contains("40237", pages[0]);
+            Assert.Contains("Düsseldorf Hbf", pages[1]);
+            Assert.Contains("07.45", pages[2]);
+            Assert.Contains("9712", pages[3]);
+            Assert.Contains("Ferma a Padova e Vicenza", pages[4]);
+            Assert.Contains("Parte alle 07.40", pages[5]);
+        }
+
+        [Fact]
         public void TalteVioLaysOutTheSameFascicle()
         {
             TSFAccessManager dam = TSFAccessManager.Instance;

@@ -159,6 +159,10 @@ namespace FascicleRenderer.Renderers.CommercialServices
             AbstractTable tableNaz = RenderTableWithoutTitle((int)startPage, boxNaz);
             List<AbstractTable> pagesTableNaz = tableNaz.SplitTableForPage(this.FascicleRenderer.Fascicolo.Size, pageBounds.Location);
 
+            // the tables' rows stand at the page of the fascicle, as CommercialServiceRenderer.Render moves them
+            pagesTableInt.ForEach(table => table.Move(0, startPage * this.FascicleRenderer.Fascicolo.Size.Height));
+            pagesTableNaz.ForEach(table => table.Move(0, startPage * this.FascicleRenderer.Fascicolo.Size.Height));
+
             PrepareTitle(GetPageBounds());
             int totalPages = Math.Max(tableNaz.TotalPages, tableInt.TotalPages); 
 

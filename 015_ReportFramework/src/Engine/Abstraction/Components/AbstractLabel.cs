@@ -195,10 +195,17 @@ namespace ReportFramework.Engine.Abstraction.Components
             set { _rotationAngle = value; }
         }
 
+        /// <summary>
+        /// Space between the label's bounds and its text: a label sized on its text takes it in its size
+        /// </summary>
         public PaddingF PaddingF
         {
             get { return _paddingF; }
-            set { _paddingF = value; }
+            set
+            {
+                _paddingF = value;
+                MeasureText();
+            }
         }
 
         #endregion
@@ -245,7 +252,7 @@ namespace ReportFramework.Engine.Abstraction.Components
         }
 
         /// <summary>
-        /// Size the label on its text, unless a size was given to it
+        /// Size the label on its text and padding, unless a size was given to it
         /// </summary>
         private void MeasureText()
         {
@@ -253,7 +260,8 @@ namespace ReportFramework.Engine.Abstraction.Components
             {
                 return;
             }
-            _measuredSize = string.IsNullOrEmpty(_text) ? SizeF.Empty : TextUtils.MeasureString(Font, _text);
+            SizeF text = string.IsNullOrEmpty(_text) ? SizeF.Empty : TextUtils.MeasureString(Font, _text);
+            _measuredSize = new SizeF(text.Width + _paddingF.Left + _paddingF.Right, text.Height + _paddingF.Top + _paddingF.Bottom);
             base.Size = _measuredSize;
         }
 
