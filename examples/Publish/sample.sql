@@ -152,7 +152,7 @@ VALUES (1, 1, 1, 'Come si consulta un quadro', pg_temp.utf16('Km dalla stazione 
         pg_temp.utf16('Numero e categoria del treno'), pg_temp.utf16('Numero del quadro'), pg_temp.utf16('Linea'),
         pg_temp.utf16('Destinazione del treno'), pg_temp.utf16('Note'), '\x00000000000000000000000000000210');
 -- The drawing of the sample board on the how-to-consult page: a serialized 005 drawing with its PDF snapshot, as
--- base64 text (made by TableSample.cs beside this file).
+-- base64 text, as the designer example saves it (examples/Designer/README.md).
 INSERT INTO PRV_PARAMETERS (PUUID, GRAPHIC_VERSION, PARAM, PARAMBLOB) VALUES ('\x00000000000000000000000000000210', 1, 'TableSample', pg_temp.utf16(
     'AAEAAAD/////AQAAAAAAAAAMAgAAAE9WZWxiZXJlbC5EZXNpZ25lci5EcmF3ZXIsIFZlcnNpb249MC4wLjAuMCwgQ3VsdHVyZT1uZXV0cmFsLCBQdW'
     'JsaWNLZXlUb2tlbj1udWxsBQEAAAAmRHJhdy5TZXJpYWxpemF0aW9uLlNlcmlhbGl6YXRpb25PYmplY3QFAAAADF9ncmFwaGljTGlzdApfdGFibGVJ'

@@ -124,8 +124,8 @@ namespace Velberel.Design.Drawer.UIEditor
                 {
                     string[] vl = ((string)value).Split(';');
 
-                    frmRelativePosition.PositionX = vl[0].Replace(";", "");
-                    frmRelativePosition.PositionY = vl[1].Replace(";", "");
+                    frmRelativePosition.PositionX = vl[0].Trim();
+                    frmRelativePosition.PositionY = vl[1].Trim();
                 }
 
                 // The anonymous handler captures value, so the string it builds becomes
