@@ -171,6 +171,11 @@ namespace Publish
             string pdfTableNameFormat = fascicle.PDFTableNameFormat;
             fascicle.PDFTableNameFormat = "%TNUM%_%TDIR%";
             FascicleSerializer serializer = new FascicleSerializer(dam, folder);
+            if (serializer.Context.IsDataZipFile)
+            {
+                // the zip of an earlier export: the serializer packs every file of the folder, and cannot read the zip it writes
+                File.Delete(serializer.Context.ZipFullFileName);
+            }
             serializer.OpenSerializer(fascicle);
             serializer.SerializeFascicle(fascicle);
             BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
