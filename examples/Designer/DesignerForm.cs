@@ -22,6 +22,7 @@ using Velberel.UI.ContextMenu;
 using Velberel.UI.DataGridView;
 using Velberel.UI.DataGridView.Columns;
 using Velberel.UI.Editor;
+using Velberel.Utils.Serialization;
 
 namespace Designer
 {
@@ -139,7 +140,8 @@ namespace Designer
         public void OpenDrawing(string file)
         {
             decimal idTable;
-            SerializationObject stored = (SerializationObject)new BinaryFormatter().Deserialize(new MemoryStream(Convert.FromBase64String(File.ReadAllText(file))));
+            // read as the how-to-consult page reads its TableSample parameter
+            SerializationObject stored = SerializationHelper.BinaryDeSerialize<SerializationObject>(new MemoryStream(Convert.FromBase64String(File.ReadAllText(file))));
             _area.GraphicsList = SerializationAdapter.DeserializeList(stored, _area, out idTable);
             // The shapes read are the drawing's start, not steps to undo.
             _area.GraphicsList.ClearCommandList();
