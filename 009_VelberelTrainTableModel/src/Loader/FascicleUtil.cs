@@ -238,6 +238,7 @@ namespace Velberel.TrainTable.Model.Loader
         {
             TrenoLocalita[] tableArr = table.Localities.ToArray();
             reversedTable.Localities = new List<TrenoLocalita>(reversedTable.Localities.ToArray().Reverse().ToArray());
+            reversedTable.TrainTables.ForEach(trainTable => trainTable.TrainTimes.Reverse());
             TrenoLocalita[] reverseArr = reversedTable.Localities.ToArray();
             Orario nullTime = (Orario)ObjectActivator.CreateInstance(typeof(Orario));
             nullTime.Value = ".";

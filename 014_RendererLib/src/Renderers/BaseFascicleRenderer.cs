@@ -463,6 +463,31 @@ namespace RendererLib.Renderers
                     SetupTableTrainTimsNotes(trainTable, trainTimeNotes);
                 }
             }
+            if (reversedTable != null)
+            {
+                SetupReversedTableOriginDestinations(table, reversedTable);
+            }
+        }
+
+        /// <summary>
+        /// Il ritorno compresso si legge dal basso: la destinazione dei suoi treni va nella cella in alto,
+        /// l'origine in quella in basso; ogni cella si mostra in entrambi i quadri se serve a uno dei due.
+        /// </summary>
+        private static void SetupReversedTableOriginDestinations(Quadro table, Quadro reversedTable)
+        {
+            foreach (TrenoQuadro trainTable in reversedTable.TrainTables)
+            {
+                string origin = trainTable.ODOrigin;
+                Font originFont = trainTable.OriginFont;
+                trainTable.ODOrigin = trainTable.ODDestination;
+                trainTable.OriginFont = trainTable.DestinationFont;
+                trainTable.ODDestination = origin;
+                trainTable.DestinationFont = originFont;
+            }
+            bool showTop = table.ShowOrigin || reversedTable.ShowDestination;
+            bool showBottom = table.ShowDestination || reversedTable.ShowOrigin;
+            table.ShowOrigin = reversedTable.ShowOrigin = showTop;
+            table.ShowDestination = reversedTable.ShowDestination = showBottom;
         }
 
         /// <summary>

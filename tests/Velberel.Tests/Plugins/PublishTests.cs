@@ -85,6 +85,10 @@ namespace Velberel.Tests.Plugins
             {
                 Assert.Contains(text, board);
             }
+            // the return trains read upwards, each time on its station's row (2090)
+            Assert.Matches(@"Milano Centrale .*18\.55", board);
+            Assert.Matches(@"Brescia .*18\.00", board);
+            Assert.Matches(@"Verona Porta Nuova .*17\.15", board);
             // a note of a train of each direction stands once
             Assert.Single(Lines(board), line => line.Contains("Non circola la domenica"));
             // the return board is printed beside the going one, after the first page number of the sample (3)
