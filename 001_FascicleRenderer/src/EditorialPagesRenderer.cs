@@ -315,7 +315,9 @@ namespace FascicleRenderer
 
 			LoadSymbolsPageInfo(out symbolsPageInfo);
 
-			symbols.ForEach(symbol => symbol.CreateRTFDescription(symbolsPageInfo.SymbolFont));
+			System.Drawing.Font symbolFont = symbolsPageInfo.SymbolFont;
+			// the model's size is in millimetres, the RichTextBox of the RTF reads points
+			symbols.ForEach(symbol => symbol.CreateRTFDescription(Velberel.Utils.Fonts.FontManager.Instance.GetFont(symbolFont.Name, ReportFramework.Utils.UnitConvert.Millimeter2PrinterPoint(symbolFont.Size), symbolFont.Style)));
 
 			RenderSymbolsPage(symbolsPageInfo,new object[]{symbols});
 		}

@@ -202,7 +202,8 @@ INSERT INTO PRV_PARAMETERS (PUUID, GRAPHIC_VERSION, PARAM, PARAMBLOB) VALUES ('\
 INSERT INTO PRV_BUYTICKET (IDFASCICLE, VERSION, GRAPHIC_VERSION, PAGE_TITLE, TEXT_TICKET1)
 VALUES (1, 1, 1, 'Dove acquistare il biglietto', pg_temp.utf16('{\rtf1\ansi Biglietterie e self service.\par}'));
 INSERT INTO PRV_BUYTICKETROW (IDFASCICLE, VERSION, GRAPHIC_VERSION, INCREMENTAL, RTFDESCRIPTION)
-VALUES (1, 1, 1, 1, pg_temp.utf16('{\rtf1\ansi Biglietteria di stazione\par}'));
+VALUES (1, 1, 1, 1, pg_temp.utf16('{\rtf1\ansi Biglietteria di stazione\par}')),
+       (1, 1, 1, 2, pg_temp.utf16('{\rtf1\ansi App mobile del vettore\par}'));
 INSERT INTO PRV_USERPAGE (IDUSERPAGE, IDFASCICLE, VERSION, GRAPHIC_VERSION, NAME, TITLE, TEXT)
 VALUES (1, 1, 1, 1, 'Avvisi', 'Avvisi ai viaggiatori', pg_temp.utf16('{\rtf1\ansi Lavori sulla linea in agosto.\par}'));
 

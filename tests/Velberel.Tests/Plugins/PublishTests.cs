@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using FascicleRenderer.Infos;
 using RendererLib.Launcher;
 using Svg;
@@ -56,6 +58,17 @@ namespace Velberel.Tests.Plugins
             }
         }
 
+        /// <summary>
+        /// The words of a page of a PDF with their top and bottom in millimetres, as pdftotext -bbox gives them.
+        /// </summary>
+        private static List<(string Text, double Top, double Bottom)> Words(string pdf, int page)
+        {
+            string html = Poppler("pdftotext", "-bbox -f " + page + " -l " + page + " \"" + pdf + "\" -");
+            Func<Group, double> mm = g => double.Parse(g.Value, CultureInfo.InvariantCulture) * 25.4 / 72;
+            return Regex.Matches(html, "yMin=\"([\\d.]+)\" xMax=\"[\\d.]+\" yMax=\"([\\d.]+)\">([^<]*)<").Cast<Match>()
+                .Select(m => (m.Groups[3].Value, mm(m.Groups[1]), mm(m.Groups[2]))).ToList();
+        }
+
         private static string[] Lines(string page)
         {
             return page.Split('\n').Select(line => line.Trim()).Where(line => line.Length > 0).ToArray();
@@ -106,7 +119,8 @@ namespace Velberel.Tests.Plugins
         [Fact]
         public void EditorialPagesStandEachOnItsPageBeforeAndAfterTheBoards()
         {
-            string[] pages = PdfPages(PublishPdf());
+            string pdf = PublishPdf();
+            string[] pages = PdfPages(pdf);
 
             string[][] expected =
             {
@@ -138,6 +152,19 @@ namespace Velberel.Tests.Plugins
                     }
                 }
             }
+
+            // symbols, clubs, where to buy: no line starts within one above it; the symbols' descriptions at the symbol
+            // font's 2.8 mm; the where-to-buy rows from the template's y (20 mm) to above the bottom band (26 of 144 mm)
+            for (int page = 3; page <= 5; page++)
+            {
+                var words = Words(pdf, page);
+                Assert.DoesNotContain(words, b => words.Any(a => b.Top > a.Top + 0.5 && b.Top < a.Bottom));
+            }
+            var regionale = Words(pdf, 3).First(word => word.Text == "Regionale");
+            Assert.InRange(regionale.Bottom - regionale.Top, 2.8, 3.4);
+            var rows = Words(pdf, 5);
+            Assert.InRange(rows.First(word => word.Text == "Biglietteria").Top, 20, 24);
+            Assert.InRange(rows.First(word => word.Text == "vettore").Bottom, 20, 118);
         }
 
         [Fact]

@@ -225,6 +225,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
 
                 // ----------- Aggiungo il gruppo contenente la stringa --
                 g.Add(lableClubLocallity);
+                gg.RecalculateSize();
                 g.Add (gg);
                 g.Location = new PointF(curX, curY);
                 tableGroup[curColumnNumber - 1].Add(g);

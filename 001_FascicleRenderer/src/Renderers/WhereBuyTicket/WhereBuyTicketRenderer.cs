@@ -123,7 +123,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
             //Prende il template
             var template = FascicleRenderer.TemplatePageRepository.GetTemplate("wherebuy", _pageInfo.IsLeftPage);
             var templateContainer = TemplateObject.FindByType(template, TemplateObject.ObjectType.Container);
-            var groups = RenderRows(colWidth, colHeight, x, y, _rows, out pageGroup);
+            var groups = RenderRows(colWidth, colHeight, x, 0, _rows, out pageGroup);
             var fixedY = templateContainer.EvaluateY(template);
             this.pages = new List<AbstractGroup>();
             //Controllo se c'è ingombro nella prima pagina
@@ -147,7 +147,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
                     for (int i = 0; i < pages; i++)
                     {
                         var list = ArrayUtils.Copy(_rows, end, numRows).ToList();
-                        RenderRows(colWidth, colHeight, x, templateContainer.EvaluateY(template), list, out pageGroup);
+                        RenderRows(colWidth, colHeight, x, 0, list, out pageGroup);
                         CreatePage(colWidth, colHeight, x, templateContainer.EvaluateY(template), pageGroup);
 
                         y = FascicleRenderer.Fascicolo.Height * (i + 1) + fixedY;
@@ -176,7 +176,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
             var templateContainerRight = TemplateObject.FindByType(templateRight, TemplateObject.ObjectType.Container);
             var regionRight = new RectangleF(templateContainerRight.EvaluateX(templateRight), templateContainerLeft.EvaluateY(templateRight), templateContainerRight.EvalExtendedAttributes(templateRight, "max-width"), templateContainerRight.EvalExtendedAttributes(templateRight, "max-height"));
 
-            var groups = RenderRows(colWidth, colHeight, x, y, _rows, out pageGroup);
+            var groups = RenderRows(colWidth, colHeight, x, 0, _rows, out pageGroup);
 
             var rect = pageInfo.IsLeftPage ? regionLeft : regionRight;
             var fixedY = regionRight.Y;
@@ -226,7 +226,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
                                 rect.Y = 0.5F;
                             }
                             var list = ArrayUtils.Copy(_rows, end, numRows).ToList();
-                            RenderRows(colWidth, colHeight, x, rect.Y, list, out pageGroup);
+                            RenderRows(colWidth, colHeight, x, 0, list, out pageGroup);
                             CreatePage(colWidth, colHeight, x, rect.Y, pageGroup);
                             y = FascicleRenderer.Fascicolo.Height * (i + 1) + fixedY;
                             end += numRows;
