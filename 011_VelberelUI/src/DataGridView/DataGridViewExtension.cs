@@ -46,6 +46,7 @@ namespace Velberel.UI.DataGridView
             DataGridViewColumn Column = null;
             Column = (DataGridViewColumn)sourceColumn.Clone();
             dataGrid.Columns.Insert(targetIndex, Column);
+            Column.DisplayIndex = targetIndex;
 
             //Fill in the cells with the captured values
             for (int i = 0; i < dataGrid.RowCount; i++)

@@ -32,6 +32,8 @@ namespace Velberel.UI.DataGridView
             renderer.Font = cellStyle.Font;
             renderer.BackColor = selected ? cellStyle.SelectionBackColor : cellStyle.BackColor;
             renderer.Size = bounds.Size;
+            // Under Mono a RichTextBox lays out its runs only once it has a window handle.
+            renderer.CreateControl();
             if (text.StartsWith(@"{\rtf", StringComparison.Ordinal))
                 renderer.Rtf = text;
             else

@@ -161,7 +161,7 @@ namespace Velberel.Tests.UI
                 grid.Columns.AddRange(buttons, notes);
                 form.Controls.Add(grid);
                 form.Show();
-                grid.Rows.Add(null, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red0\green0\blue255;}\f0\fs28\cf1 Nota}");
+                grid.Rows.Add(null, @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red0\green0\blue255;\red255\green0\blue0;}\f0\fs28\cf1 Orario \cf2 estivo}");
                 grid.Rows.Add(null, "testo");
                 grid.Rows[1].ReadOnly = true;
                 buttons.ButtonImageNormal = Solid(Color.Red);
@@ -171,7 +171,10 @@ namespace Velberel.Tests.UI
                 Assert.Equal(Color.Red.ToArgb(), image.GetPixel(Center(grid.GetCellDisplayRectangle(0, 0, false)).X, Center(grid.GetCellDisplayRectangle(0, 0, false)).Y).ToArgb());
                 Assert.Equal(Color.Lime.ToArgb(), image.GetPixel(Center(grid.GetCellDisplayRectangle(0, 1, false)).X, Center(grid.GetCellDisplayRectangle(0, 1, false)).Y).ToArgb());
                 Rectangle note = grid.GetCellDisplayRectangle(1, 0, false);
-                Assert.Contains(Enumerable.Range(note.Left, note.Width).SelectMany(x => Enumerable.Range(note.Top, note.Height).Select(y => image.GetPixel(x, y))), c => c.B > 200 && c.R < 100 && c.G < 100);
+                // The two runs, blue and red, are drawn apart: the red ink starts right of the blue.
+                Func<Func<Color, bool>, int[]> ink = inked => Enumerable.Range(note.Left, note.Width).Where(x => Enumerable.Range(note.Top, note.Height).Any(y => inked(image.GetPixel(x, y)))).DefaultIfEmpty(-1).ToArray();
+                int[] blue = ink(c => c.B > 200 && c.R < 100 && c.G < 100), red = ink(c => c.R > 200 && c.G < 100 && c.B < 100);
+                Assert.True(blue.Min() >= 0 && blue.Max() < red.Min(), "blue ink " + blue.Min() + ".." + blue.Max() + ", red ink " + red.Min() + ".." + red.Max());
                 Assert.Null(notes.CellTemplate.EditType);
             });
         }
@@ -185,6 +188,7 @@ namespace Velberel.Tests.UI
                 DraggedGrid grid = new DraggedGrid { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowDrop = true };
                 grid.Columns.Add("A", "A");
                 grid.Columns.Add("B", "B");
+                grid.Columns.Add("C", "C");
                 form.Controls.Add(grid);
                 form.Show();
                 grid.Rows.Add("1", "x");
@@ -195,8 +199,9 @@ namespace Velberel.Tests.UI
 
                 grid.Drag(Center(grid.GetCellDisplayRectangle(0, 0, false)), Center(grid.GetCellDisplayRectangle(0, 2, false)));
                 Assert.Equal(new object[] { "2", "3", "1" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
-                grid.Drag(Center(grid.GetCellDisplayRectangle(0, -1, false)), Center(grid.GetCellDisplayRectangle(1, -1, false)));
-                Assert.Equal(new[] { "B", "A" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
+                grid.Drag(Center(grid.GetCellDisplayRectangle(0, -1, false)), Center(grid.GetCellDisplayRectangle(2, -1, false)));
+                Assert.Equal(new[] { "B", "C", "A" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                Assert.Equal(new[] { "B", "C", "A" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
             });
         }
 
