@@ -64,9 +64,11 @@ namespace Velberel.TrainTable.CD.UI
             // lblTitolo
             this.lblTitolo.Font = new Font("Microsoft Sans Serif", 11.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.lblTitolo.ForeColor = Color.FromArgb(179, 0, 2);
+            // as wide as the panel up to the zoom control, two lines high: a long title wraps
+            this.lblTitolo.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.lblTitolo.Location = new Point(8, 8);
             this.lblTitolo.Name = "lblTitolo";
-            this.lblTitolo.Size = new Size(600, 30);
+            this.lblTitolo.Size = new Size(680, 36);
             // btnPaginaPrecedente
             this.btnPaginaPrecedente.Location = new Point(8, 44);
             this.btnPaginaPrecedente.Name = "btnPaginaPrecedente";

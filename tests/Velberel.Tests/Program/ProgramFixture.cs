@@ -57,7 +57,7 @@ namespace Velberel.Tests.Program
             SerializerFactory factory = new SerializerFactory(writer.Context);
             factory.PrepareMasterXML();
             DataRecord row = new DataRecord();
-            row.Add("TABLENAME", "Verona - Brennero");
+            row.Add("TABLENAME", "Verona - Brennero/Brenner");
             row.Add("TABLENUMBER", "10");
             factory.SerializeInMasterXML(SerializerType.Table, new List<DataRecord> { row });
             factory.SaveMasterXML(Path.Combine(this.Folder, "10_A_data.xml"));

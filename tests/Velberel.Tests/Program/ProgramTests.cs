@@ -268,7 +268,9 @@ namespace Velberel.Tests.Program
                     DrawArea area = Find<DrawArea>(Viewer, "drawArea");
                     Assert.Equal(2, Field<List<string>>(Viewer, "pages").Count);
                     Assert.Equal("Pagina 1 di 2", Find<Label>(Viewer, "lblPagina").Text);
-                    Assert.StartsWith("Quadro 10.A  Verona - Brennero", Find<Label>(Viewer, "lblTitolo").Text);
+                    Label title = Find<Label>(Viewer, "lblTitolo");
+                    Assert.StartsWith("Quadro 10.A  Verona - Brennero/Brenner (", title.Text);
+                    Assert.True(TextRenderer.MeasureText(title.Text, title.Font, new Size(title.Width, 0), TextFormatFlags.WordBreak).Height <= title.Height, "the title shows whole");
                     Assert.Equal(1.35f, area.Zoom, 3);
                     Assert.Equal(new Size(405, 270), area.AutoScrollMinSize);
 
@@ -394,7 +396,7 @@ namespace Velberel.Tests.Program
         {
             string config = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\MQ_CONFIG.xml";
             string saved = File.Exists(config) ? File.ReadAllText(config) : null;
-            new XDocument(new XElement("config", new XElement("opzioni", new XElement("abilita", "SI"), new XElement("tempo", "5")))).Save(config);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MQ_CONFIG.xml"), config, true);
             string version = null, validity = null, updates = null, saveMessage = null;
             try
             {
@@ -422,7 +424,7 @@ namespace Velberel.Tests.Program
                             return false;
                         }
                         Assert.False(Find<CheckBox>(options, "checkBoxDisabilita").Checked);
-                        Assert.Equal(5, Find<NumericUpDown>(options, "udMinuti").Value);
+                        Assert.Equal(30, Find<NumericUpDown>(options, "udMinuti").Value);
                         Find<NumericUpDown>(options, "udMinuti").Value = 12;
                         Find<CheckBox>(options, "checkBoxDisabilita").Checked = true;
                         return Post(() => Click(Find<Button>(options, "btnSalva")));
