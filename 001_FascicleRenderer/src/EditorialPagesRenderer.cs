@@ -4,6 +4,9 @@ namespace FascicleRenderer
     using ReportFramework.Engine.Abstraction.Layouts;
     using System;
     using System.Collections.Generic;
+    using System.Drawing;
+    using ReportFramework.Utils;
+    using Velberel.Utils.Fonts;
     using Velberel.TrainTable.Model.Loader;
     using Velberel.TrainTable.Model;
     using Velberel.Data;
@@ -315,9 +318,9 @@ namespace FascicleRenderer
 
 			LoadSymbolsPageInfo(out symbolsPageInfo);
 
-			System.Drawing.Font symbolFont = symbolsPageInfo.SymbolFont;
+			Font symbolFont = symbolsPageInfo.SymbolFont;
 			// the model's size is in millimetres, the RichTextBox of the RTF reads points
-			symbols.ForEach(symbol => symbol.CreateRTFDescription(Velberel.Utils.Fonts.FontManager.Instance.GetFont(symbolFont.Name, ReportFramework.Utils.UnitConvert.Millimeter2PrinterPoint(symbolFont.Size), symbolFont.Style)));
+			symbols.ForEach(symbol => symbol.CreateRTFDescription(FontManager.Instance.GetFont(symbolFont.Name, UnitConvert.Millimeter2PrinterPoint(symbolFont.Size), symbolFont.Style)));
 
 			RenderSymbolsPage(symbolsPageInfo,new object[]{symbols});
 		}
