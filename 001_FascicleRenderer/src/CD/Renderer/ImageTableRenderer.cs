@@ -48,7 +48,10 @@ namespace FascicleRenderer.CD.Renderer
                 report = new SDReportBuilder(new SizeF(size.Width * zoomFactor, size.Height * zoomFactor), true, _externalGraphic);
             }
             report.BuildReport(zoomFactor, comp);
-            return report.BuildImages()[0].Size;
+            using (System.Drawing.Image built = report.BuildImages()[0])
+            {
+                return built.Size;
+            }
         }
     }
 }
