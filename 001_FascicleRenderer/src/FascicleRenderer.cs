@@ -399,7 +399,7 @@ namespace FascicleRenderer
                     if (table.ExistValidTrainTime(trainTable.Destination, trainTable.TrainTimes))
                     {
 
-                        trainTable.DestinationFont = FontManager.Instance.GetFont(FONTNAME_ORIGDEST_SYMBOL, trainTable.OriginFont.Size, FontStyle.Regular);
+                        trainTable.DestinationFont = FontManager.Instance.GetFont(FONTNAME_ORIGDEST_SYMBOL, trainTable.DestinationFont.Size, FontStyle.Regular);
                         trainTable.ODDestination = noOriginDestinationSymbol(trainTable.Origin == trainTable.Destination);
                         hasDestination[index] = false;
                     }
@@ -426,7 +426,7 @@ namespace FascicleRenderer
         /// </summary>
         protected override void SetupTableLocalities(Quadro table)
         {
-            BitArray kmVisibles = new BitArray(table.Localities.Count);
+            bool[] kmVisibles = new bool[table.Localities.Count];
 
             new Parallel<TrenoLocalita>(true).ForeachWidthIndex(table.Localities, (index, locality) =>
             {
@@ -1504,7 +1504,7 @@ namespace FascicleRenderer
                         {
                             AbstractLabel label = (AbstractLabel)comp;
                             label.UseGradient = true;
-                            label.Size = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureString(pageInfo.TitleFont, pageInfo.Text);
+                            label.Size = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureString(pageInfo.TitleFont, label.Text);
                             label.Width += 5;
                         });
 
@@ -1514,7 +1514,7 @@ namespace FascicleRenderer
                             AbstractLabel label = new AbstractLabel(pageInfo.Title);
                             label.FontStyle.Font = pageInfo.TitleFont;
                             label.FontStyle.ForegroundColor = pageInfo.TitleColor;
-                            label.Size = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureString(pageInfo.TitleFont, pageInfo.Text);
+                            label.Size = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureString(pageInfo.TitleFont, label.Text);
                             label.Width += 5;
                             titleGroup.Add(label);
                         }	
@@ -1522,6 +1522,13 @@ namespace FascicleRenderer
                         if (fascicle.IsType("Alta Velocità") && titleGroup.Items.Count > 1)
                         {
                             titleGroup = RenderTextUtils.SplitInLabels(pageInfo.Title, pageInfo.TitleFont, pageInfo.TitleColor, IncreaseWidth, offsetX, offsetY - 3f);
+                            titleGroup.Items.ForEach(comp =>
+                            {
+                                AbstractLabel label = (AbstractLabel)comp;
+                                label.UseGradient = true;
+                                label.Size = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureString(pageInfo.TitleFont, label.Text);
+                                label.Width += 5;
+                            });
                         }
                        
                         float TotalWidthTitle = ReportFramework.Engine.Abstraction.Utils.TextUtils.MeasureStringWidth(pageInfo.TitleFont, pageInfo.Title);
