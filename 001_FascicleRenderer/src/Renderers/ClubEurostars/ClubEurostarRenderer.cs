@@ -63,6 +63,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
 
             // Inserisco il numero colonne della pagina di default, poi in tentativi incrementali per pagina fino al TOT di columns della pagina
             int pageColumns = 0;
+            var pageImage = _pageInfo.PageImage;
             if (_clubs.Count != 0)
             {
                 try
@@ -70,6 +71,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
                     for (int c = numCols; c <= MAX_PAGE_COLUMNS; ++c)
                     {
                         ComponentList.Clear();
+                        _pageInfo.PageImage = pageImage;
                         // Creo realmente le colonne
                         pageColumns = RenderColumns(c, startPage);
 
@@ -203,7 +205,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
                 }
 
                 // === Controllo se questo elemento ha sforato
-                if (groupHeight + curY > _columnHeight || descriptionEndY + curY > _columnHeight)
+                if (groupHeight > _columnHeight || descriptionEndY + curY > _columnHeight)
                 {
                     VerticalSpreadGroup(tableGroup[curColumnNumber-1], curY, _columnHeight);
                     tableGroup.Add (new AbstractGroup());
