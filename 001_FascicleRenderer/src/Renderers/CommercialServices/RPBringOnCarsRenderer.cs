@@ -147,6 +147,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
             _rpData = _rpDataInt;
             boxInt.Y += labelSalARVInt.Height + 1;
             AbstractTable tableInt = RenderTableWithoutTitle((int)startPage, boxInt);
+            AvvisaIngombroTabella();
             List<AbstractTable> pagesTableInt = tableInt.SplitTableForPage(this.FascicleRenderer.Fascicolo.Size, pageBounds.Location);
 
             RectangleF boxNaz = new RectangleF(pageBounds.X + pageBounds.Width + 20, pageBounds.Y, pageBounds.Width, pageBounds.Height);
@@ -157,6 +158,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
             _rpData = _rpDataNaz;            
             boxNaz.Y += labelSalARVNaz.Height + 1;
             AbstractTable tableNaz = RenderTableWithoutTitle((int)startPage, boxNaz);
+            AvvisaIngombroTabella();
             List<AbstractTable> pagesTableNaz = tableNaz.SplitTableForPage(this.FascicleRenderer.Fascicolo.Size, pageBounds.Location);
 
             // the tables' rows stand at the page of the fascicle, as CommercialServiceRenderer.Render moves them
@@ -187,6 +189,15 @@ namespace FascicleRenderer.Renderers.CommercialServices
 
                 this.pageInfo.PageNumber++;
             }        
+        }
+
+        private void AvvisaIngombroTabella()
+        {
+            if (ingombroTabella)
+            {
+                ingombroTabella = false;
+                MessageBox.Show("Attenzione il Font utilizzato per la tabella è troppo grande! \nPotrebbe esserci uno sforamento nella tabella!", "", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
 
         private AbstractLabel CreateLabel(string text, FontStyle ftStyle, LineDecorations decoration, Alignment align, int rowCount)
