@@ -114,6 +114,7 @@ namespace FascicleRenderer.Renderers.CommercialServices
                 regionalDivisionTableRow.AppendTableHeader = true;
                 regionalDivisionTableRow.AddExpanded(col_trainNumber, CreateRegionLabel(trains.Key, table.RowCount, col_souce_width));
                 regionalDivisionTableRow.ForceRenderColumn(col_trainNumber);
+                rT = null;
 
                 foreach (RPRegionalTrains train in trains)
                 {
