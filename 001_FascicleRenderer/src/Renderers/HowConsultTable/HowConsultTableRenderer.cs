@@ -197,6 +197,7 @@ namespace FascicleRenderer.Renderers.HowConsultTable
                     ingombro = true;
                 }
             }
+            fnt.Dispose();
         }
         #endregion
 
