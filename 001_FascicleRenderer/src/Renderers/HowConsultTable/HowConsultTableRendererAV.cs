@@ -164,6 +164,7 @@ namespace FascicleRenderer.Renderers.HowConsultTable
         private void ctrlRtfText(GraphicSerializationObject gsObject)
         {
             Font the_font = new Font("Verdana", 29);
+            the_font.Dispose();
             bool dimStattiche = false;
             if (gsObject.RtfText != "")
             {
