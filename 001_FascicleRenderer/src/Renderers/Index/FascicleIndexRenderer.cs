@@ -137,6 +137,9 @@ namespace FascicleRenderer.Renderers.Index
             //Inserisco la gabbia sulla lettera
             List<RTFLine> lines = text.CalculateLines(cols, colSize);
             DrawAlphabeticBox(lines, aplhabeticIndex, colSize);
+            richText.Dispose();
+            foreach (RichTextBox letterText in aplhabeticIndex.Values)
+                letterText.Dispose();
 
             //Produco pagine
             text.CalculateColumnsPerPage(lines, colSize, cols);
