@@ -194,7 +194,9 @@ namespace FascicleRenderer.Renderers.IndexTables {
                 rtfBox.AppendText(System.Environment.NewLine);
             }
             rtfBox.Text = rtfBox.Text.TrimEnd();
-            return rtfBox.Rtf;
+            string rtf = rtfBox.Rtf;
+            rtfBox.Dispose();
+            return rtf;
         }
 
         private void AdjustLines(List<RTFLine> lines, SizeF colSize) {
@@ -262,6 +264,7 @@ namespace FascicleRenderer.Renderers.IndexTables {
 
 
                 RTFRenderer renderer = new RTFRenderer(rtfTitleText.Rtf, new SizeF(width, maxHeight+yOffset + 1), indexPageInfo.EnableSpelling);
+                rtfTitleText.Dispose();
                 renderer.ColumnStartLocation = new System.Nullable<PointF>(new PointF(0, yOffset));
                 SizeF columnSize = renderer.CalculateColumnSize(cols);
                 List<RTFLine> lines = renderer.CalculateLines(cols, new SizeF(columnSize.Width, columnSize.Height));
