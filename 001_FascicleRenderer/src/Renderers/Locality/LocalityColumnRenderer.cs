@@ -199,7 +199,8 @@ namespace FascicleRenderer.Renderers.Locality
             if (maxWidth < destinationOriginSize.Width)
             {
                 maxWidth = destinationOriginSize.Width;
-                if ((maxWidth + maxKmWidth) > FascicleRenderer.Fascicolo.LocalityColumnSize)
+                if (FascicleRenderer.Fascicolo.LocalityColumnSizeMode == LocalityColumnSizeMode.FIXED &&
+                    (maxWidth + maxKmWidth) > FascicleRenderer.Fascicolo.LocalityColumnSize)
                 {
                     FascicleRenderer.WarningManager.AddWarning(RenderWarningType.TEXT_OUT_OF_BOUNDS, FascicleRenderer, string.Format("Colonna località  oltre la dimensione massima della spallina", ""));
                 }
