@@ -223,7 +223,8 @@ namespace FascicleRenderer.Renderers.Locality
             if (localitiesWidth < renderOrigini.Width)
             {
                 localitiesWidth = renderOrigini.Width;
-                if (localitiesWidth + maxKmWidth > base.FascicleRenderer.Fascicolo.LocalityColumnSize)
+                if (base.FascicleRenderer.Fascicolo.LocalityColumnSizeMode == LocalityColumnSizeMode.FIXED
+                    && localitiesWidth + maxKmWidth > base.FascicleRenderer.Fascicolo.LocalityColumnSize)
                     base.FascicleRenderer.WarningManager.AddWarning(RenderWarningType.FASCICLE_WARNING, FascicleRenderer, "Colonna località " + " oltre la dimensione massima della spallina");
             }
             return new SizeF(localitiesWidth, localitiesHeight);
