@@ -174,7 +174,7 @@ namespace FascicleRenderer.Renderers.Notes
             int numOfLinesBase = lines.Length;
             float benchmarkX = _renderData.AlignToSymbol ? symbolComponent.Width + 0.1f : 0f;
             float currY = lineGroup.Height;
-            float x = symbolComponent.Width + 0.1f + lineGroup.Width;
+            float x = lineGroup.Width;
 
             for (int i = 1; i < numOfLinesBase; ++i)
             {
