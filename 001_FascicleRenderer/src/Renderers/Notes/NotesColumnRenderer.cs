@@ -115,6 +115,7 @@ namespace FascicleRenderer.Renderers.Notes
                 {
 					hX += hMaxWidth + HORIZ_NOTE_SPACE;
 					hY = 0;
+					hMaxWidth = 0;
 				}
 
                 if (hX + group.Width > hWidth)
@@ -170,18 +171,20 @@ namespace FascicleRenderer.Renderers.Notes
             List<AbstractGroup> groups = new List<AbstractGroup>();
 
             float y = 0;
+            float lineHeight = 0;
             AbstractGroup group = new AbstractGroup();
             foreach (AbstractComponent ac in note.Items)
             {
                 if (ac.Y != y)
                 {
-                    group.Size = new SizeF(note.Width, ac.Height);
+                    group.Size = new SizeF(note.Width, lineHeight);
                     groups.Add(group);
                     group = new AbstractGroup();
                     y = ac.Y;
                 }
                 ac.Location = new PointF(ac.X, 0);
                 group.Items.Add(ac);
+                lineHeight = ac.Height;
             }
 
             if (group.Items.Count > 0)
