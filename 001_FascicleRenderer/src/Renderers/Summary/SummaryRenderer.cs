@@ -112,7 +112,7 @@ namespace FascicleRenderer.Renderers.Summary
                     AbstractGroup currentPage = pages[i];
 
                     if (!base.FascicleRenderer.Fascicolo.IsAVType)
-                        box.Y = box.Y + title.Height;
+                        box.Y = offY + title.Height;
 
                     CenterInBox(currentPage, box);
 
@@ -123,7 +123,7 @@ namespace FascicleRenderer.Renderers.Summary
 
                     if (!base.FascicleRenderer.Fascicolo.IsAVType)
                     {
-                        if ((box.Height < (currentPage.Height + box.Y+4)) && !ingombro)
+                        if ((box.Height < (currentPage.Height + (box.Y - offY)+4)) && !ingombro)
                         {
                         ingombro = true;
                         System.Windows.Forms.MessageBox.Show("Attenzione il TESTO contenuto nella sezione principale è troppo grande. Potrebbe esserci uno sforamento rispetto all'area dedicata o un malfunzionamento!", "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
