@@ -63,7 +63,7 @@ namespace FascicleRenderer.Renderers.Table
             directionLabel.FontStyle = new FontStyleInfo(FontManager.Instance.GetFont(_reversedTable.TableDirectionSymbol.Font.FontFamily,
                                                                     base.FascicleRenderer.Fascicolo.TableDirectionSize,
                                                                     _reversedTable.TableDirectionSymbol.Font.Style));
-            directionLabel.FontStyle.ForegroundColor = this._table.TableDirectionSymbol.FontColor;
+            directionLabel.FontStyle.ForegroundColor = this._reversedTable.TableDirectionSymbol.FontColor;
             directionLabel.Location = new PointF(x, y);
             return directionLabel;
         }
