@@ -344,6 +344,7 @@ namespace FascicleRenderer.Renderers.Train
 				}
 				cellsFullHeight = cellsFullHeight + cellSize.Height;
 			}
+			cellsFullHeight = cellHeight * this.trainTable.TrainTimes.Count;
 		}
 		/// <summary>
 		/// Crea le celle delle tratte degli orari
