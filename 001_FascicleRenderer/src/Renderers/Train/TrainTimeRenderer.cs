@@ -191,8 +191,8 @@ namespace FascicleRenderer.Renderers.Train
                 notesGroup.Add(c);
 
                 float h = System.Math.Max(
-                    height,
-                    c.Height);
+                    System.Math.Max(notesGroup.Height, c.Height),
+                    height);
 
                 notesGroup.Height = h;
 
