@@ -42,8 +42,8 @@ namespace FascicleRenderer.Renderers.UserPage
             TemplateObject userpageTextBoxRightTemplate = TemplateObject.FindByType(tplBxRight, TemplateObject.ObjectType.TEXTAREAFREE);
             RectangleF userpageBoxRight = new RectangleF(userpageTextBoxRightTemplate.EvaluateX(tplBxRight), userpageTextBoxRightTemplate.EvaluateY(tplBxRight), userpageTextBoxRightTemplate.EvalExtendedAttributes(tplBxRight, "max-width"), userpageTextBoxRightTemplate.EvalExtendedAttributes(tplBxRight, "max-height"));
 
-            float width = userpageTextBoxLeftTemplate.EvalExtendedAttributes(tplBoxLeft, "max-width");
-            float height = userpageTextBoxLeftTemplate.EvalExtendedAttributes(tplBoxLeft, "max-height");
+            float width = _pageInfo.IsLeftPage ? userpageBoxLeft.Width : userpageBoxRight.Width;
+            float height = _pageInfo.IsLeftPage ? userpageBoxLeft.Height : userpageBoxRight.Height;
 
             if (_pageInfo.ColumnsForPage < 1)
                 _pageInfo.ColumnsForPage = 1;
