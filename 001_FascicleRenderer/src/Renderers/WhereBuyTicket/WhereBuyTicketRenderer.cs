@@ -174,7 +174,7 @@ namespace FascicleRenderer.Renderers.WhereBuyTicket
             //Prende la regione pagina destra.
             var templateRight = FascicleRenderer.TemplatePageRepository.GetTemplate("userpage", false);
             var templateContainerRight = TemplateObject.FindByType(templateRight, TemplateObject.ObjectType.Container);
-            var regionRight = new RectangleF(templateContainerRight.EvaluateX(templateRight), templateContainerLeft.EvaluateY(templateRight), templateContainerRight.EvalExtendedAttributes(templateRight, "max-width"), templateContainerRight.EvalExtendedAttributes(templateRight, "max-height"));
+            var regionRight = new RectangleF(templateContainerRight.EvaluateX(templateRight), templateContainerRight.EvaluateY(templateRight), templateContainerRight.EvalExtendedAttributes(templateRight, "max-width"), templateContainerRight.EvalExtendedAttributes(templateRight, "max-height"));
 
             var groups = RenderRows(colWidth, colHeight, x, 0, _rows, out pageGroup);
 
