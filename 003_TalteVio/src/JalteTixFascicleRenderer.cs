@@ -328,7 +328,7 @@ namespace TalteVio
                 if (this.CenterImage)
                 {
                     this.CalculateGroupHeight(pageGroup);
-                    float y = (this.fascicle.Height - this.CalculateGroupHeight(pageGroup)) / 2;
+                    float y = pageY + (this.fascicle.Height - this.CalculateGroupHeight(pageGroup)) / 2;
                     pageGroup.Location = new PointF(0, y);
                 }
                 else
@@ -358,7 +358,7 @@ namespace TalteVio
 
                                          if (templateObject.ExistExtendedAttribute("max-width"))
                                          {
-                                             float.Parse(templateObject.GetExtendedAttributeSafe("max-width"), CultureInfo.InvariantCulture);
+                                             templateObject.EvalExtendedAttributes(templateObjs, "max-width");
                                          }
 
                                          if (templateObject.GetObjectType() != TemplateObject.ObjectType.PageNumber)
