@@ -70,11 +70,16 @@ namespace TalteVio.Renderers.Index
 
 
                 RTFRenderer rtfRenderer = new RTFRenderer(rtb.Rtf, new SizeF(evenPageBox.Width, evenPageBox.Height), pageInfo.EnableSpelling);
+                rtb.Dispose();
 
                 SizeF colSize = rtfRenderer.CalculateColumnSize(colCount);
                 List<RTFLine> lines = rtfRenderer.CalculateLines(colCount, colSize);
 
                 DrawAlphabeticBox(lines, aplhabeticIndex, colSize);
+                foreach (RichTextBox letterBox in aplhabeticIndex.Values)
+                {
+                    letterBox.Dispose();
+                }
 
                 rtfRenderer.CalculateColumnsPerPage(lines, colSize, colCount);
 
