@@ -43,11 +43,12 @@ namespace TalteVio.Renderers.Symbols
 
         private int GetPageDistance(List<AbstractGroup> pages)
         {
+            int maxDistance = 0;
             for (int i = 0; i < this.pages.Count-1; i++)
             {
-                return Math.Abs(this.pages[i].Items.Count - this.pages[i + 1].Items.Count);
+                maxDistance = Math.Max(maxDistance, Math.Abs(this.pages[i].Items.Count - this.pages[i + 1].Items.Count));
             }
-            return 0;
+            return maxDistance;
         }
 
         private SymbolsPageRendererInfo ChooseBestRendererSolution(List<SymbolsPageRendererInfo> infos, int pages, int cols)
