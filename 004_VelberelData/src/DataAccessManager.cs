@@ -45,11 +45,10 @@ namespace Velberel.Data
         }
 
         /// <summary>
-        /// Make sure the connection is closed
+        /// Drops the connection reference; the connection releases its own native resources
         /// </summary>
         ~DataAccessManager()
         {
-            Disconnect();
             _connection = null;
         }
 
@@ -258,8 +257,11 @@ namespace Velberel.Data
             }
             catch (Exception e)
             {
-                _dataAccess.DisposeCommand(cmd);
                 throw new Exception(e.Message);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
             }
         }
 
@@ -279,8 +281,11 @@ namespace Velberel.Data
             }
             catch (Exception e)
             {
-                _dataAccess.DisposeCommand(cmd);
                 throw new Exception(e.Message);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
             }
         }
 
@@ -303,8 +308,11 @@ namespace Velberel.Data
             }
             catch (Exception e)
             {
-                _dataAccess.DisposeCommand(cmd);
                 throw new Exception(e.Message);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
             }
         }
 
@@ -333,8 +341,15 @@ namespace Velberel.Data
             IDataParameter[] parameters)
         {
             IDbCommand cmd = _dataAccess.CreateCommand(query, _connection, _transaction);
-            AttachParameters(cmd, parameters);
-            return ExecuteFunction(cmd, returnParameter);
+            try
+            {
+                AttachParameters(cmd, parameters);
+                return ExecuteFunction(cmd, returnParameter);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
+            }
         }
 
         /// <summary>
@@ -346,9 +361,16 @@ namespace Velberel.Data
         public int ExecuteStoredProcedure(string query, IDataParameter[] parameters)
         {
             IDbCommand cmd = _dataAccess.CreateCommand(query, _connection, _transaction);
-            AttachParameters(cmd, parameters);
-            cmd.CommandType = CommandType.StoredProcedure;
-            return cmd.ExecuteNonQuery();
+            try
+            {
+                AttachParameters(cmd, parameters);
+                cmd.CommandType = CommandType.StoredProcedure;
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
+            }
         }
 
         /// <summary>
@@ -365,8 +387,15 @@ namespace Velberel.Data
             IDataParameter retParam = new OracleParameter(cursorName, OracleType.Cursor);
             retParam.Direction = ParameterDirection.ReturnValue;
             cmd.Parameters.Add(retParam);
-            AttachParameters(cmd, parameters);
-            return Execute(cmd);
+            try
+            {
+                AttachParameters(cmd, parameters);
+                return Execute(cmd);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
+            }
         }
 
         /// <summary>
@@ -382,7 +411,14 @@ namespace Velberel.Data
             IDataParameter retParam = new OracleParameter(cursorName, OracleType.Cursor);
             retParam.Direction = ParameterDirection.ReturnValue;
             cmd.Parameters.Add(retParam);
-            return Execute(cmd);
+            try
+            {
+                return Execute(cmd);
+            }
+            finally
+            {
+                _dataAccess.DisposeCommand(cmd);
+            }
         }
 
         /// <summary>
