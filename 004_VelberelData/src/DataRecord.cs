@@ -31,14 +31,18 @@ namespace Velberel.Data
             if (!returnValue.GetType().Equals(returnType))
             {
                 var cv = TypeDescriptor.GetConverter(returnType);
-                returnValue = cv.ConvertFrom(returnValue);
+                if (cv.CanConvertFrom(returnValue.GetType()))
+                    returnValue = cv.ConvertFrom(returnValue);
+                else
+                    returnValue = Convert.ChangeType(returnValue, Nullable.GetUnderlyingType(returnType) ?? returnType);
             }
             return returnValue;
         }
 
         public T GetField<T>(string dbField)
         {
-            return (T) GetData(dbField, typeof (T));
+            object data = GetData(dbField, typeof (T));
+            return data == null ? default(T) : (T) data;
         }
 
         /// <summary>
