@@ -59,7 +59,7 @@ namespace Velberel.Data
         {
             if (_dataAccess == null || !_dataAccess.IsOpenConnection())
             {
-                if (!_dataAccess.ReConnect())
+                if (_dataAccess == null || !_dataAccess.ReConnect())
                     throw new Exception(String.Format("Unable Execute StoredProcedure {0}: Connection closed or not exist",
                                                       _name));
             }
