@@ -229,12 +229,12 @@ namespace Draw.Serialization
         /// <summary>
         /// Picks the tag from the runtime class name of o through an exact, case-sensitive match
         /// and ignores the object's state. Any other name, including a subclass with its own name,
-        /// keeps the DrawLine default.
+        /// gets NoType.
         /// </summary>
         public GraphicObjectType GetFromObject(DrawObject o)
         {
             Type thisType = o.GetType();
-            GraphicObjectType retValue = GraphicObjectType.DrawLine;
+            GraphicObjectType retValue = GraphicObjectType.NoType;
             switch (thisType.Name.ToString())
             {
                 case "DrawArrow":
