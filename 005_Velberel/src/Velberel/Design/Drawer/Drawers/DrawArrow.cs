@@ -178,28 +178,32 @@ namespace Velberel.Design.Drawer.Drawers
             //set up loop to test each line of polyline
             for (int i = 0; i < HandleCount - 1; i++)
             {
-                GraphicsPath olPath = new GraphicsPath();
-                Pen pen = new Pen(Color.Black, 2);
+                using (GraphicsPath olPath = new GraphicsPath())
+                using (Pen pen = new Pen(Color.Black, 2))
+                {
                 olPath.AddLine(points[i].X, points[i].Y, points[i + 1].X, points[i + 1].Y);
                 //we'll add a little 'inflate' to the line just to give it a little slack for a hit
                 olPath.Widen(pen);
-                Region r = new Region(olPath);
+                using (Region r = new Region(olPath))
                 hitFound = r.IsVisible(hitPoint);
+                }
                 if (hitFound)
                     break;
             }
 
             if (!hitFound)
             {
-                GraphicsPath olPath = new GraphicsPath();
-                Pen pen = new Pen(Color.Black, 2);
+                using (GraphicsPath olPath = new GraphicsPath())
+                using (Pen pen = new Pen(Color.Black, 2))
+                {
                 olPath.AddLine(points[0].X, points[0].Y, points[1].X, points[1].Y);
                 olPath.AddLine(points[1].X, points[1].Y, points[2].X, points[2].Y);
                 olPath.AddLine(points[2].X, points[2].Y, points[3].X, points[3].Y);
                 olPath.AddLine(points[3].X, points[3].Y, points[0].X, points[0].Y);
                 olPath.Widen(pen);
-                Region r = new Region(olPath);
+                using (Region r = new Region(olPath))
                 hitFound = r.IsVisible(hitPoint);
+                }
             }
 
             return hitFound;
@@ -324,15 +328,15 @@ namespace Velberel.Design.Drawer.Drawers
 
             if (hitTestPos == ARROW_END_POSITION)
             {
-                if (_arrowEnd.IsEmpty)
-                    _arrowEnd = (PointF) _pointArray[ARROW_END_POSITION];
+                _arrowEnd = (PointF) _pointArray[ARROW_END_POSITION - 1];
+                _originalArrowLenght = _arrowLenght;
 
                 var p1 = _arrowEnd;
                 var p2 = releasePoint;
                 var distanceSquared = Math.Sqrt(Math.Pow(p2.X - p1.X, 2) + Math.Pow((p2.Y - p1.Y), 2));
 
                 _arrowLenght = _originalArrowLenght + GetSignedLenght((float)distanceSquared, _arrowEnd, releasePoint);
-                _pointArray[ARROW_END_POSITION] = releasePoint;
+                _pointArray[ARROW_END_POSITION - 1] = releasePoint;
             }
         }
 
@@ -451,6 +455,7 @@ namespace Velberel.Design.Drawer.Drawers
         {
             float startX = 0;
             float startY = 0;
+            Pen pen = null;
             try
             {
                 Rotate(PointF.Empty);
@@ -465,13 +470,13 @@ namespace Velberel.Design.Drawer.Drawers
                         points[i] = (PointF) _pointArray[i];
                     }
                 
-                    Brush brush = new SolidBrush(Fill);
+                    using (Brush brush = new SolidBrush(Fill))
              
                     g.FillPolygon(brush, points);
              
                 }
 
-                Pen pen = new Pen(Stroke, StrokeWidth);
+                pen = new Pen(Stroke, StrokeWidth);
                 bool firstPoint = true;
                 foreach (PointF pointF in _pointArray)
                 {
@@ -499,6 +504,11 @@ namespace Velberel.Design.Drawer.Drawers
                 ErrH.Log("DrawArrow", "Draw", ex.ToString(), ErrH._LogPriority.Info);
             }
             #endregion
+            finally
+            {
+                if (pen != null)
+                    pen.Dispose();
+            }
         }
 
         public override PointF GetHandle(int handleNumber)
@@ -614,6 +624,8 @@ namespace Velberel.Design.Drawer.Drawers
             
             newDrawArrow._arrowOrigin = (PointF) newDrawArrow._pointArray[0];
             newDrawArrow._arrowWidth = _arrowWidth;
+            newDrawArrow._arrowHeight = _arrowHeight;
+            newDrawArrow._oldscale = _oldscale;
             newDrawArrow._arrowLenght = _arrowLenght;
             newDrawArrow._direction = _direction;
             newDrawArrow.Spessore = Spessore;
