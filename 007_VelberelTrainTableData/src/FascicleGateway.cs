@@ -259,7 +259,7 @@ namespace Velberel.TrainTable.Data
             }
             catch
             {
-                return new List<DataRecord>();
+                throw;
             }
 
         }
