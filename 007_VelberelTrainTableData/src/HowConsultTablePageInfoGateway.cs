@@ -123,7 +123,7 @@ namespace Velberel.TrainTable.Data {
             AddStoredParameter(sp, "p_IDFASCICLE", OracleType.Number, idFascicle);
             AddStoredParameter(sp, "p_VERSION", OracleType.Number, version);
             AddStoredParameter(sp, "p_GRAPHICVERSION", OracleType.Number, graphicVersion);
-            AddStoredParameter(sp, "p_PAGETITLE", PageTitle);
+            AddStoredParameter(sp, "p_PAGETITLE", pageTitle);
 
             AddStoredParameterBlob(sp, "p_TEXTKMORIGIN", TextKmOrigin);
             AddStoredParameterBlob(sp, "p_TEXTLOCALITY", TextLocality);
