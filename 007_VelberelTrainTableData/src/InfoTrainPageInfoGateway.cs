@@ -57,8 +57,8 @@ namespace Velberel.TrainTable.Data {
             AddStoredParameter(sp, "p_IDFASCICLE", OracleType.Number, idFascicle);
             AddStoredParameter(sp, "p_VERSION", OracleType.Number, version);
             AddStoredParameter(sp, "p_GRAPHICVERSION", OracleType.Number, graphicVersion);
-            AddStoredParameter(sp, "p_PAGETITLE", PageTitle);
-            AddStoredParameterBlob(sp, "p_TEXT", RTFText);
+            AddStoredParameter(sp, "p_PAGETITLE", pageTitle);
+            AddStoredParameterBlob(sp, "p_TEXT", rtfText);
             return sp.ExecuteNonQuery();
         }
         #endregion
