@@ -169,7 +169,7 @@ namespace Velberel.TrainTable.Data {
                 _graphicVersion = graphVersion;
                 if (_puuid != null && parameters != null && _graphicVersion != -1) {
                     this.Delete();
-                    _params = parameters;
+                    _params = new List<Parameter>(parameters);
                     return this.Insert();
                 }
             } catch (Exception) {
