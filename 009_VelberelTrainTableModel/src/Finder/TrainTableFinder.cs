@@ -135,7 +135,7 @@ namespace Velberel.TrainTable.Model.Finder
                     {
                         if (t1 == null || comparer.Compare(t.Value, t1.Value.Replace(':', '.')) < 0)
                         {
-                            t2 = trainPageMapping.Where(x => x.Value.Value.NumTrain == train.NumTrain).First().Value;
+                            t2 = trainPageMapping.Where(x => object.ReferenceEquals(x.Value.Value, train)).First().Value;
                             t1 = t;
                         }
                     }
@@ -143,7 +143,7 @@ namespace Velberel.TrainTable.Model.Finder
                     if (comparer.Compare(t.Value, bestTime) < 0)
                     {
                         bestTime = t.Value;
-                        tx = trainPageMapping.Where(x => x.Value.Value.NumTrain == train.NumTrain).First().Value;
+                        tx = trainPageMapping.Where(x => object.ReferenceEquals(x.Value.Value, train)).First().Value;
                     }
                 }
             }
