@@ -268,6 +268,7 @@ namespace Velberel.TrainTable.Model.Loader
                             TrenoLocalita tmpLocality = (TrenoLocalita)ObjectActivator.CreateInstance(typeof(TrenoLocalita));
                             tmpLocality = (TrenoLocalita)reverseArr[k].Clone();
                             tmpLocality.KmVisible = false;
+                            tmpLocality.ApSymbol = (Simbolo)tmpLocality.ApSymbol.Clone();
                             tmpLocality.ApSymbol.Symbol = String.Empty;
                             table.Localities.Insert(insertIndex, tmpLocality);
                             table.TrainTables.ForEach(delegate(TrenoQuadro trainTable)
@@ -299,10 +300,10 @@ namespace Velberel.TrainTable.Model.Loader
                     }
                 }
             }
-            int reverseInsertIndex = j;
+            int reverseInsertIndex = i + traslTimes;
             while (i < tableArr.Length)
             {
-                reversedTable.Localities.Insert(reverseInsertIndex, tableArr[i]);
+                reversedTable.Localities.Insert(reverseInsertIndex, (TrenoLocalita)tableArr[i].Clone());
                 reversedTable.TrainTables.ForEach(delegate(TrenoQuadro trainTable)
                 {
                     trainTable.TrainTimes.Add(nullTime);
@@ -310,10 +311,14 @@ namespace Velberel.TrainTable.Model.Loader
                 i++;
                 reverseInsertIndex++;
             }
-            int tableInsertIndex = i;
+            int tableInsertIndex = i + traslTimes;
             while (j < reverseArr.Length)
             {
-                table.Localities.Insert(tableInsertIndex, reverseArr[j]);
+                TrenoLocalita trailingLocality = (TrenoLocalita)reverseArr[j].Clone();
+                trailingLocality.KmVisible = false;
+                trailingLocality.ApSymbol = (Simbolo)trailingLocality.ApSymbol.Clone();
+                trailingLocality.ApSymbol.Symbol = String.Empty;
+                table.Localities.Insert(tableInsertIndex, trailingLocality);
                 table.TrainTables.ForEach(delegate(TrenoQuadro trainTable)
                 {
                     trainTable.TrainTimes.Add(nullTime);
