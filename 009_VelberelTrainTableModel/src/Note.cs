@@ -24,6 +24,10 @@ namespace Velberel.TrainTable.Model
 			{
                 if (a.SymbolNote.IsNull() && b.SymbolNote.IsNull())
                     return 0;
+                if (a.SymbolNote.IsNull())
+                    return 1;
+                if (b.SymbolNote.IsNull())
+                    return -1;
 
 			    return a.Incremental.CompareTo(b.Incremental);
             }
