@@ -334,9 +334,11 @@ namespace Velberel.TrainTable.Model.Serialization
         public void AppendXMLToTable(string tableName, System.Xml.XmlDocument xmlToAppend)
         {
             System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
-            xmlDoc.Load(this._serilizerContext.GetFullFilePathForSerialize(string.Format(TABLE_FILENAME, tableName)));
+            string tablePath = this._serilizerContext.GetFullFilePathForSerialize(string.Format(TABLE_FILENAME, tableName));
+            xmlDoc.Load(tablePath);
             System.Xml.XmlNode node = xmlDoc.ImportNode(xmlToAppend.DocumentElement, true);
             xmlDoc.DocumentElement.AppendChild(node);
+            xmlDoc.Save(tablePath);
         }
     }
 }
