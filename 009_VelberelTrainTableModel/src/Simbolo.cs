@@ -44,6 +44,7 @@ namespace Velberel.TrainTable.Model
         public Simbolo(string symbol, Font font, decimal incremental)
         {
             _symbol = symbol;
+            _originSymbol = symbol;
             _font = font;
             _incremental = incremental;
         }
