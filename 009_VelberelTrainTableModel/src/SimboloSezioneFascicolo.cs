@@ -131,7 +131,7 @@ namespace Velberel.TrainTable.Model
 
             public int GetHashCode(SimboloSezioneFascicolo obj)
             {
-                return (obj.Font.GetHashCode() + obj.Symbol.GetHashCode());
+                return ((obj.Font == null ? 0 : obj.Font.GetHashCode()) + (obj.Symbol == null ? 0 : obj.Symbol.GetHashCode()));
             }
 
             #endregion
