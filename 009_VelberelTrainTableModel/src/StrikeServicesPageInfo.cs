@@ -22,6 +22,7 @@ namespace Velberel.TrainTable.Model
             : base(idFascicle, version, graphicVersion)
         {
             this.Text = text;
+            this._printInfoPage = true;
         }
 
         /// <summary>
