@@ -60,6 +60,8 @@ namespace Velberel.TrainTable.Model
       _symbolFontColor = Color.Black;
       _sectionFont = FontManager.Instance.GetFont("Century Gothic", 3f, System.Drawing.FontStyle.Bold);
       _sectionFontColor = Color.FromArgb(0, 106, 101);
+      _allDescriptionFont = FontManager.Instance.GetFont("Century Gothic", 2.8f, System.Drawing.FontStyle.Regular);
+      _allDescriptionFontColor = Color.Black;
       _symbolSize = 2.3f;
       _minRowPadding = 0.5f;    // In millimetri
       _maxRowPadding = 1.5f;    // In millimetri
