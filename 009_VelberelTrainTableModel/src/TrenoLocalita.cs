@@ -267,7 +267,7 @@ namespace Velberel.TrainTable.Model
             set { _kmFont = value; }
         }
 
-        [ColorMappingProperty("FontColor")]
+        [ColorMappingProperty("KmFontColor")]
         [GraphicParameter]
         public System.Drawing.Color KmFontColor
         {
