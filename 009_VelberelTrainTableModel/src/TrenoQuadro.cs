@@ -118,6 +118,7 @@ namespace Velberel.TrainTable.Model
 			_alignServices = Alignment.Left;
 
 			_noteFont = FontManager.Instance.GetFont("Arial", 1.81f, FontStyle.Regular);
+			_noteFontColor = Color.Black;
 			_alignNote = Alignment.Left;
 
 			_headerTrainbackgroundColor = Color.White;
