@@ -50,6 +50,19 @@ namespace Velberel.TrainTable.Model
 
         public WhereBuyTicketPageInfo(decimal idFascicle, decimal version, decimal graphicVersion, string text) : base(idFascicle, version, graphicVersion)
         {
+            _textTicket1 = EMPTY_RTF;
+            _textTicket2 = EMPTY_RTF;
+            _textTicket3 = EMPTY_RTF;
+            _textTicket4 = EMPTY_RTF;
+            _textTicket5 = EMPTY_RTF;
+            _maxBandHeight = MAX_BAND_HEIGHT;
+            _minBandHeight = MIN_BAND_HEIGHT;
+            _horizontalImagePadding = HORIZONTAL_IMAGE_PADDING;
+            _horizontalTextPadding = HORIZONTAL_TEXT_PADDING;
+            _verticalPadding = VERTICAL_PADDING;
+            _imageSize = IMAGE_SIZE;
+            _pages = PAGES;
+            _verticalSpreading = true;
             this.Text = text;
         }
 
