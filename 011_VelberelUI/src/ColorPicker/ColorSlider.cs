@@ -185,11 +185,11 @@ namespace Velberel.UI.ColorPicker
         {
             PointF p = NormalizeLocation(x, y - 4);
             
-            // The raw mouse y is compared with the stored marker, and DrawSlider clamps it before
-            // storing, so ResetColorModel always reads a marker inside the strip.
-            if (y != _markerY)
+            // The offset and clamped y is compared with the stored marker, so ResetColorModel
+            // always reads a marker inside the strip.
+            if (p.Y != _markerY)
             {
-                DrawSlider(y, true);
+                DrawSlider(p.Y, true);
                 // Only the hue changes; the current saturation and lightness are kept.
                 ResetColorModel();
 
@@ -259,6 +259,8 @@ namespace Velberel.UI.ColorPicker
 
             DrawLeftArrow(p.Y, pen, brush);
             DrawRightArrow(p.Y, pen, brush);
+            pen.Dispose();
+            g.Dispose();
         }
 
         private void ClearSlider()
@@ -268,6 +270,8 @@ namespace Velberel.UI.ColorPicker
 
             g.FillRectangle(brush, new RectangleF(0, 0, 8, _height));
             g.FillRectangle(brush, new RectangleF(_width - 8, 0, 8, _height));
+            brush.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
@@ -282,12 +286,16 @@ namespace Velberel.UI.ColorPicker
             g.DrawLine(pen, _width - 10f, 2, 9, 2);
             g.DrawLine(pen, 9f, 2, 9, _height - 4);
             
+            pen.Dispose();
             pen = new Pen(Color.White);
             g.DrawLine(pen, _width - 9F, 2, _width - 9f, _height - 3f);
             g.DrawLine(pen, _width - 9f, _height - 3f, 9, _height - 3F);
             
+            pen.Dispose();
             pen = new Pen(Color.Black);
             g.DrawRectangle(pen, 10f, 3, _width - 20, _height - 7);
+            pen.Dispose();
+            g.Dispose();
         }
 
         private void RedrawControl()
@@ -318,7 +326,9 @@ namespace Velberel.UI.ColorPicker
                 baseHSL.H = 1 - (i / InnerHeight);
                 Pen p = new Pen(ColorModelConverter.HSLToRGB(baseHSL));
                 g.DrawLine(p, 11, i + 4, _width - 11, i + 4);
+                p.Dispose();
             }
+            g.Dispose();
         }
         #endregion
 
@@ -359,6 +369,7 @@ namespace Velberel.UI.ColorPicker
 
             g.FillPolygon(brush, points);
             g.DrawPolygon(pen, points);
+            g.Dispose();
         }
 
         private void DrawRightArrow(float y, Pen pen, Brush brush)
@@ -377,6 +388,7 @@ namespace Velberel.UI.ColorPicker
 
             g.FillPolygon(brush, points);
             g.DrawPolygon(pen, points);
+            g.Dispose();
         }
         #endregion
 
