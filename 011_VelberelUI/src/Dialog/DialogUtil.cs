@@ -66,6 +66,7 @@ namespace Velberel.UI.Dialog
             // The text is copied back on every close, including Cancel, so the caller must check
             // the returned result before using it.
             value = textBox.Text;
+            form.Dispose();
             return dialogResult;
         }
 
@@ -76,6 +77,7 @@ namespace Velberel.UI.Dialog
         {
             frmException oException = new frmException(ex);
             DialogResult res = oException.ShowDialog();
+            oException.Dispose();
             return res;
         }
 
@@ -88,6 +90,7 @@ namespace Velberel.UI.Dialog
             // method's parameter order.
             frmException oException = new frmException(ex, message);
             DialogResult res = oException.ShowDialog();
+            oException.Dispose();
             return res;
         }
     }
