@@ -365,7 +365,8 @@ namespace Velberel.UI.Editor
             OpenFileDialog1.Filter = "Bitmap Files|*.bmp|JPEG Files|*.jpg|GIF Files|*.gif";
             OpenFileDialog1.FilterIndex = 1;
             //Open file if user clicks OK
-            OpenFileDialog1.ShowDialog();
+            if (OpenFileDialog1.ShowDialog() != DialogResult.OK)
+                return;
 
             //If filename is blank, exit without opening the file
             if (OpenFileDialog1.FileName == "")
@@ -865,7 +866,8 @@ namespace Velberel.UI.Editor
         }
 
         /// <summary>
-        /// Pastes the clipboard contents as RTF into the selection; Ctrl+V also takes this path.
+        /// Pastes the clipboard contents as RTF into the selection; Ctrl+V takes this path when the
+        /// clipboard holds RTF.
         /// </summary>
         private void Incolla_Click(object sender, EventArgs e)
         {
@@ -883,12 +885,13 @@ namespace Velberel.UI.Editor
         }
 
         /// <summary>
-        /// Catches Ctrl+V before the text box handles it and routes it through Incolla_Click.
+        /// Catches Ctrl+V before the text box handles it and, when the clipboard holds RTF, routes
+        /// it through Incolla_Click; otherwise the text box pastes as usual.
         /// Suppressing the key press makes the paste happen only once.
         /// </summary>
         private void rtbDoc_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.V && e.Control)
+            if (e.KeyCode == Keys.V && e.Control && Clipboard.ContainsData(DataFormats.Rtf))
             {
                 this.Incolla_Click(this.Incolla, new System.EventArgs());
                 e.SuppressKeyPress = true;
@@ -1028,13 +1031,21 @@ namespace Velberel.UI.Editor
         {
             Font currFont = rtbDoc.SelectionFont;
             InsertSymbol insertSymbolWindow = new InsertSymbol();
-            insertSymbolWindow.ShowDialog(this);
-            rtbDoc.SelectionFont = FontManager.Instance.GetFont(insertSymbolWindow.SymbolFont.Name, rtbDoc.SelectionFont.Size, rtbDoc.SelectionFont.Style);
-            Clipboard.SetDataObject(insertSymbolWindow.Symbol);
-            DataFormats.Format myFormat;
-            myFormat = DataFormats.GetFormat(DataFormats.Text);
-            rtbDoc.Paste(myFormat);
-            rtbDoc.SelectionFont = currFont;
+            if (insertSymbolWindow.ShowDialog(this) != DialogResult.OK)
+                return;
+            try
+            {
+                rtbDoc.SelectionFont = FontManager.Instance.GetFont(insertSymbolWindow.SymbolFont.Name, rtbDoc.SelectionFont.Size, rtbDoc.SelectionFont.Style);
+                Clipboard.SetDataObject(insertSymbolWindow.Symbol);
+                DataFormats.Format myFormat;
+                myFormat = DataFormats.GetFormat(DataFormats.Text);
+                rtbDoc.Paste(myFormat);
+                rtbDoc.SelectionFont = currFont;
+            }
+            catch (Exception error)
+            {
+                MessageBox.Show(error.Message.ToString(), "Error");
+            }
         }
 
         /// <summary>
@@ -1059,10 +1070,15 @@ namespace Velberel.UI.Editor
                 EventSuppressor suppressor = new EventSuppressor(this.rtbDoc);
                 suppressor.Suppress();
 
-                this.SetFontFamily(this.cmbFontName.Text);
-
-                suppressor.Resume();
-                control.StartRepaint();
+                try
+                {
+                    this.SetFontFamily(this.cmbFontName.Text);
+                }
+                finally
+                {
+                    suppressor.Resume();
+                    control.StartRepaint();
+                }
 
             }
             catch (Exception)
@@ -1087,11 +1103,16 @@ namespace Velberel.UI.Editor
                 EventSuppressor suppressor = new EventSuppressor(rtbDoc);
                 suppressor.Suppress();
 
-                this.SetFontSize(Convert.ToInt32(this.cmbFontSize.Text));
+                try
+                {
+                    this.SetFontSize(Convert.ToInt32(this.cmbFontSize.Text));
+                }
+                finally
+                {
+                    suppressor.Resume();
 
-                suppressor.Resume();
-
-                control.StartRepaint();
+                    control.StartRepaint();
+                }
             }
             catch (Exception)
             {
