@@ -187,6 +187,8 @@ namespace Velberel.UI.Fonts
             }
             finally
             {
+                if (p != null)
+                    p.Dispose();
                 p = null;
             }            
         }
