@@ -230,6 +230,7 @@ namespace Velberel.Zip
 				throw e;
 			}
 
+			objMemoryStream.Position = 0;
 			return objMemoryStream;
 		}
 
@@ -259,6 +260,8 @@ namespace Velberel.Zip
 
 				if (objMemoryStream != null)
 				{
+					string targetDir = Path.GetDirectoryName(targetPath);
+					if (!string.IsNullOrEmpty(targetDir)) Directory.CreateDirectory(targetDir);
 					File.WriteAllBytes(targetPath, objMemoryStream.ToArray());
 					return true;
 				}
