@@ -137,6 +137,7 @@ namespace Velberel.TrainTable.CD
                 }
                 base.OnClosing(e);
             }
+            asks.Dispose();
         }
 
 
