@@ -109,11 +109,6 @@ namespace Velberel.TrainTable.CD.UI {
             list.Add(new ZoomIndicator(" 700%", 7.000f));
             list.Add(new ZoomIndicator(" 1000%", 10.000f));
 
-            // All zoom values are offset by 0.35f.
-            foreach (ZoomIndicator zoomIndicator in list) {
-                zoomIndicator.FloatValue += 0.35f;
-            }
-
             return list;
         }
 
