@@ -192,9 +192,14 @@ namespace Velberel.TrainTable.CD.UI
                 }
                 catch (IOException)
                 {
-                    // Only IOException is caught, such as the write failing on a file already
-                    // open, so the message tells the user the document is open.
+                    // An IOException, such as the write failing on a file already open, makes
+                    // the message tell the user the document is open.
                     MessageBox.Show("Il documento selezionato è già aperto!", "Supporto alla Consultazione", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // Process.Start throws this when no program can open the document.
+                    MessageBox.Show("Nessun programma disponibile per aprire il documento selezionato.", "Supporto alla Consultazione", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
