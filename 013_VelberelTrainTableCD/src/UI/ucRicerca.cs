@@ -312,6 +312,7 @@ namespace Velberel.TrainTable.CD.UI
             // empty, using the fascicle loaded in ucRicerca_Load.
             lblDateValidita.Text = string.Format("Risultato della ricerca  per il periodo di validità orario: {0} - {1}", currentFascicle.StartDateExtended, currentFascicle.EndDateExtended);
             VisualizzaPannelloRisultati();
+            this._painted = false;
         }
 
         private void pbInviaRicNumquadro_Click(object sender, EventArgs e)
