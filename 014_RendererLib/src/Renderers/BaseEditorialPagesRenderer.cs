@@ -49,7 +49,7 @@ namespace RendererLib.Renderers {
                 PageWithParamsRendererDelegate renderer = GetRenderWithParamsDelegateFromEntity(pageInfo);
                 renderer.DynamicInvoke(pageInfo, parameters);
             } catch (Exception e) {
-                string message = string.Format("Errore in renderizzazione pagina ({0}) a causa di:\n{1}", pageInfo.GetType().ToString(),e.InnerException.Message);
+                string message = string.Format("Errore in renderizzazione pagina ({0}) a causa di:\n{1}", pageInfo.GetType().ToString(), (e.InnerException ?? e).Message);
                 MessageBox.Show(message, "Errore", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -80,8 +80,12 @@ namespace RendererLib.Renderers {
         }
 
         public virtual void ClearRendererList() {
-            rendererAfterTable.Clear();
-            rendererBeforeTable.Clear();
+            if (rendererAfterTable != null) {
+                rendererAfterTable.Clear();
+            }
+            if (rendererBeforeTable != null) {
+                rendererBeforeTable.Clear();
+            }
         }
 
         protected abstract void InitializeRendererList();
