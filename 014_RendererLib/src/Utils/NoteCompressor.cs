@@ -92,10 +92,10 @@ namespace RendererLib.Utils
                                 noteMaster.TextNote += string.Join(" ", s.Values.ToArray());
 
                                 if (s.DiffType == DiffType.Inserted)
-                                    AppendExtraText(noteMaster, bus[i + 1].NumTrain);
+                                    AppendExtraText(noteMaster, words1.Count < words2.Count ? bus[i + 1].NumTrain : bus[i].NumTrain);
 
                                 if (s.DiffType == DiffType.Removed)
-                                    AppendExtraText(noteMaster, bus[i].NumTrain);
+                                    AppendExtraText(noteMaster, words1.Count < words2.Count ? bus[i].NumTrain : bus[i + 1].NumTrain);
 
                                 noteMaster.TextNote += " ";
                             }
