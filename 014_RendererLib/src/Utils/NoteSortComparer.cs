@@ -15,6 +15,12 @@ namespace RendererLib.Utils
 				//Le considera equivalenti
 				return 0;
 			}
+
+			// Se solo una delle due e' non simbolica, la mette dopo quella simbolica
+			if (a.SymbolNote.IsNull() != b.SymbolNote.IsNull())
+			{
+				return a.SymbolNote.IsNull() ? 1 : -1;
+			}
 			
 			//Altrimenti ordina in base all'incremental
 			return a.Incremental.CompareTo(b.Incremental);
