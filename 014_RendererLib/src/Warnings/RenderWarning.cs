@@ -50,7 +50,7 @@ namespace RendererLib.Warnings
 
         public string TableNumber
         {
-            get { return Table.GetFullNumber(); }
+            get { return Table == null ? string.Empty : Table.GetFullNumber(); }
         }
 
         public int PageNumber
