@@ -56,7 +56,7 @@ namespace ReportFramework.Engine.Abstraction
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
                 binaryFormatter.Serialize(memoryStream, componentList);
-                data = memoryStream.GetBuffer();
+                data = memoryStream.ToArray();
             }
             //
             // 2. Return report
