@@ -106,7 +106,17 @@ namespace ReportFramework.Engine.Abstraction.Components
 			AbstractGradientRectangle rect = base.Clone<AbstractGradientRectangle>(new AbstractGradientRectangle());
 			rect._backColor1 = _backColor1;
 			rect._backColor2 = _backColor2;
-			rect._border = this._border;
+			if (this._border != null)
+			{
+				rect._border = new Border(this._border.Position);
+				rect._border.Size = this._border.Size;
+				rect._border.Color = this._border.Color;
+				rect._border.DashStyle = this._border.DashStyle;
+			}
+			else
+			{
+				rect._border = null;
+			}
 			rect._gradientMode = this._gradientMode;
 			return rect;
 		}
