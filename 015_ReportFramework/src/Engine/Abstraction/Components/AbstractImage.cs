@@ -33,10 +33,8 @@ namespace ReportFramework.Engine.Abstraction.Components
         public AbstractImage(byte[] data)
             : this()
         {
-            using (var ms = new MemoryStream(data))
-            {
-                Image = Image.FromStream(ms);
-            }
+            var ms = new MemoryStream(data);
+            Image = Image.FromStream(ms);
         }
 
         public AbstractImage(string data)
@@ -61,7 +59,8 @@ namespace ReportFramework.Engine.Abstraction.Components
         {
             var clone = Clone<AbstractImage>(new AbstractImage());
             clone._border = _border;
-            clone._image = _image;
+            clone._image = _image == null ? null : (Image)_image.Clone();
+            clone._newSize = _newSize;
 
             return clone;
         }
@@ -101,6 +100,7 @@ namespace ReportFramework.Engine.Abstraction.Components
                 newSize.Width = fullsizeImage.Width * newSize.Height / fullsizeImage.Height;
                 newHeight = newSize.Height;
             }            
+            newSize.Height = newHeight;
             Image newImg = new Bitmap(fullsizeImage, newSize);
             fullsizeImage.Dispose();
             return newImg;
