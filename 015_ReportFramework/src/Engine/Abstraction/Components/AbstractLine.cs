@@ -92,6 +92,7 @@ namespace ReportFramework.Engine.Abstraction.Components
 
         public AbstractLine(PointF p1,
                             PointF p2)
+            : this()
         {
             this.Direction = Orientation.Custom;
             this.Location = p1;
@@ -135,6 +136,7 @@ namespace ReportFramework.Engine.Abstraction.Components
             line._backColor = this._backColor;
             line._border = this._border;
             line._direction = this._direction;
+            line._endPoint = this._endPoint;
 
             return line;
 
