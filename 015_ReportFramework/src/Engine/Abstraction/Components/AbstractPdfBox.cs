@@ -34,6 +34,7 @@ namespace ReportFramework.Engine.Abstraction.Components
         {
             AbstractPdfBox clone = base.Clone<AbstractPdfBox>(new AbstractPdfBox());
             clone.Pdf = this._pdfForm;
+            clone.NewSize = this._newSize;
             return clone;
         }
 
