@@ -89,7 +89,17 @@ namespace ReportFramework.Engine.Abstraction.Components
             AbstractRectangle rectangle = base.Clone<AbstractRectangle>(new AbstractRectangle());
 
             rectangle._backColor = this._backColor;
-            rectangle._border = this._border;
+            if (this._border != null)
+            {
+                rectangle._border = new Border(this._border.Position);
+                rectangle._border.Size = this._border.Size;
+                rectangle._border.Color = this._border.Color;
+                rectangle._border.DashStyle = this._border.DashStyle;
+            }
+            else
+            {
+                rectangle._border = null;
+            }
 
             return rectangle;
         }
