@@ -33,6 +33,13 @@ namespace ReportFramework.Engine.Abstraction.Components {
 		public override object Clone() {
 			AbstractShape shape = base.Clone<AbstractShape>(new AbstractShape());
 			shape._type = _type;
+			shape._bgColor = _bgColor;
+			shape._fillColor1 = _fillColor1;
+			shape._fillColor2 = _fillColor2;
+			shape._fgColor = _fgColor;
+			shape._padding = _padding;
+			shape._path = _path == null ? null : (SysDraw.Drawing2D.GraphicsPath)_path.Clone();
+			shape._border = _border;
 			return shape;
 		}
 		
