@@ -117,27 +117,27 @@ public class AbstractTable : AbstractComponent
         table._borderBody = _borderBody;
         table._carryBacks = _carryBacks;
         table._carryBacksHeight = _carryBacksHeight;
-        table._carryBacksLocations = _carryBacksLocations;
+        table._carryBacksLocations = new Dictionary<int, float>();
         table._carryForwards = _carryForwards;
         table._carryForwardsHeight = _carryForwardsHeight;
-        table._carryForwardsLocations = _carryForwardsLocations;
+        table._carryForwardsLocations = new Dictionary<int, float>();
         table._evenBackColor = _evenBackColor;
         table._fillHeight = _fillHeight;
         table._footerHeight = _footerHeight;
         table._hasBeenRendered = _hasBeenRendered;
         table._headerBackColor = _headerBackColor;
         table._headerFontStyle = _headerFontStyle;
-        table._innerTablesHeightFromPageNumber = _innerTablesHeightFromPageNumber;
-        table._innerTablesHeights = _innerTablesHeights;
-        table._innerTablesPage = _innerTablesPage;
+        table._innerTablesHeightFromPageNumber = new Dictionary<int, float>();
+        table._innerTablesHeights = new List<float>(_innerTablesHeights);
+        table._innerTablesPage = new List<int>();
         table._isInner = _isInner;
         table._maxSplitHeight = _maxSplitHeight;
         table._oddBackColor = _oddBackColor;
-        table._pageBreakRows = _pageBreakRows;
+        table._pageBreakRows = new Dictionary<int, int>();
         table._pageHeight = _pageHeight;
         table._pageStart = _pageStart;
         table._precalculatedHeaderHeight = _precalculatedHeaderHeight;
-        table._preHeadTables = _preHeadTables;
+        table._preHeadTables = new List<AbstractTable>(_preHeadTables);
         table._showColumnLine = _showColumnLine;
         table._showHeader = _showHeader;
         table._showSignaturesOnEveryPage = _showSignaturesOnEveryPage;
@@ -157,6 +157,11 @@ public class AbstractTable : AbstractComponent
 
         foreach (AbstractTableRow row in _rows)
         {
+            if (row == null)
+            {
+                table.AppendPageBreak();
+                continue;
+            }
             AbstractTableRow newlyCreatedColumn = (AbstractTableRow)row.Clone();
 
             table.AppendRow(newlyCreatedColumn);
@@ -376,8 +381,8 @@ public class AbstractTable : AbstractComponent
         {
             if (_rows[i] != null)
             {
-                if (_rows[i].BreakPage) page++;
                 if (row == i) return page;
+                if (_rows[i].BreakPage) page++;
             }
         }
         return -1;
@@ -397,6 +402,10 @@ public class AbstractTable : AbstractComponent
     public void CalculateColumnSize(float tableWidth)
     {
         float elasticWidth = tableWidth - CalculateFixedSizeColumn();
+        foreach (AbstractTableColumn c in _columns)
+        {
+            if (!c.IsElastic && c.IsPercentSize) elasticWidth -= (float)Math.Round((tableWidth / 100) * c.PercentWidth);
+        }
         float currentLocationX = 0;
         foreach (AbstractTableColumn c in _columns)
         {
@@ -510,6 +519,7 @@ public class AbstractTable : AbstractComponent
 
     public void PrependColumn(AbstractTableColumn column)
     {
+        column.Table = this;
         _columns.Insert(0, column);
     }
 
@@ -531,6 +541,7 @@ public class AbstractTable : AbstractComponent
 
     public void InsertColumn(int index, AbstractTableColumn column)
     {
+        column.Table = this;
         _columns.Insert(index, column);
     }
     #endregion Columns methods
@@ -674,7 +685,7 @@ public class AbstractTable : AbstractComponent
 
     public void AppendRow(System.Collections.IList componentList)
     {
-        for (int i = componentList.Count - 1; i >= 0; i--)
+        for (int i = 0; i < componentList.Count; i++)
         {
             AppendRow((AbstractComponent)componentList[i]);
         }
@@ -790,7 +801,10 @@ public class AbstractTable : AbstractComponent
 
             if (currentRow == null)
             {
-                _rows[i - 1].BreakPage = true;
+                if (i > 0 && _rows[i - 1] != null)
+                {
+                    _rows[i - 1].BreakPage = true;
+                }
                 if ((i == _rows.Count - 1) && (innerTableCounter == _innerTablesHeights.Count))
                 {break;}
 
@@ -844,7 +858,7 @@ public class AbstractTable : AbstractComponent
                         AbstractTableRow splittedRow = splitRows[k];
                         currentYpos = StartNewPage(ref pageCounter, _header, currentYpos + spaceLeftInPage, i);
                         splittedRow.Location = new PointF(X, currentYpos);
-                        extraRows.Add(i + k, splittedRow);
+                        extraRows.Add(i + 1 + extraRows.Count, splittedRow);
                         currentYpos += splittedRow.Height;
                         spaceLeftInPage = RecalculateSpaceLeftInPage(pageCounter, _header, currentYpos, footerHeight);
                         if (i + 1 < _rows.Count && _rows[i + 1] == null)
@@ -904,7 +918,7 @@ public class AbstractTable : AbstractComponent
     {
         if (_carryForwards)
         {
-            _carryForwardsLocations.Add(currentRowNumber, currentY);
+            _carryForwardsLocations[currentRowNumber] = currentY;
         }
 
         currentAbsolutePage++;
@@ -913,7 +927,7 @@ public class AbstractTable : AbstractComponent
         currentY += _topMargin;
         if (_carryBacks)
         {
-            _carryBacksLocations.Add(currentRowNumber, currentY);
+            _carryBacksLocations[currentRowNumber] = currentY;
             currentY += _carryBacksHeight;
         }
         return currentY;
@@ -921,17 +935,17 @@ public class AbstractTable : AbstractComponent
 
     private void InsertExtraRows(Dictionary<int, AbstractTableRow> _extraRows)
     {
-        int ind = 0;
         foreach (KeyValuePair<int, AbstractTableRow> entry in _extraRows)
         {
-            int insertInd = entry.Key + ind++;
+            int insertInd = entry.Key;
             _rows.Insert(insertInd, entry.Value);
         }
     }
 
     private float RecalculateSpaceLeftInPage(int pageCounter, float header, float currentY, float footerHeight)
     {
-        float spaceLeftInPage = _tableHeight - footerHeight - (currentY - (pageCounter * _pageHeight));
+        float tableHeight = (pageCounter == _pageStart) ? _tableFirstHeight : _tableHeight;
+        float spaceLeftInPage = tableHeight - footerHeight - (currentY - (pageCounter * _pageHeight));
         return spaceLeftInPage - (Border.Size * 2);
     }
 
@@ -983,6 +997,10 @@ public class AbstractTable : AbstractComponent
         for (int i = 0; i < Rows.Count; i++)
         {
             AbstractTableRow currentRow = Rows[i];
+            if (currentRow == null)
+            {
+                continue;
+            }
             if (currentRow.BreakPage)
             {
                 currentPage.Rows.Add((AbstractTableRow)currentRow.Clone());
