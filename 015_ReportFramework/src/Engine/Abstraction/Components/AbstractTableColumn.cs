@@ -67,6 +67,7 @@ namespace ReportFramework.Engine.Abstraction.Components
     {
       AbstractTableColumn clone = base.Clone<AbstractTableColumn>(new AbstractTableColumn(_table));
 
+      clone._name = this._name;
       clone._border = this._border;
       clone._caption = this._caption;
       clone._elasticity = this._elasticity;
@@ -173,6 +174,13 @@ namespace ReportFramework.Engine.Abstraction.Components
       float height = CalculateHeightForWidth(pageSize.Width);
       Size = new SizeF(pageSize.Width, height);
       float fixedSubColsWidth = Width - CalculateFixedSizeSubColumn();
+      foreach (AbstractTableColumn subColumn in _subColumns)
+      {
+        if (!subColumn.IsElastic && subColumn.IsPercentSize)
+        {
+          fixedSubColsWidth -= (float)Math.Round(Width / 100 * subColumn.PercentWidth);
+        }
+      }
       float currentXLocation = Location.X;
 
       foreach (AbstractTableColumn subColumn in _subColumns)
@@ -256,6 +264,7 @@ namespace ReportFramework.Engine.Abstraction.Components
     public void AppendColumn(AbstractTableColumn column)
     {
       column.Table = this.Table;
+      column._masterColumn = this;
       _subColumns.Add(column);
     }
 
@@ -273,6 +282,8 @@ namespace ReportFramework.Engine.Abstraction.Components
     }
     public void PrependColumn(AbstractTableColumn column)
     {
+      column.Table = this.Table;
+      column._masterColumn = this;
       _subColumns.Insert(0, column);
     }
 
@@ -291,6 +302,8 @@ namespace ReportFramework.Engine.Abstraction.Components
     }
     public void InsertColumn(int index, AbstractTableColumn column)
     {
+      column.Table = this.Table;
+      column._masterColumn = this;
       _subColumns.Insert(index, column);
     }
     #endregion
