@@ -401,8 +401,9 @@ namespace ReportFramework.Engine.Abstraction.Components
 				Width = (float)Math.Round(pageSize.Width / 100 * PercentWidth);
 			}
 
-			float height = CalculateHeightForWidth(pageSize.Width);
-			Size = new SizeF(pageSize.Width, height);
+			float width = IsPercentSize ? Width : pageSize.Width;
+			float height = CalculateHeightForWidth(width);
+			Size = new SizeF(width, height);
 		}
 
 
