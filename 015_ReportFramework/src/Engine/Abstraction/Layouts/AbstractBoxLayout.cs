@@ -36,7 +36,7 @@ namespace ReportFramework.Engine.Abstraction.Layouts
 			var newClone = (object)base.Clone<T>(clone) as AbstractBoxLayout;
 
 			newClone._border = _border;
-			newClone._itemList = _itemList;
+			newClone._itemList = new List<AbstractLayoutItem>(_itemList);
 			newClone._spacing = _spacing;
 			
 			return (T)(object)clone;
