@@ -143,7 +143,8 @@ namespace ReportFramework.Engine.Abstraction.Layouts
                 if (comp is AbstractGroup)
                 {
                     AbstractGroup group = (AbstractGroup)comp;
-                    actions.AddRange(group.GetAllActions(exludeComps));
+                    if (exludeComps == null || (exludeComps != null && !Array.Exists(exludeComps, x => x == comp.Name)))
+                        actions.AddRange(group.GetAllActions(exludeComps));
                 }
                 else
                 {
@@ -165,7 +166,8 @@ namespace ReportFramework.Engine.Abstraction.Layouts
                 if (comp is AbstractGroup)
                 {
                     AbstractGroup group = (AbstractGroup)comp;
-                    actions.AddRange(group.GetInheritableActions(exludeComps));
+                    if (exludeComps == null || (exludeComps != null && !Array.Exists(exludeComps, x => x == comp.Name)))
+                        actions.AddRange(group.GetInheritableActions(exludeComps));
                 }
                 else
                 {
