@@ -53,14 +53,14 @@ namespace ReportFramework.Engine.Abstraction.Styles
     ~Border() { }
 
     /// <summary>
-    /// Returns false only when flags shares no bit with value and holds none of the four edge bits,
-    /// so flags 1 with value 2 gives true.
+    /// Returns true only when flags shares a bit with value,
+    /// so flags 1 with value 2 gives false.
     /// </summary>
     public static bool Is(int flags, byte value)
     {
       if ( (flags & value) != 0) return true;
       if ( (flags & All) == 0) return false;
-      return true;
+      return false;
     }
 
     // properties
