@@ -115,8 +115,14 @@ namespace ReportFramework.Engine.Abstraction.Utils
           return SizeF.Empty;
         float num1 = 0.0f;
         float num2 = 0.0f;
-        foreach (string text1 in text.Split(new char[1]{ '\n' }, StringSplitOptions.RemoveEmptyEntries))
+        string text0 = text.Trim('\n');
+        foreach (string text1 in text0.Split(new char[1]{ '\n' }, text0.Length > 0 ? StringSplitOptions.None : StringSplitOptions.RemoveEmptyEntries))
         {
+          if (text1.Length == 0)
+          {
+            num2 += TextUtils.FontHeight(font);
+            continue;
+          }
           string text2 = text1 == " " ? "M" : text1;
           SizeF sizeF1 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
           SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
@@ -207,10 +213,12 @@ namespace ReportFramework.Engine.Abstraction.Utils
     {
       if (!TextUtils.IsRtf(rtfText))
         return rtfText;
-      RichTextBox richTextBox = new RichTextBox();
-      richTextBox.Rtf = rtfText;
-      richTextBox.Text = richTextBox.Text.Replace("\n", " ");
-      return richTextBox.Text;
+      using (RichTextBox richTextBox = new RichTextBox())
+      {
+        richTextBox.Rtf = rtfText;
+        richTextBox.Text = richTextBox.Text.Replace("\n", " ");
+        return richTextBox.Text;
+      }
     }
 
     public static bool IsNumeric(string text)
@@ -354,8 +362,9 @@ namespace ReportFramework.Engine.Abstraction.Utils
               {
                 stringBuilder.Append(parolaHyphen);
                 stringList.Add(stringBuilder.ToString());
-                stringBuilder = new StringBuilder(string.Format("{0} ", (object) parola));
-                num1 = TextUtils.MeasureStringWidth(textFont, parola);
+                stringBuilder = new StringBuilder();
+                num1 = 0.0f;
+                strArray[index1--] = parola;
               }
             }
           }
@@ -397,6 +406,8 @@ namespace ReportFramework.Engine.Abstraction.Utils
                 errorIngombro = true;
                 MessageBox.Show("Attenzione il Font selezionato è troppo grande! \nPotrebbe esserci uno sforamento!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
               }
+              stringBuilder.AppendFormat("{0} ", (object)str1);
+              num1 += num2;
             }
             else
             {
