@@ -74,6 +74,7 @@ namespace ReportFramework.Engine.PDF.Drawers {
 				if ((_labelInfo.LineDecorations != LineDecorations.None)) {
 					DrawDecorations(pgLocation, page);
 				}
+				XGraphicsState graphicsState = graphics.Save();
 				try {
 					string wrapText = _labelInfo.GetWrapText((float)textBounds.Width);
 					
@@ -84,6 +85,9 @@ namespace ReportFramework.Engine.PDF.Drawers {
 					graphics.RotateAtTransform(-_labelInfo.RotationAngle, textBounds.Location); 
 					
 				} catch (Exception) {
+					throw;
+				} finally {
+					graphics.Restore(graphicsState);
 				}
 			}
 		}
