@@ -265,7 +265,7 @@ namespace ReportFramework.Engine.PDF.Drawers
 
                     bpoints[0] = new XPoint(xStartx11 + bezierEnd, yStartx11 + hx11 - curveHeight);
                     bpoints[1] = new XPoint(xStartx11 + bezierEnd + 7 * ZoomFactor, yStartx11 + hx11 - curveHeight + 0.7f * ZoomFactor);
-                    bpoints[2] = new XPoint(xStartx11 + bezierEnd + (5.8f + ZoomFactor), yStartx11 + hx11 - 1.7f * ZoomFactor);
+                    bpoints[2] = new XPoint(xStartx11 + bezierEnd + 5.8f * ZoomFactor, yStartx11 + hx11 - 1.7f * ZoomFactor);
                     bpoints[3] = new XPoint(xStartx11 + bezierEnd + bezierWidth, yStartx11 + hx11);
 
                     path.AddLine(p0x11, p1x11);
