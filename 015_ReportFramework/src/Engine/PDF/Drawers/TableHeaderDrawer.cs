@@ -50,7 +50,7 @@ namespace ReportFramework.Engine.PDF.Drawers
 
                 var topMargin = _tableInfo.TopMargin + _tableInfo.GetPreTableHeightFromPage( i );
                 var topHeight = ( i > 0 ) ? (((_tableInfo.PageStart + i) * _tableInfo.PageHeight) + topMargin) : _tableInfo.Location.Y + preTableHeight;
-                var sourcePoint = new PointF( _tableInfo.Location.X, topHeight + (_tableInfo.PageStart * _tableInfo.PageHeight) );
+                var sourcePoint = new PointF( _tableInfo.Location.X, topHeight );
 
                 DrawAtLocation( sourcePoint, height );
             }
