@@ -121,7 +121,7 @@ namespace ReportFramework.Engine.PDF.Drawers
                                                              column.Location.X, rowY + rowHeight);
 
 
-                                           if (column.Equals(columnList.First()))
+                                           if (column.Equals(GetRowColumns().First()))
                                            {
                                               graphics.DrawLine(columnLinePen, column.Location.X + rowWidth, rowY,
                                                              column.Location.X + rowWidth, rowY + rowHeight);
