@@ -13,6 +13,7 @@ namespace ReportFramework.Engine.PDF.Templates
 
     public PDFReportPage(XSize pageSize, Margins pageMargins)
     {
+      _margins = pageMargins;
       _pdfPage = new PdfPage();
       _pdfPage.Height = new XUnit(pageSize.Height, XGraphicsUnit.Millimeter);
       _pdfPage.Width = new XUnit(pageSize.Width, XGraphicsUnit.Millimeter);
