@@ -55,7 +55,7 @@ namespace ReportFramework.Engine.SVG.Drawers
 
             if (_rectangleInfo.Radius.HasValue)
             {
-                sb.AppendFormat(" rx=\"{0}\" ry=\"{0}\"", _rectangleInfo.Radius.Value);
+                sb.AppendFormat(" rx=\"{0}\" ry=\"{0}\"", GetSvgUnitValue(_rectangleInfo.Radius.Value * ZoomFactor));
             }
 
             page.AppendSvg(sbDifs);
