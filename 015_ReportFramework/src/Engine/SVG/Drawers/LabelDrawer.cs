@@ -95,15 +95,16 @@ namespace ReportFramework.Engine.SVG.Drawers
 
                 sbSvg.AppendFormat(">{0}</text>", GetText(_labelInfo.GetWrapText(rect.Width)));
                 
-                //decorazioni
-                if (_labelInfo.LineDecorations != LineDecorations.None)
-                    DrawDecorations(location, pg);
-                
                 //back color
                 if (_labelInfo.FontStyle.BackgroundColor != Color.Transparent)
                 {
                    DrawRectangle(_labelInfo.FontStyle.BackgroundColor, rect, pg);
                 }    
+
+                //decorazioni
+                if (_labelInfo.LineDecorations != LineDecorations.None)
+                    DrawDecorations(location, pg);
+                
                 pg.AppendSvg(sbSvg);
             }
         }
@@ -121,7 +122,7 @@ namespace ReportFramework.Engine.SVG.Drawers
 
             if (addCDATA)
             {
-                return string.Format("<![CDATA[{0}]]>", text);
+                return string.Format("<![CDATA[{0}]]>", text.Replace("]]>", "]]]]><![CDATA[>"));
             }
 
             return text;
