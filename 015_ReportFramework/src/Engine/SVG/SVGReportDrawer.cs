@@ -76,7 +76,7 @@ namespace ReportFramework.Engine.SVG
         protected void SetSVGAttributeForComponentCode( StringBuilder source, AbstractComponent component)
         {
             if (!string.IsNullOrEmpty(component.ComponentCode))
-                source.AppendFormat(string.Format(" cc=\"{0}\"", component.ComponentCode));
+                source.Append(string.Format(" cc=\"{0}\"", component.ComponentCode));
         }
         protected void SetSVGAttributeForBackgroundBounds(StringBuilder source, AbstractComponent component)
         {            
@@ -118,7 +118,7 @@ namespace ReportFramework.Engine.SVG
                     source.AppendFormat(string.Format(" ac=\"{0}\"", actionList));
                     if (!string.IsNullOrEmpty(paramList))
                     {
-                        source.AppendFormat(string.Format(" ap=\"{0}\"", paramList));
+                        source.Append(string.Format(" ap=\"{0}\"", paramList));
                     }
                 }
             }
