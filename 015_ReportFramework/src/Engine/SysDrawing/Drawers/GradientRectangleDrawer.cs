@@ -50,6 +50,8 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
             {
                 graph.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
             }
+            lgBrush.Dispose();
+            pen.Dispose();
         }
     }
 }
