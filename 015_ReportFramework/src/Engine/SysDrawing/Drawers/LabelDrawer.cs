@@ -74,6 +74,9 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
                  labelRectanlge);
 
                 reportGraphics.ResetTransform();
+                matrix.Dispose();
+                backgroundColor.Dispose();
+                foregroundColor.Dispose();
             }
         }
 
@@ -143,6 +146,7 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
             float bottom = pgLocation.Y + _labelInfo.Size.Height;
             page.Graphics.DrawLine(linePen, pgLocation.X, pgLocation.Y, pgLocation.X, bottom);
             page.Graphics.DrawLine(linePen, pgLocation.X + _labelInfo.Size.Width, pgLocation.Y, pgLocation.X + _labelInfo.Size.Width, bottom);
+            linePen.Dispose();
         }
 
         private void DrawDoubleLine(bool bottom, DashStyle style, PointF pgLocation, SDReportPage page)
@@ -164,17 +168,19 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
 
             if (_labelInfo.LineDecorationsPattern != null)
             {
-                linePen.DashPattern = new float[_labelInfo.LineDecorationsPattern.Length];
+                float[] pattern = new float[_labelInfo.LineDecorationsPattern.Length];
                 for(int i=0;i<_labelInfo.LineDecorationsPattern.Length;i++)
                 {                    
-                    linePen.DashPattern[i] = (float)_labelInfo.LineDecorationsPattern[i];
+                    pattern[i] = (float)_labelInfo.LineDecorationsPattern[i];
                 }                
+                linePen.DashPattern = pattern;
             }
             
             PointF p1 = new PointF(pgLocation.X, y);
             PointF p2 = new PointF(pgLocation.X + _labelInfo.Size.Width, y);
 
             page.Graphics.DrawLine(linePen, p1, p2);
+            linePen.Dispose();
         }
     }
 }
