@@ -60,8 +60,10 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
 				endPoint = GetPageLocation(_lineInfo.EndPoint);
 			}
 
-			var pen = new Pen(_lineInfo.Border.Color, _lineInfo.Border.Size);
-			pageGrp.DrawLine(pen, location, endPoint);
+			using (var pen = new Pen(_lineInfo.Border.Color, _lineInfo.Border.Size))
+			{
+				pageGrp.DrawLine(pen, location, endPoint);
+			}
 		}
 		#endregion
 	}
