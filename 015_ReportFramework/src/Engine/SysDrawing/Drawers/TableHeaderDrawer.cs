@@ -109,9 +109,10 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
             // disegno la caption della colonna e la riga verticale
             Graphics gC = page.Graphics;
 
+            SolidBrush captionBrush = new SolidBrush(_tableInfo.HeaderFontStyle.ForegroundColor);
             gC.DrawString(columnInfo.Caption, _tableInfo.HeaderFontStyle.Font,
-                new SolidBrush(_tableInfo.HeaderFontStyle.ForegroundColor),
-                new PointF(columnInfo.X + TextUtils.MeasureString(_tableInfo.HeaderFontStyle.Font, columnInfo.Caption).Width / 2,
+                captionBrush,
+                new PointF(columnInfo.X + (columnInfo.Width - TextUtils.MeasureString(_tableInfo.HeaderFontStyle.Font, columnInfo.Caption).Width) / 2,
                            location.Y + (columnInfo.Y - _tableInfo.Y)));
 
             PointF from = new PointF(columnInfo.X, location.Y + columnInfo.Y - _tableInfo.Y);
@@ -124,6 +125,8 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
                 to = new PointF(from.X + columnInfo.Width, from.Y);
                 gC.DrawLine(pen, from, to);
             }
+            captionBrush.Dispose();
+            pen.Dispose();
         }
 
         /// <summary>
@@ -139,11 +142,13 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
             Graphics g = page.Graphics;
 
             //sfondo
-            g.FillRectangle(new SolidBrush(_tableInfo.HeaderBackColor), rect);
+            using (SolidBrush backBrush = new SolidBrush(_tableInfo.HeaderBackColor))
+                g.FillRectangle(backBrush, rect);
 
             //bordo
-            g.DrawRectangle(new Pen(_tableInfo.Border.Color, _tableInfo.Border.Size),
-                rect.X, rect.Y, rect.Width, rect.Height);
+            using (Pen borderPen = new Pen(_tableInfo.Border.Color, _tableInfo.Border.Size))
+                g.DrawRectangle(borderPen,
+                    rect.X, rect.Y, rect.Width, rect.Height);
         }
 
     }
