@@ -18,6 +18,7 @@ namespace ReportFramework.Engine.SysDrawing.Templates
         public SDReportPage(SizeF pageSize,
                             Margins pageMargins)
         {
+            this._margins = pageMargins;
             Size size = Size.Ceiling(pageSize);
             this._bitmap = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppPArgb);
             this._graphics = Graphics.FromImage(this._bitmap);
@@ -43,6 +44,7 @@ namespace ReportFramework.Engine.SysDrawing.Templates
                                  System.Drawing.Graphics graphics)
             : this(pageSize, pageMargins)
         {
+            this._graphics.Dispose();
             this._graphics = graphics;
         }
 
@@ -52,7 +54,9 @@ namespace ReportFramework.Engine.SysDrawing.Templates
                                  System.Drawing.Graphics graphics)
             : this(pageSize, pageMargins, backColor)
         {
+            this._graphics.Dispose();
             this._graphics = graphics;
+            this._graphics.FillRectangle(new SolidBrush(backColor), new Rectangle(new Point(0, 0), System.Drawing.Size.Ceiling(pageSize)));
         }
 
         ~SDReportPage()
