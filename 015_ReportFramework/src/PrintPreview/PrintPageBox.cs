@@ -27,8 +27,13 @@ namespace ReportFramework.PrintPreview
         // -------------------------------------------------------------------
         public void SetImage(Image image)
         { 
+            if (_realImage != null && _realImage != image)
+                _realImage.Dispose();
             _realImage = image;
+            Image oldImage = Image;
             Image = DrawImageShadow(_realImage);
+            if (oldImage != null)
+                oldImage.Dispose();
             Size = Image.Size;
         }
         // -------------------------------------------------------------------
@@ -41,6 +46,7 @@ namespace ReportFramework.PrintPreview
                     Image.Dispose();
 
                 Image = DrawImageShadow(tmp);
+                tmp.Dispose();
                 Size = Image.Size;
             }
         }
@@ -78,8 +84,10 @@ namespace ReportFramework.PrintPreview
             Bitmap tmp = new Bitmap (image.Width + 4, image.Height + 4);
             using (Graphics tmpImg = Graphics.FromImage (tmp))
             {
-                tmpImg.DrawRectangle (new Pen (Color.Black), 0, 0, image.Width + 2, image.Height + 2);
-                tmpImg.FillRectangle (new SolidBrush(Color.FromArgb (128, 85, 85, 85)), 0, 0, tmp.Width, tmp.Height);
+                using (Pen pen = new Pen (Color.Black))
+                    tmpImg.DrawRectangle (pen, 0, 0, image.Width + 2, image.Height + 2);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb (128, 85, 85, 85)))
+                    tmpImg.FillRectangle (brush, 0, 0, tmp.Width, tmp.Height);
                 tmpImg.DrawImage (image, 1, 1);
             }
             return tmp;
