@@ -28,10 +28,10 @@ namespace ReportFramework.RTF
 		private const string NORMAL_PLAIN_PATTERN			= "·"; // Normal 은 패턴 구분 없이 "·" 만 인식
 		private const string ENDASH_PLAIN_PATTERN		    = "-"; // EnDash 는 패턴 구분 없이 "-" 만 인식
 
-		private const string NUMBER_PLAIN_PATTERN			= "[1-9]+"; // 숫자 구분 논리 : 단지 숫자인식 (0 은 인식안되도록)
-		private const string NUMBER_PERIOD_PATTERN			= "[1-9]+\\."; // 1. 2. 3.
-		private const string NUMBER_RIGHTPARENTHESIS_PATTERN= "[1-9]+\\)"; // 1) 2) 3)
-		private const string NUMBER_DOUBLEPARENTHESIS_PATTERN="\\([1-9]+\\)"; // (1) (2) (3)
+		private const string NUMBER_PLAIN_PATTERN			= "[1-9][0-9]*"; // 숫자 구분 논리 : 단지 숫자인식 (0 은 인식안되도록)
+		private const string NUMBER_PERIOD_PATTERN			= "[1-9][0-9]*\\."; // 1. 2. 3.
+		private const string NUMBER_RIGHTPARENTHESIS_PATTERN= "[1-9][0-9]*\\)"; // 1) 2) 3)
+		private const string NUMBER_DOUBLEPARENTHESIS_PATTERN="\\([1-9][0-9]*\\)"; // (1) (2) (3)
 
 		private const string LOWER_PLAIN_PATTERN			= "[a-z]+"; // 소문자 
 		private const string LOWER_PERIOD_PATTERN			= "[a-z]+\\."; // a. b. c.
