@@ -125,6 +125,18 @@ namespace ReportFramework.RTF
             {
                 visual.Visit( this );
             }
+
+            if (_currentParagraph.Words.Count > 0 || _currentParagraph.Type == RTFParagraph.RTFParagraphType.Image)
+            {
+                if (_prevParagraph != null && _prevParagraph.Type == RTFParagraph.RTFParagraphType.Bullet)
+                {
+                    _prevParagraph.SetInnestedBulletParagraph(_currentParagraph);
+                }
+                if (_currentParagraph.Level == 0)
+                {
+                    _paragraphs.Add(_currentParagraph);
+                }
+            }
         }
         
         private Font GetFont(IRtfVisualText visualText)
@@ -311,6 +323,11 @@ namespace ReportFramework.RTF
             switch ( visualBreak.BreakKind )
             {
                 case RtfVisualBreakKind.Paragraph:
+                    if (!string.IsNullOrEmpty(_textPendingAfter) && _currentParagraph.Words.Count > 0)
+                    {
+                        _currentParagraph.Words[_currentParagraph.Words.Count - 1].Text = _currentParagraph.Words[_currentParagraph.Words.Count - 1].Text + _textPendingAfter;
+                        _textPendingAfter = null;
+                    }
                     if (_prevParagraph != null && _prevParagraph.Type == RTFParagraph.RTFParagraphType.Bullet)
                     {
                         _prevParagraph.SetInnestedBulletParagraph(_currentParagraph);
