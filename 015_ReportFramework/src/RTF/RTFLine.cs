@@ -308,7 +308,7 @@ namespace ReportFramework.RTF
 
             if (index < Line.Items.Count){
 
-                comp.Location = new PointF(GetComponentAt(index + 1, false).X + GetComponentAt(index + 1, false).Width, GetLastComponent(false).Y);                
+                comp.Location = new PointF(GetComponentAt(index, false).X, GetLastComponent(false).Y);                
                 SetOffestForEachWordX(comp.Size.Width, index);
                 Line.Items.Insert(index, comp);
             }
@@ -329,8 +329,8 @@ namespace ReportFramework.RTF
                     AbstractLabel lbl = (AbstractLabel)item;
                     Font font = lbl.Font;
                     int emHeight = font.FontFamily.GetEmHeight(font.Style);
-                    int lineSpacing = font.FontFamily.GetLineSpacing(font.Style);
-                    float ascent = lineSpacing * (font.Size / emHeight);
+                    int cellAscent = font.FontFamily.GetCellAscent(font.Style);
+                    float ascent = cellAscent * (font.Size / emHeight);
 
                     yOffset = yOffset - ascent;
                 }                 
