@@ -66,7 +66,7 @@ namespace ReportFramework.RTF
         public bool BulletCandidate
         {
             get { return _bulletCandidate; }
-            set { _bulletCandidate = false; }
+            set { _bulletCandidate = value; }
         }
         public List<RTFLine> Lines
         {
@@ -224,6 +224,7 @@ namespace ReportFramework.RTF
                 }
             }
 
+            if (_lines.Count > 0)
             foreach (var item in _lines[_lines.Count - 1].Line.Items)
             {
                 h = Math.Max(h, _lines[_lines.Count - 1].Line.Y + item.Height);
