@@ -186,7 +186,7 @@ namespace ReportFramework.RTF
       for (; i < _group.Items.Count; i++)
       {
         AbstractLabel lbl = (AbstractLabel)_group.Items[i];
-        if (_group.X + lbl.Width > pageWidth)
+        if (currentX + lbl.Width > pageWidth)
         {
           break;
         }
