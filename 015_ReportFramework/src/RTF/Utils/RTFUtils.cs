@@ -11,7 +11,10 @@ namespace ReportFramework.RTF.Utils
 		{
 			if (!string.IsNullOrEmpty(rtf))
 			{
-				return string.IsNullOrEmpty(new RichTextBox() { Rtf = rtf}.Text);
+				using (RichTextBox TmpRTF = new RichTextBox() { Rtf = rtf})
+				{
+					return string.IsNullOrEmpty(TmpRTF.Text);
+				}
 			}
 			return true;
 		}
@@ -24,13 +27,14 @@ namespace ReportFramework.RTF.Utils
         /// <returns>RTF string that rappresent the text with the given font.</returns>
         public static string CreateRTFText(string text, Font font)
         {
-            RichTextBox TmpRTF = new RichTextBox();
+            using (RichTextBox TmpRTF = new RichTextBox())
+            {
+                TmpRTF.Text = text;
+                TmpRTF.SelectAll();
+                TmpRTF.SelectionFont = font;
 
-            TmpRTF.Text = text;
-			TmpRTF.SelectAll();
-            TmpRTF.SelectionFont = font;
-
-            return TmpRTF.Rtf;
+                return TmpRTF.Rtf;
+            }
         }
 
         /// <summary>
@@ -42,14 +46,15 @@ namespace ReportFramework.RTF.Utils
         /// <returns>RTF string that rappresent the text with the given font and color.</returns>
         public static string CreateRTFText(string text, Font font, Color color)
         {
-            RichTextBox TmpRTF = new RichTextBox();
+            using (RichTextBox TmpRTF = new RichTextBox())
+            {
+                TmpRTF.Text = text;
+                TmpRTF.SelectAll();
+                TmpRTF.SelectionFont = font;
+                TmpRTF.SelectionColor = color;
 
-            TmpRTF.Text = text;
-			TmpRTF.SelectAll();
-            TmpRTF.SelectionFont = font;
-            TmpRTF.SelectionColor = color;
-
-            return TmpRTF.Rtf;
+                return TmpRTF.Rtf;
+            }
         }
 
         /// <summary>
@@ -68,10 +73,10 @@ namespace ReportFramework.RTF.Utils
 
             TmpSourceRTF.Rtf = CreateRTFText(text, font, color);
             TmpSourceRTF.SelectAll();
-            TmpSourceRTF.Copy();
             
             TmpAppendRTF.Rtf = rtf;
-            TmpAppendRTF.Paste();
+            TmpAppendRTF.Select(TmpAppendRTF.TextLength, 0);
+            TmpAppendRTF.SelectedRtf = TmpSourceRTF.SelectedRtf;
 
             appendedRTF = TmpAppendRTF.Rtf;
 
