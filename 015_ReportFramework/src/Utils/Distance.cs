@@ -53,7 +53,7 @@ namespace ReportFramework.Utils
                 for (j = 0; j < len2; j++)
                 {
                     int sharedDistance = Math.Abs(j - i);
-                    if (sharedDistance <= sharedRange && str1[i] == str2[j])
+                    if (sharedDistance <= sharedRange && str1[i] == str2[j] && !shared2.Any(p => p.Key == j))
                     {
                         shared1.Add(new KeyValuePair<int, char>(i, str1[i]));
                         shared2.Add(new KeyValuePair<int, char>(j, str2[j]));
@@ -74,6 +74,7 @@ namespace ReportFramework.Utils
                     transpositions++;
             }
             float t = transpositions / 2f;
+            if (ret == 0) return 0;
 
             float weight = (ret / len1 + ret / len2 + (ret - t) / ret) / 3;
             return weight;
