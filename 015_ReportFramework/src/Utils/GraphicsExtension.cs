@@ -23,6 +23,7 @@ namespace ReportFramework.Utils
             path.AddArc(area.X, area.Y, radius * 2, radius * 2, 180, 90);    
 
             graphics.DrawPath(pen, path);
+            path.Dispose();
         }
 
         public static void FillRoundRectangle(this Graphics graphics, Brush brush, int x, int y, int width, int height, int radius)
@@ -40,6 +41,7 @@ namespace ReportFramework.Utils
             path.AddArc(area.X, area.Y, radius * 2, radius * 2, 180, 90);
 
             graphics.FillPath(brush, path);
+            path.Dispose();
         }
 
         public static void FillRoundRectangle(this Graphics graphics, Brush brush, Rectangle bounds, int radius)
@@ -406,6 +408,7 @@ namespace ReportFramework.Utils
             public byte bXHeight;
         }
 
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct TEXTMETRIC
         {
             public int  tmHeight;                // 4 byte - Specifies the height (ascent + descent) of characters. 
