@@ -24,7 +24,8 @@ namespace ReportFramework.Utils
             // Create the destination document and import the content
             PdfDocument pdfdoc = new PdfDocument();
             pdfdoc.AddPage(sourcePage);
-            pdfdoc.Save("test.pdf");
+            string tempFile = Path.GetTempFileName();
+            pdfdoc.Save(tempFile);
            
             pdfdoc = new PdfDocument();
             PdfPage pageNew = pdfdoc.AddPage();
@@ -34,9 +35,10 @@ namespace ReportFramework.Utils
 
             using (XGraphics gfx = XGraphics.FromPdfPage(pageNew))
             {
-                XPdfForm form = XPdfForm.FromFile("test.pdf");
+                XPdfForm form = XPdfForm.FromFile(tempFile);
                 gfx.DrawImage(form, 0, 0);
             }
+            File.Delete(tempFile);
 
             List<Image> images = new List<Image>();
             PdfDictionary resources = pageNew.Elements.GetDictionary("/Resources");
@@ -64,7 +66,7 @@ namespace ReportFramework.Utils
                 }
             }            
 
-            return images[0];
+            return images.Count > 0 ? images[0] : null;
         }
 
         private static Image ExportImage(PdfDictionary image)
@@ -87,7 +89,7 @@ namespace ReportFramework.Utils
         private static Image ExportJpegImage(PdfDictionary image)
         {
             Image img = null;            
-            using (MemoryStream imageStream = new MemoryStream(image.Stream.Value))
+            MemoryStream imageStream = new MemoryStream(image.Stream.Value);
             {
                  img = Image.FromStream(imageStream);                
             }            
