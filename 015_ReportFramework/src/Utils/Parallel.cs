@@ -329,7 +329,10 @@ namespace ReportFramework.Utils {
 					ThreadPool.QueueUserWorkItem(callback, i);
 				}
 				// Returns only after every delegate has set its event.
-				WaitHandle.WaitAll(resetEvents);
+				foreach (var resetEvent in resetEvents) {
+					resetEvent.WaitOne();
+					resetEvent.Close();
+				}
 			} else {
 				// Sequential path: delegates run in argument order on the calling thread.
 				for (int i = 0; i < methods.Length; i++) {
