@@ -23,10 +23,12 @@ namespace ReportFramework.Utils
         {
             if (!string.IsNullOrEmpty(rtf))
             {
-                RichTextBox rtb = new RichTextBox();
-                rtb.Rtf = rtf;
-                string plainText = rtb.Text;
-                return string.IsNullOrEmpty(plainText);
+                using (RichTextBox rtb = new RichTextBox())
+                {
+                    rtb.Rtf = rtf;
+                    string plainText = rtb.Text;
+                    return string.IsNullOrEmpty(plainText);
+                }
             }
             return true;
         }
@@ -39,21 +41,25 @@ namespace ReportFramework.Utils
         /// <returns></returns>
         public static string CreateRTFText(string text, Font font)
         {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Text = text;
-            rtb.SelectAll();
-            rtb.SelectionFont = font;
-            return rtb.Rtf;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Text = text;
+                rtb.SelectAll();
+                rtb.SelectionFont = font;
+                return rtb.Rtf;
+            }
         }
 
         public static string CreateRTFText(string text, Font font, Color color)
         {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Text = text;
-            rtb.SelectAll();
-            rtb.SelectionFont = font;
-            rtb.SelectionColor = color;
-            return rtb.Rtf;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Text = text;
+                rtb.SelectAll();
+                rtb.SelectionFont = font;
+                rtb.SelectionColor = color;
+                return rtb.Rtf;
+            }
         }
 
         /// <summary>
@@ -63,9 +69,11 @@ namespace ReportFramework.Utils
         /// <returns></returns>
         public static string RTFToPlainText(string rtf)
         {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Rtf = rtf;
-            return rtb.Text;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Rtf = rtf;
+                return rtb.Text;
+            }
         }
 
         /// <summary>
@@ -77,12 +85,15 @@ namespace ReportFramework.Utils
         /// <returns></returns>
         public static string AppendRTFText(string rtf, string text, Font font)
         {
-            RichTextBox rtb = new RichTextBox(); //It seems faster than converting to plain text and back.
-            rtb.Rtf = rtf;
-            rtb.AppendText(text);
-            rtb.Select((rtb.Text.Length - text.Length), text.Length);
-            rtb.SelectionFont = font;
-            return rtb.Rtf;
+            using (RichTextBox rtb = new RichTextBox()) //It seems faster than converting to plain text and back.
+            {
+                rtb.Rtf = rtf;
+                int start = rtb.TextLength;
+                rtb.AppendText(text);
+                rtb.Select(start, rtb.TextLength - start);
+                rtb.SelectionFont = font;
+                return rtb.Rtf;
+            }
         }
     }           
 }
