@@ -73,6 +73,7 @@ namespace ReportFramework.PDF.Compression
                         string.Format("\n[{0}] File {1} ERROR caused by {2}",
                                         DateTime.Now.ToLongTimeString(),
                                         fiFile.Name, ex.Message));
+                    SUCCESS = -1;
                 }
             }
             else
