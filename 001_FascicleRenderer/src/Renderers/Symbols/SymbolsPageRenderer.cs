@@ -45,12 +45,14 @@ namespace FascicleRenderer.Renderers.Symbols
         private int GetPageDistance(List<AbstractGroup> pages)
         {
             int i = 0;
+            int distance = 0;
             while (i < pages.Count - 1)
             {
-                return Math.Abs(pages[i].Items.Count - pages[i + 1].Items.Count);
+                distance = Math.Max(distance, Math.Abs(pages[i].Items.Count - pages[i + 1].Items.Count));
+                i++;
             }
 
-            return 0;
+            return distance;
         }
 
         /// <summary>
