@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using FascicleRenderer.Infos;
 using RendererLib.Launcher;
+using RendererLib.Renderers;
 using Svg;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
@@ -210,6 +211,31 @@ namespace Velberel.Tests.Plugins
             Assert.True(Array.FindIndex(lines, line => line.Contains("Prenotazione obbligatoria")) > Array.FindIndex(lines, line => line.Contains("Verona Porta Nuova")));
             // the editorial titles stand in the band too, at the foot of the page's text
             Assert.Equal("Introduzione", Lines(pages[0])[1]);
+        }
+
+        [Fact]
+        public void TalteVioCentresEachBoardOnItsOwnPage()
+        {
+            TSFAccessManager dam = TSFAccessManager.Instance;
+            dam.ConnectToShell();
+            FascicleLoader loader = dam.GetFascicleLoader();
+            Fascicolo fascicle = loader.GetById(1, 1);
+            Session.Instance.CurrentFascicle = fascicle;
+            fascicle.Fill(dam);
+            List<Quadro> tables = new List<Quadro>();
+            for (Quadro table = loader.LoadNextTable(fascicle); table != null; table = loader.LoadNextTable(fascicle))
+            {
+                tables.Add(table);
+            }
+            fascicle.SetTables(tables);
+            IRendererLauncher launcher = new RendererLoader("TalteVio.dll", true).LoadLauncher();
+            BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
+            renderer.CenterImage = true;
+
+            var pages = renderer.Render(fascicle, launcher.LoadFascicleTemplates(), launcher.LoadEditorialPagesRenderer(renderer, true));
+
+            // page i of the fascicle lies within its own page, not over the first one
+            Assert.Equal(Enumerable.Range(0, pages.Count), pages.Select(page => (int)(page.Y / fascicle.Height)));
         }
 
         [Fact]
