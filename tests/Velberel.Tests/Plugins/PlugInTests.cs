@@ -3,8 +3,11 @@ using System.Drawing;
 using System.Linq;
 using FascicleRenderer.CD.Renderer;
 using FascicleRenderer.Infos;
+using FascicleRenderer.Renderers.Notes;
 using RendererLib.Launcher;
 using RendererLib.Renderers;
+using RendererLib.Renderers.Notes;
+using ReportFramework.Engine.Abstraction.Layouts;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Activators;
 using Velberel.TrainTable.Model.Context;
@@ -15,7 +18,7 @@ using Xunit;
 namespace Velberel.Tests.Plugins
 {
     /// <summary>
-    /// The plug-ins' entity defaults, a long symbols page and the pieces of a board for the program's viewer.
+    /// The plug-ins' entity defaults, a long symbols page, a note's width and the pieces of a board for the program's viewer.
     /// </summary>
     [Collection("Session")]
     public class PlugInTests
@@ -52,6 +55,23 @@ namespace Velberel.Tests.Plugins
 
             Assert.Equal(2, renderer.PageComponentList.Count);
             Assert.Equal(2u, renderer.CurrentPageNr);
+        }
+
+        [Fact]
+        public void ANoteEndsAfterItsLastWord()
+        {
+            Note note = new Note { TextNote = "Prenotazione obbligatoria" };
+            note.SymbolNote.Symbol = "*";
+            RenderData data = new RenderData { Lines = new List<string> { note.TextNote }, Note = note, AlignToSymbol = true, TypeNote = NoteType.Table };
+            IRendererLauncher launcher = new RendererLoader("FascicleRenderer.dll", true).LoadLauncher();
+            NoteRenderer renderer = new NoteRenderer((FascicleRenderer.FascicleRenderer)launcher.LoadFascicleRenderer(), data);
+
+            renderer.Render();
+
+            // the symbol, then the words: the note is as wide as they are, and the space after the last word
+            AbstractGroup group = renderer.MakeGroup();
+            float right = group.Items.Max(item => item.X + item.Width);
+            Assert.InRange(group.Width, right, right + 0.5f);
         }
 
         [Fact]
