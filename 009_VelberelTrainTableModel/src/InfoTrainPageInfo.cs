@@ -48,6 +48,16 @@ namespace Velberel.TrainTable.Model
             : base(idFascicle, version, graphicVersion)
         {
             Text = text;
+            _cols = 2;
+            _padding = 10;
+            _leftWidthPercentage = 35;
+            _rightWidthPercentage = 65;
+            _colWidth = 85;
+            _textFont = FontManager.Instance.GetFont("Helvetica", 2.4f, FontStyle.Bold);
+            _textFontColor = Color.Black;
+            _printTrainList = true;
+            _printData = true;
+            _printInfoPage = true;
         }
 
         #region Properties
