@@ -36,6 +36,13 @@ namespace Velberel.TrainTable.Model
             : base(idFascicle, version, graphicVersion)
         {
             Text = text;
+            TextKmOrigin = EMPTY_RTF;
+            TextLocality = EMPTY_RTF;
+            TextHeaderText = EMPTY_RTF;
+            TextTableNumber = EMPTY_RTF;
+            TextOcchiello = EMPTY_RTF;
+            TextDestination = EMPTY_RTF;
+            TextNote = EMPTY_RTF;
             TableSample = string.Empty;
         }
 
