@@ -127,5 +127,16 @@ namespace Velberel.Tests.Model
 
             Assert.Null(finder.SearchTrainTime("Merano", "08:00", out nextDay));
         }
+
+        [Fact]
+        public void TheNextTrainAtAStationIsTheRunThatLeavesThenOnItsOwnPage()
+        {
+            bool nextDay;
+            var found = BoardOfTwoPages().SearchTrainTime("Verona Porta Nuova", "16:00", out nextDay).Value;
+
+            // "2104" runs twice: the second run, on page 2, leaves Verona at 16.30
+            Assert.Equal(1, found.Value.Key);
+            Assert.Equal("16.30", found.Value.Value.TrainTimes[0].Value);
+        }
     }
 }
