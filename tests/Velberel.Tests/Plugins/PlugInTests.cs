@@ -39,6 +39,21 @@ namespace Velberel.Tests.Plugins
         }
 
         [Fact]
+        public void ACompressedBoardListsTheReturnStationsInTheOrderOfTheGoingOnes()
+        {
+            Session.Instance.CurrentFascicle = new Fascicolo { Type = "TLN", AllTableFont = FontManager.Instance.GetFont("Arial", 2.2f, FontStyle.Italic) };
+            Quadro going = new Quadro();
+            going.Localities.AddRange(new[] { "Milano", "Brescia", "Verona", "Padova" }.Select(n => new TrenoLocalita { Name = n }));
+            Quadro back = new Quadro();
+            back.Localities.AddRange(new[] { "Verona", "Milano" }.Select(n => new TrenoLocalita { Name = n }));
+
+            Assert.True(FascicleUtil.CompressionMerge(going, back));
+
+            // Brescia goes in before Verona; Padova, which only the going board has, goes in at the end
+            Assert.Equal(new[] { "Milano", "Brescia", "Verona", "Padova" }, back.Localities.Select(l => l.Name));
+        }
+
+        [Fact]
         public void TalteVioCountsEveryPageOfALongSymbolsPage()
         {
             Fascicolo fascicle = new Fascicolo { Type = "TalteVio" };
