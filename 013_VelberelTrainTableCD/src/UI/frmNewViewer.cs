@@ -1,7 +1,7 @@
 /*
  * The board viewer. It reads the board's SVG pages (<board>_svg.xml) through the serializer and
- * shows one page at a time in a DrawArea. The ucZoom control sets the zoom: its factors carry the
- * 0.35 that ZoomData adds to every level (its "100%" is 1.35), and they are used as they are;
+ * shows one page at a time in a DrawArea. The ucZoom control sets the zoom: its factors are used
+ * as they are;
  * its zoom-in and zoom-out modes make a click on the page step one level at the clicked point.
  * Dragging pans the page. A click on an element with actions (the "ac"/"ap" attributes) runs them
  * through HighlightNoteSvgActionRunner, which first undoes the previous highlight. "Torna alla
@@ -139,7 +139,7 @@ namespace Velberel.TrainTable.CD.UI
         /// <summary>
         /// The zoom the viewer opens with: the "100%" entry of ucZoom.
         /// </summary>
-        private const float DEFAULT_ZOOM = 1.35f;
+        private const float DEFAULT_ZOOM = 1f;
 
         private readonly List<string> pages;
         private int currentPage;
