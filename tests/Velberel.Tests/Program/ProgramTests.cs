@@ -271,18 +271,18 @@ namespace Velberel.Tests.Program
                     Label title = Find<Label>(Viewer, "lblTitolo");
                     Assert.StartsWith("Quadro 10.A  Verona - Brennero/Brenner (", title.Text);
                     Assert.True(TextRenderer.MeasureText(title.Text, title.Font, new Size(title.Width, 0), TextFormatFlags.WordBreak).Height <= title.Height, "the title shows whole");
-                    Assert.Equal(1.35f, area.Zoom, 3);
-                    Assert.Equal(new Size(405, 270), area.AutoScrollMinSize);
+                    Assert.Equal(1f, area.Zoom, 3);
+                    Assert.Equal(new Size(300, 200), area.AutoScrollMinSize);
 
                     // zoom in at a point, twice, then out once
                     ucZoom zoom = Find<ucZoom>(Viewer, "ucZoom1");
                     Click(Find<PictureBox>(zoom, "rbZoomIn"));
                     MouseClick(area, new PointF(150, 100));
                     MouseClick(area, new PointF(150, 100));
-                    Assert.Equal(1.85f, area.Zoom, 3);
+                    Assert.Equal(1.5f, area.Zoom, 3);
                     Click(Find<PictureBox>(zoom, "rbZoomOut"));
                     MouseClick(area, new PointF(150, 100));
-                    Assert.Equal(1.6f, area.Zoom, 3);
+                    Assert.Equal(1.25f, area.Zoom, 3);
                     Click(Find<PictureBox>(zoom, "rbZoomOut"));
                     Assert.Null(area.AutoZoom);
 
@@ -290,7 +290,7 @@ namespace Velberel.Tests.Program
                     ComboBox levels = Find<ComboBox>(zoom, "cmbZoom");
                     levels.SelectedIndex = levels.Items.Count - 1;
                     Click(Find<Button>(zoom, "btnZoom"));
-                    Assert.Equal(10.35f, area.Zoom, 3);
+                    Assert.Equal(10f, area.Zoom, 3);
                     Click(Find<Button>(Viewer, "btnPaginaSuccessiva"));
                     Assert.Equal("Pagina 2 di 2", Find<Label>(Viewer, "lblPagina").Text);
                     Assert.Contains(area.GraphicsList.Items, i => i.SVGElement.Element is SvgText && ((SvgText)i.SVGElement.Element).Text == "Pagina due");
