@@ -354,16 +354,24 @@ namespace Velberel.Tests.Program
                     PictureBox[] thumbnails = Find<FlowLayoutPanel>(support, "flowPanelPreview").Controls.OfType<PictureBox>().ToArray();
                     Assert.Equal(6, thumbnails.Length);
                     Assert.Equal(new Size(200, 280), thumbnails[1].Size);
-                    try
+                    return Post(() => Click(thumbnails[1]));
+                },
+                () =>
+                {
+                    // no program here opens PDF files, and the window says so
+                    Form box = ProgramFixture.MessageBox();
+                    if (box == null)
                     {
-                        Click(thumbnails[1]);
+                        return false;
                     }
-                    catch (System.ComponentModel.Win32Exception)
-                    {
-                        // no program here opens PDF files
-                    }
+                    Assert.Equal("Nessun programma disponibile per aprire il documento selezionato.", MessageText(box));
+                    box.Close();
+                    return true;
+                },
+                () =>
+                {
                     Assert.Equal("Simboli", File.ReadAllText(guide).Split('(', ')')[1]);
-                    support.Close();
+                    Open<frmSupport>().Close();
 
                     // the Extra menu's help window: its manual setting pointing nowhere gives its message
                     this._data.Set("HelpViewerPDF", "nowhere.pdf");
