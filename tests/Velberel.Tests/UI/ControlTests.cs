@@ -224,7 +224,7 @@ namespace Velberel.Tests.UI
 
                 int scrolled = 0;
                 slider.ColorSliderScrolled += (s, e) => scrolled++;
-                slider.Drag(85);
+                slider.Drag(89);
                 Assert.Equal(1, scrolled);
                 Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), slider.RGB.ToArgb());
                 Assert.Equal(1f, slider.CMYK.C, 3);
