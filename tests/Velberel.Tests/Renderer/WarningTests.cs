@@ -27,5 +27,16 @@ namespace Velberel.Tests.Renderer
             Assert.Equal("WARNING Ingombro quadro: Pagina: 3 - Quadro 12-A --> Quadro 12 oltre la dimensione del Fascicolo", warnings[0].ToString());
             Assert.Equal("Note", warnings[1].TypeDescription);
         }
+
+        [Fact]
+        public void AWarningWithoutATableIsSummarisedOnce()
+        {
+            RenderWarningManager manager = new RenderWarningManager();
+
+            manager.AddWarning(RenderWarningType.Unknown, null, 2, "pagina editoriale");
+            manager.AddWarning(RenderWarningType.Unknown, null, 2, "pagina editoriale");
+
+            Assert.Equal("WARNING Generico: Pagina: 2 - Quadro  --> pagina editoriale", Assert.Single(manager.GetDistinctWarnings()).ToString());
+        }
     }
 }
