@@ -8,9 +8,11 @@ using System.Text.RegularExpressions;
 using FascicleRenderer.Infos;
 using RendererLib.Launcher;
 using RendererLib.Renderers;
+using ReportFramework.Engine.PDF;
 using Svg;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Context;
+using Velberel.TrainTable.Model.Entities.CommercialServices;
 using Velberel.TrainTable.Model.Finder;
 using Velberel.TrainTable.Model.Loader;
 using Velberel.TrainTable.Data.Serialization.Infos;
@@ -84,6 +86,28 @@ namespace Velberel.Tests.Plugins
         {
             string pdf = Path.Combine(_dir, "sample.pdf");
             Assert.Equal(0, Publish.Program.Main(new[] { "1", "1", "pdf", pdf }));
+            return pdf;
+        }
+
+        /// <summary>
+        /// Renders pages of the sample fascicle through its plug-in's editorial pages renderer to a PDF.
+        /// </summary>
+        private string RenderEditorialPdf(Action<FascicleRenderer.EditorialPagesRenderer> render)
+        {
+            TSFAccessManager dam = TSFAccessManager.Instance;
+            dam.ConnectToShell();
+            Fascicolo fascicle = dam.GetFascicleLoader().GetById(1, 1);
+            Session.Instance.CurrentFascicle = fascicle;
+            IRendererLauncher launcher = new RendererLoader(fascicle.GetRendererLibrary(dam), true).LoadLauncher();
+            BaseFascicleRenderer renderer = launcher.LoadFascicleRenderer();
+            renderer.Initialize(fascicle, launcher.LoadFascicleTemplates());
+            render((FascicleRenderer.EditorialPagesRenderer)launcher.LoadEditorialPagesRenderer(renderer, false));
+            string pdf = Path.Combine(_dir, "editorial.pdf");
+            using (PDFReportBuilder builder = new PDFReportBuilder(fascicle.Size, false))
+            {
+                builder.BuildReport(renderer.PageComponentList);
+                builder.Save(pdf);
+            }
             return pdf;
         }
 
@@ -187,6 +211,27 @@ namespace Velberel.Tests.Plugins
             Assert.Contains("9712", pages[3]);
             Assert.Contains("Ferma a Padova e Vicenza", pages[4]);
             Assert.Contains("Parte alle 07.40", pages[5]);
+        }
+
+        [Fact]
+        public void ClubsFillAColumnBeforeTheNext()
+        {
+            List<ClubEurostar> clubs = Enumerable.Range(1, 6).Select(i => new ClubEurostar(i, "Stazione" + i, "Sala al binario " + i)).ToList();
+            string pdf = RenderEditorialPdf(editorial => editorial.RenderClubEurostarPage(new ClubEurostarPageInfo { Title = "FrecciaClub" }, new object[] { clubs }));
+
+            var words = Words(pdf, 1);
+            List<double> tops = clubs.Select(club => words.First(word => word.Text == club.Locality).Top).ToList();
+            Assert.Equal(tops.OrderBy(top => top), tops);
+        }
+
+        [Fact]
+        public void RegionalTrainsShowTheirLineUnderEachRegion()
+        {
+            List<RPRegionalTrains> trains = new[] { "Lombardia", "Veneto" }.Select(region => new RPRegionalTrains
+                { TrainNumber = "2085", Region = region, Line = "Milano - Venezia", Origin = "Milano Centrale", Destination = "Venezia Santa Lucia", OriginTime = "06.05" }).ToList();
+            string pdf = RenderEditorialPdf(editorial => editorial.RenderRPRegionalTrains(new RPPageInfo((decimal)RPType.RegionalTrains, (decimal)RPGroup.Bretagne) { Title = "Treni regionali" }, new object[] { trains }));
+
+            Assert.Equal(2, Lines(Assert.Single(PdfPages(pdf))).Count(line => line.Contains("Milano - Venezia")));
         }
 
         [Fact]
