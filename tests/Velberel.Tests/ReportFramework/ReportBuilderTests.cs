@@ -226,6 +226,18 @@ namespace Velberel.Tests.ReportFramework
             }));
         }
 
+        /// <summary>
+        /// A board's next page draws a clone of the localities column: its shapes keep their fill.
+        /// </summary>
+        [Fact]
+        public void AClonedShapeIsDrawnWithItsFill()
+        {
+            var sd = new SDReportBuilder(new SizeF(A4.Width * 2, A4.Height * 2), Color.White, false);
+            sd.BuildReport(2f, (AbstractComponent)Shape(AbstractShape.ShapeType.CIRCLE, 10, 10, 10, 10, Color.Blue).Clone());
+            Color actual = ((Bitmap)sd.BuildImages()[0]).GetPixel(30, 30);
+            Assert.True(actual.B > 200 && actual.R < 50 && actual.G < 50, actual.ToString());
+        }
+
         internal static int DarkPixels(Bitmap bitmap, Rectangle area)
         {
             int count = 0;
