@@ -95,6 +95,15 @@ namespace Velberel.Tests.ReportFramework
             Assert.Equal(lines.Length * oneLine + 3, wrapped.CalculateHeightForWidth(45), 2);
         }
 
+        [Fact]
+        public void AWrappedLabelKeepsAFirstWordWiderThanItsWidth()
+        {
+            TextUtils.errorIngombro = true; // the one warning box on a too large font counts as shown
+            var label = Label("Frecciabianca IC");
+            label.WordWrap = true;
+            Assert.Equal(new[] { "Frecciabianca", "IC" }, label.GetWrapText(TextUtils.MeasureStringWidth(label.Font, "Frecciabianca") / 2).Split('\n'));
+        }
+
         [Theory]
         [InlineData("Arial", true, false, "LiberationSans-Bold.ttf")]
         [InlineData("Century Gothic", false, false, "DejaVuSans.ttf")]
