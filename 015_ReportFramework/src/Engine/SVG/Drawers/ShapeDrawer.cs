@@ -288,7 +288,7 @@ namespace ReportFramework.Engine.SVG.Drawers
 
                         _beiserrCurPoints[0] = new PointF(x + four, y + h - two);
                         _beiserrCurPoints[1] = new PointF(x + four + (7f * ZoomFactor), y + h - two + (0.7f * ZoomFactor));
-                        _beiserrCurPoints[2] = new PointF(x + four + (5.8F + (ZoomFactor)), y + h - (1.7f * ZoomFactor));
+                        _beiserrCurPoints[2] = new PointF(x + four + (5.8F * ZoomFactor), y + h - (1.7f * ZoomFactor));
                         _beiserrCurPoints[3] = new PointF(x + four + three, y + h);
 
 
