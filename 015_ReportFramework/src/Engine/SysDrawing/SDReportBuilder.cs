@@ -130,7 +130,7 @@ namespace ReportFramework.Engine.SysDrawing
             {
                 SDReportDrawer drawer = (SDReportDrawer)CreateDrawer(componentList[i]);
                 drawer.Draw();
-                int percentage = (int)Math.Ceiling((float)i / componentList.Length * 100);
+                int percentage = (int)Math.Ceiling((float)(i + 1) / componentList.Length * 100);
                 RaisePrintProgress(percentage);
             }
             RaisePrintProgress(100);
