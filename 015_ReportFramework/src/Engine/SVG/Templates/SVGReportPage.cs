@@ -54,6 +54,7 @@ namespace ReportFramework.Engine.SVG.Templates {
 		
 		public SVGReportPage(SizeF pageSize, Margins pageMargins) {
 			_pageSize = pageSize;
+			_margins = pageMargins;
 			_svgSource = new StringBuilder();
 			_svgPageUnit = new SvgPageUnit(SvgPageUnitType.Millimeter);
 		}
