@@ -46,7 +46,7 @@ namespace ReportFramework.Engine.SVG.Drawers
 			if (_rectangleInfo.Radius != null)
 			{
 				builder.AppendFormat(" rx=\"{0}\" ry=\"{0}\"",
-					_rectangleInfo.Radius.Value
+					GetSvgUnitValue(_rectangleInfo.Radius.Value * ZoomFactor)
 				);
 			}
 
