@@ -38,6 +38,8 @@ namespace ReportFramework.Engine.SysDrawing.Drawers
 
 			if (_rectangleInfo.BackColor != Color.Transparent) graph.FillRectangle(brush, rect);
 			if (_rectangleInfo.Border.IsNone) graph.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
+			pen.Dispose();
+			brush.Dispose();
 		}
 	}
 }
