@@ -133,6 +133,25 @@ namespace Velberel.Tests.ReportFramework
             Assert.True(DarkPixels(page, new Rectangle((int)row.X * 2 + 2, (int)row.Y * 2 + 2, 20, (int)row.Height - 2)) > 10, "row text over its background");
         }
 
+        /// <summary>
+        /// A dotted decoration with the dash pattern of the links page is drawn by the bitmap engine in dashes, not as one line.
+        /// </summary>
+        [Fact]
+        public void BitmapBuilderDrawsADecorationInItsDashPattern()
+        {
+            var label = Label("Binario 3", 10);
+            label.Location = new PointF(10, 10);
+            label.Border = new Border(Border.All, 1f);
+            label.LineDecorations = LineDecorations.Dotted;
+            label.LineDecorationsPattern = new double[] { 4, 5, 4, 5 };
+            var builder = new SDReportBuilder(new SizeF(A4.Width * 2, A4.Height * 2), Color.White, false);
+            builder.BuildReport(2f, label);
+
+            var page = (Bitmap)builder.BuildImages()[0];
+            int dark = DarkPixels(page, new Rectangle(20, 20, (int)label.Width, 1));
+            Assert.InRange(dark, 2, (int)label.Width * 2 / 3);
+        }
+
         [Fact]
         public void SvgBuilderWritesTheViewerAttributes()
         {
