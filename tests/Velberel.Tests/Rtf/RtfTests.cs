@@ -112,6 +112,15 @@ namespace Velberel.Tests.Rtf
         }
 
         [Fact]
+        public void TheLastParagraphIsLaidOutWithoutAParagraphEnd()
+        {
+            RTFRenderer renderer = new RTFRenderer("{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 Arial;}}\\f0\\fs20 Binari\\par Binario tre}", new SizeF(150, 100), false);
+            renderer.Render(1);
+
+            Assert.Equal(new[] { "Binari", "Binario tre" }, Lines(Assert.Single(renderer.Pages)).Select(line => string.Join(" ", line.Select(l => l.Text))));
+        }
+
+        [Fact]
         public void AnRtfWithoutWordsHasNoHeight()
         {
             AbstractRtf rtf = new AbstractRtf("{\\rtf1\\ansi{\\fonttbl{\\f0 Arial;}}\\f0\\par}");
