@@ -5,7 +5,7 @@ using PdfSharp.Pdf;
 
 namespace ReportFramework.Engine.PDF.Templates
 {
-  public class PDFReportPage
+  public partial class PDFReportPage
   {
     private XGraphics _graphics;
     private PdfPage _pdfPage;
