@@ -165,14 +165,14 @@ namespace FascicleRenderer.Renderers.HowConsultTable
             Font fnt = new Font("Verdana", 29f);
             var temp = 1.5f;
             bool codice = false;
-            TraductorRtf trot = null;
-            List<RTFElement> provaz = null;
+            TraductorRtf translator = null;
+            List<RTFElement> elements = null;
             if (gsObject.RtfText != "")
             {
-                trot = new TraductorRtf(false, gsObject.RtfText);
-                provaz = trot.Translate();
+                translator = new TraductorRtf(false, gsObject.RtfText);
+                elements = translator.Translate();
 
-                foreach (RTFElement elem in provaz)
+                foreach (RTFElement elem in elements)
                 {
                     if (codice == false)
                     {
@@ -182,17 +182,17 @@ namespace FascicleRenderer.Renderers.HowConsultTable
                 }
 
                 float width = gsObject.Rectangle.Width / temp;
-                RtfHelper prova = new RtfHelper(width, gsObject.RtfText);
-                float ymax = prova.Coordinates.Max(j => j.Y);
-                var yma = prova.Coordinates.Where(j => j.Y == ymax).Max(j => j.LabelInfo.Height);
-                var r = prova.Coordinates.Max(j => j.RowNumber);
-                var ob = ymax + yma;
+                RtfHelper rtfHelper = new RtfHelper(width, gsObject.RtfText);
+                float ymax = rtfHelper.Coordinates.Max(j => j.Y);
+                var lastRowHeight = rtfHelper.Coordinates.Where(j => j.Y == ymax).Max(j => j.LabelInfo.Height);
+                var r = rtfHelper.Coordinates.Max(j => j.RowNumber);
+                var textBottom = ymax + lastRowHeight;
 
-                prova.CalculateHeight();
-                prova.CalculateNumberOfRows();
-                float hDenRigaC = gsObject.Rectangle.Height;
-                float height = hDenRigaC/1.5f + 6;
-                if (ob > height)
+                rtfHelper.CalculateHeight();
+                rtfHelper.CalculateNumberOfRows();
+                float boxHeight = gsObject.Rectangle.Height;
+                float height = boxHeight/1.5f + 6;
+                if (textBottom > height)
                 {
                     ingombro = true;
                 }
