@@ -81,11 +81,11 @@ namespace FascicleRenderer.Renderers.InfoTrain {
 
 			//Trovo la path del template dei treni
 			string folder = Path.GetDirectoryName(typeof(TemplateObject).Assembly.Location);
-			string clock = Path.Combine(Path.Combine(folder, "FascicleTemplate"), "Images");
+			string imagesFolder = Path.Combine(Path.Combine(folder, "FascicleTemplate"), "Images");
 
 			Image d;
 			if (_infoTrainPageInfo.BckImg == null)
-				d = Image.FromFile(Path.Combine(clock, "MediaLungaPercorr.png"));
+				d = Image.FromFile(Path.Combine(imagesFolder, "MediaLungaPercorr.png"));
 			else
 				d = (Image)_infoTrainPageInfo.BckImg;
 
