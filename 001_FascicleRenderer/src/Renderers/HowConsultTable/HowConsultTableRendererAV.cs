@@ -139,16 +139,16 @@ namespace FascicleRenderer.Renderers.HowConsultTable
             number_au.Location = new PointF(s, y);
 
             s = number_au.X + number_au.Width + 1;
-            AbstractLabel talk = new AbstractLabel("è", new FontStyleInfo(Utility.Instance.GetFont("Wingdings", 3, FontStyle.Bold)));
-            talk.Size = TextUtils.MeasureWord(talk.Font, talk.Text);
-            RectangleF rect2 = new RectangleF(s, y, talk.Width, Math.Max(talk.Height, number_au.Height));
-            CenterInBox(talk, rect2, true, true);
+            AbstractLabel eyeIcon = new AbstractLabel("è", new FontStyleInfo(Utility.Instance.GetFont("Wingdings", 3, FontStyle.Bold)));
+            eyeIcon.Size = TextUtils.MeasureWord(eyeIcon.Font, eyeIcon.Text);
+            RectangleF rect2 = new RectangleF(s, y, eyeIcon.Width, Math.Max(eyeIcon.Height, number_au.Height));
+            CenterInBox(eyeIcon, rect2, true, true);
             comps.Add(number_au);
-            comps.Add(talk);
+            comps.Add(eyeIcon);
             #endregion
 
             // Render body-textual area of table
-            s = talk.X + talk.Width + 3;
+            s = eyeIcon.X + eyeIcon.Width + 3;
             RectangleF rect = new RectangleF(s, y, width - s + x, height);
 
             RTFRenderer rtfBody = new RTFRenderer(textRtf, new SizeF(rect.Width, rect.Height), pageInfo.EnableSpelling);
