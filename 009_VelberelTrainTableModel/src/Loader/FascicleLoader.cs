@@ -135,8 +135,8 @@ namespace Velberel.TrainTable.Model.Loader
             {
                 locality.Fill(_dam, parameters);
             }
-            Parallel<TrenoQuadro> parker = new Parallel<TrenoQuadro>(true);
-            parker.Foreach(table.TrainTables, (train) => 
+            Parallel<TrenoQuadro> parallel = new Parallel<TrenoQuadro>(true);
+            parallel.Foreach(table.TrainTables, (train) => 
             {
                 EntityHelper.FillNotesOfTrain(trainNoteList, train, parameters);
                 EntityHelper.FillSymbolsOfTrain(trainSymbolList, train, parameters);
