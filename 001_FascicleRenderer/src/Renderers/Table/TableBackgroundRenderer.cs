@@ -94,10 +94,10 @@ namespace FascicleRenderer.Renderers.Table
 
         protected virtual float CalculateCompanyRowOffset()
         {
-            float loco = 0;
+            float offset = 0;
             if (table.ShowCompany && FascicleRenderer.Fascicolo.ShowCompany)
-                loco += TextUtils.MeasureStringHeight(table.CompanyFont, "M");
-            return loco;
+                offset += TextUtils.MeasureStringHeight(table.CompanyFont, "M");
+            return offset;
         }
 
         protected virtual float CalculateRowHeight()
