@@ -222,8 +222,8 @@ namespace TalteVio
                 TemplateObject notesRow = TemplateObject.FindById(this.leftTemplateObjs, "Notes");
                 string typeNotes = notesRow.GetExtendedAttributeSafe("direction");
                 bool extendedNotes = typeNotes == "Horizontal";
-                float lhcNhh = pageComponents.LocalitiesColumn.Height + pageComponents.LocalitiesHeader.Height + pageComponents.Notes[1].Height;
-                float nfnh = pageComponents.Notes[0].Height;
+                float columnAndNotesHeight = pageComponents.LocalitiesColumn.Height + pageComponents.LocalitiesHeader.Height + pageComponents.Notes[1].Height;
+                float firstNotesHeight = pageComponents.Notes[0].Height;
                 if (extendedNotes)
                 {
                     List<TemplateObject> template = this.IsPageLeft(currentPage) ? this.leftTemplateObjs : this.rightTemplateObjs;
@@ -249,7 +249,7 @@ namespace TalteVio
                 {
                     if (!isSameTableAsBefore)
                     {
-                        lh = Math.Max(lhcNhh, nfnh + pageComponents.LocalitiesHeader.Height);
+                        lh = Math.Max(columnAndNotesHeight, firstNotesHeight + pageComponents.LocalitiesHeader.Height);
                     }
                     TemplateObject templateTable = TemplateObject.FindById(this.leftTemplateObjs, "Table");
                     float tableY = templateTable.EvaluateY(this.leftTemplateObjs);
@@ -411,25 +411,25 @@ namespace TalteVio
                                                  break;
 
                                              case TemplateObject.ObjectType.Table:
-                                                 float xx = pageComponents.LocalitiesColumn.Height + pageComponents.TrainHeaders.Height;
+                                                 float tableHeight = pageComponents.LocalitiesColumn.Height + pageComponents.TrainHeaders.Height;
 
                                                  float tableHeaders = pageComponents.TrainHeaders.Height;
                                                  float pageWidth = 0;
 
-                                                 minY = Math.Min(minY, y + xx);
-                                                 maxY = Math.Max(maxY, y + xx);
+                                                 minY = Math.Min(minY, y + tableHeight);
+                                                 maxY = Math.Max(maxY, y + tableHeight);
 
                                                  AbstractGroup tableGroup = new AbstractGroup();
                                                  tableGroup.Location = new PointF(x, y);
 
                                                  // il quadro esce di poco dal foglio: si sposta in alto, lasciando 2.5 di spazio in aggiunta
-                                                 while (y > 1 && y + xx + 2.5F > this.fascicle.Height)
+                                                 while (y > 1 && y + tableHeight + 2.5F > this.fascicle.Height)
                                                  {
                                                      y -= (y > 1 ? 1 : 0.1F);
                                                      tableGroup.Location = new PointF(x, y);
                                                  }
 
-                                                 if (y + xx > this.fascicle.Height)
+                                                 if (y + tableHeight > this.fascicle.Height)
                                                  {
                                                      this.WarningManager.AddWarning(RendererLib.Warnings.RenderWarningType.TableTooLarge, pageComponents.Table, (int)pageComponents.PageNr, string.Format("Quadro {0} oltre la dimensione del Fascicolo", pageComponents.Table.PrintTableNumber));
                                                  }
@@ -502,9 +502,9 @@ namespace TalteVio
                                                      }
                                                  }
 
-                                                 templateObject.Height = xx;
+                                                 templateObject.Height = tableHeight;
                                                  templateObject.Width = pageWidth;
-                                                 tableGroup.Size = new SizeF(pageWidth, xx);
+                                                 tableGroup.Size = new SizeF(pageWidth, tableHeight);
 
                                                  pageGroup.Add(tableGroup);
                                                  break;
