@@ -1145,23 +1145,23 @@ namespace FascicleRenderer
                         break;
 
                     case TemplateObject.ObjectType.Table:
-                        float localitiesWidth = pageComponents.LocalitiesColumn.Height + pageComponents.TrainHeaders.Height;
-                        float trainTableWidth = pageComponents.TrainHeaders.Height;
+                        float tableHeight = pageComponents.LocalitiesColumn.Height + pageComponents.TrainHeaders.Height;
+                        float trainHeadersHeight = pageComponents.TrainHeaders.Height;
                         float totalTableWidth = 0;
-                        minY = Math.Min(minY, offsetY + localitiesWidth);
-                        maxY = Math.Max(maxY, offsetY + localitiesWidth);
+                        minY = Math.Min(minY, offsetY + tableHeight);
+                        maxY = Math.Max(maxY, offsetY + tableHeight);
 
                         AbstractGroup tableCmp = new AbstractGroup();
                         tableCmp.Location = new PointF(offsetX, offsetY);
 
                         // Controlli per margine inferiore per il quadro.
-                        while (offsetY > 1 && offsetY + localitiesWidth + 2.5f > fascicle.Height)
+                        while (offsetY > 1 && offsetY + tableHeight + 2.5f > fascicle.Height)
                         {
                             offsetY -= offsetY > 1 ? 1f : 0.1f;
                             tableCmp.Location = new PointF(offsetX, offsetY);
                         }
 
-                        if (offsetY + localitiesWidth > fascicle.Height)
+                        if (offsetY + tableHeight > fascicle.Height)
                         {
                             WarningManager.AddWarning(RenderWarningType.TableImpact, pageComponents.Table, (int)pageComponents.PageNr,
                                 string.Format("Quadro {0} oltre la dimensione del Fascicolo", pageComponents.Table.PrintTableNumber));
@@ -1182,7 +1182,7 @@ namespace FascicleRenderer
                                 tableCmp.Location = new PointF(Math.Max(offsetX, (width / 2) - (totalTableWidth / 2)), offsetY);
                             }
                             float trainWidth = 0;
-                            pageComponents.TableBgGroup.Location = new PointF(0, trainTableWidth);
+                            pageComponents.TableBgGroup.Location = new PointF(0, trainHeadersHeight);
                             tableCmp.Add(pageComponents.TableBgGroup);
 
                             pageComponents.TrainHeaders.Location = new PointF(trainWidth, 0);
@@ -1191,12 +1191,12 @@ namespace FascicleRenderer
                             for (int i = 0; i < pageComponents.TrainTimeColumns.Length; i++)
                             {
                                 AbstractGroup trainTimeColumn = pageComponents.TrainTimeColumns[i];
-                                trainTimeColumn.Location = new PointF(trainWidth, trainTableWidth);
+                                trainTimeColumn.Location = new PointF(trainWidth, trainHeadersHeight);
                                 tableCmp.Add(trainTimeColumn);
                                 trainWidth += trainTimeColumn.Width;
                             }
 
-                            pageComponents.LocalitiesColumn.Location = new PointF(trainWidth, trainTableWidth);
+                            pageComponents.LocalitiesColumn.Location = new PointF(trainWidth, trainHeadersHeight);
                             tableCmp.Add(pageComponents.LocalitiesColumn);
 
                             pageComponents.LocalitiesHeader.Location = new PointF(trainWidth, 0);
@@ -1209,7 +1209,7 @@ namespace FascicleRenderer
                             for (int i = 0; i < pageComponents.TrainTimeReversedColumns.Length; i++)
                             {
                                 AbstractGroup trainTimeColumn = pageComponents.TrainTimeReversedColumns[i];
-                                trainTimeColumn.Location = new PointF(trainWidth, trainTableWidth);
+                                trainTimeColumn.Location = new PointF(trainWidth, trainHeadersHeight);
                                 tableCmp.Add(trainTimeColumn);
                                 trainWidth += trainTimeColumn.Width;
                             }
@@ -1222,10 +1222,10 @@ namespace FascicleRenderer
                             minX = Math.Min(minX, totalTableWidth);
                             maxX = Math.Max(maxX, totalTableWidth);
 
-                            pageComponents.TableBgGroup.Location = new PointF(0, trainTableWidth);
+                            pageComponents.TableBgGroup.Location = new PointF(0, trainHeadersHeight);
                             tableCmp.Add(pageComponents.TableBgGroup);
 
-                            pageComponents.LocalitiesColumn.Location = new PointF(0, trainTableWidth);
+                            pageComponents.LocalitiesColumn.Location = new PointF(0, trainHeadersHeight);
                             tableCmp.Add(pageComponents.LocalitiesColumn);
 
                             pageComponents.LocalitiesHeader.Location = new PointF(0, 0);
@@ -1237,15 +1237,15 @@ namespace FascicleRenderer
                             for (int i = 0; i < pageComponents.TrainTimeColumns.Length; i++)
                             {
                                 AbstractGroup trainTimeColumn = pageComponents.TrainTimeColumns[i];
-                                trainTimeColumn.Location = new PointF(width, trainTableWidth);
+                                trainTimeColumn.Location = new PointF(width, trainHeadersHeight);
                                 tableCmp.Add(trainTimeColumn);
                                 width += trainTimeColumn.Width;
                             }
                         }
 
-                        templateObject.Height = localitiesWidth;
+                        templateObject.Height = tableHeight;
                         templateObject.Width = totalTableWidth;
-                        tableCmp.Size = new SizeF(totalTableWidth, localitiesWidth);
+                        tableCmp.Size = new SizeF(totalTableWidth, tableHeight);
                         pageGroup.Add(tableCmp);
                         break;
 
