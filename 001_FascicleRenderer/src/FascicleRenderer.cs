@@ -858,8 +858,8 @@ namespace FascicleRenderer
                 }
 
                 TemplateObject notesTemplateObj = TemplateObject.FindById(leftTemplateObjs, "Notes");
-                string tema = notesTemplateObj.GetExtendedAttributeSafe("direction");
-                bool verticalOrientation = tema == "Horizontal";
+                string notesDirection = notesTemplateObj.GetExtendedAttributeSafe("direction");
+                bool verticalOrientation = notesDirection == "Horizontal";
 
 
                 if (verticalOrientation)
