@@ -173,7 +173,7 @@ namespace FascicleRenderer.Renderers.ClubEurostars
 
                 List<String> description = TextUtils.CalculateTextLines(club.SplitDescriptionLines(), _pageInfo.DescriptionFont, _columnWidth, club.getIOCode());
 
-                int aa = 0;
+                int nonEmptyLines = 0;
                 for (int r = 0; r < description.Count; r++)
                 {
                     AbstractLabel lableClubDescriptionred = new AbstractLabel(description[r], new FontStyleInfo(_pageInfo.DescriptionFont));
@@ -181,10 +181,10 @@ namespace FascicleRenderer.Renderers.ClubEurostars
                     lableClubDescriptionred.Size = TextUtils.MeasureString(_pageInfo.DescriptionFont, description[r]);
                     
                     if (lableClubDescriptionred.Text != "") 
-                        aa++;
+                        nonEmptyLines++;
 
                     // Check sforamento label
-                    if ((lableClubDescriptionred.Width > _columnWidth + 5) || (lableClubDescriptionred.Height * aa + lableClubDescriptionred.Y > _columnHeight))
+                    if ((lableClubDescriptionred.Width > _columnWidth + 5) || (lableClubDescriptionred.Height * nonEmptyLines + lableClubDescriptionred.Y > _columnHeight))
                     {
                         if (!ingombro)
                         {
