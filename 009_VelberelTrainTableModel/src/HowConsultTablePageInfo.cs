@@ -129,41 +129,41 @@ namespace Velberel.TrainTable.Model
 
         public override void Insert(ParameterBaseGateway gateway)
         {
-            HowConsultTablePageInfoGateway napg = gateway as HowConsultTablePageInfoGateway;
+            HowConsultTablePageInfoGateway gw = gateway as HowConsultTablePageInfoGateway;
 
-            napg.IdFascicle = IdFascicle;
-            napg.Version = Version;
-            napg.GraphicVersion = GraphicVersion;
-            napg.PageTitle = Title;
-            napg.TextDestination = this.TextDestination;
-            napg.TextHeaderText = TextHeaderText;
-            napg.TextKmOrigin = TextKmOrigin;
-            napg.TextLocality = TextLocality;
-            napg.TextNote = TextNote;
-            napg.TextTableNumber = TextTableNumber;
-            napg.TextOcchiello = TextOcchiello;
+            gw.IdFascicle = IdFascicle;
+            gw.Version = Version;
+            gw.GraphicVersion = GraphicVersion;
+            gw.PageTitle = Title;
+            gw.TextDestination = this.TextDestination;
+            gw.TextHeaderText = TextHeaderText;
+            gw.TextKmOrigin = TextKmOrigin;
+            gw.TextLocality = TextLocality;
+            gw.TextNote = TextNote;
+            gw.TextTableNumber = TextTableNumber;
+            gw.TextOcchiello = TextOcchiello;
 
-            napg.Insert();
+            gw.Insert();
         }
 
         public override int Update(ParameterBaseGateway gateway, decimal graphVersion)
         {
-            HowConsultTablePageInfoGateway napg = gateway as HowConsultTablePageInfoGateway;
+            HowConsultTablePageInfoGateway gw = gateway as HowConsultTablePageInfoGateway;
 
-            napg.IdFascicle = IdFascicle;
-            napg.Version = Version;
-            napg.GraphicVersion = GraphicVersion;
-            napg.PageTitle = Title;
-            napg.TextDestination = TextDestination;
-            napg.TextHeaderText = TextHeaderText;
-            napg.TextKmOrigin = TextKmOrigin;
-            napg.TextLocality = TextLocality;
-            napg.TextNote = TextNote;
-            napg.TextTableNumber = TextTableNumber;
-            napg.TextOcchiello = TextOcchiello;
+            gw.IdFascicle = IdFascicle;
+            gw.Version = Version;
+            gw.GraphicVersion = GraphicVersion;
+            gw.PageTitle = Title;
+            gw.TextDestination = TextDestination;
+            gw.TextHeaderText = TextHeaderText;
+            gw.TextKmOrigin = TextKmOrigin;
+            gw.TextLocality = TextLocality;
+            gw.TextNote = TextNote;
+            gw.TextTableNumber = TextTableNumber;
+            gw.TextOcchiello = TextOcchiello;
 
             List<Parameter> parameters = EntityHelper.GetParameters(this);
-            return napg.Update(this, parameters, graphVersion);
+            return gw.Update(this, parameters, graphVersion);
         }
     }
 }
