@@ -134,7 +134,7 @@ namespace Velberel.TrainTable.Model
             this._tableDirectionSize = 5f;
             this._abundance = 10f;
             this._printCrossHair = false;
-            this._pdfTableNameFormat = this.GetConfigurationSetting("PDFTableNameFormat", string.Format("{0}_{1}", "%TNUM%", "%TDIR%"));
+            this._pdfTableNameFormat = this.GetConfigurationSetting("PDFTableNameFormat", string.Format("{0}_{1}", TABLE_NUM_PDF_FORMAT, TABLE_DIR_PDF_FORMAT));
             this._allTableFont = FontManager.Instance.GetFont("Arial", 1.9f, FontStyle.Regular);
             this._allTableFontColor = Color.Black;
             this._localitySizeMode = LocalityColumnSizeMode.Auto;
@@ -189,7 +189,7 @@ namespace Velberel.TrainTable.Model
 
         private void FillTableExceptions(Quadro table)
         {
-            if (!this.IsType("Alta Velocità") && !this.IsType("TLN"))
+            if (!this.IsType(FASCICLE_TYPE_AV) && !this.IsType(FASCICLE_TYPE_TLN))
             {
                 table.NumberColor = this.TableNumberColor;
                 table.NumberFont = this.TableNumberFont;
@@ -300,7 +300,7 @@ namespace Velberel.TrainTable.Model
         {
             get
             {
-                return (this.Type == "Alta Velocità");
+                return (this.Type == FASCICLE_TYPE_AV);
             }
         }
 
@@ -316,9 +316,9 @@ namespace Velberel.TrainTable.Model
                     return false;
                 }
             }
-            if (!format.Contains("%TNUM%") || !format.Contains("%TDIR%"))
+            if (!format.Contains(TABLE_NUM_PDF_FORMAT) || !format.Contains(TABLE_DIR_PDF_FORMAT))
             {
-                error = string.Format("Il formato deve contenere le seguenti stringhe: \n\n{0}: Numero Quadro \n\n{1}: Direzione Quadro", "%TNUM%", "%TDIR%");
+                error = string.Format("Il formato deve contenere le seguenti stringhe: \n\n{0}: Numero Quadro \n\n{1}: Direzione Quadro", TABLE_NUM_PDF_FORMAT, TABLE_DIR_PDF_FORMAT);
                 return false;
             }
             return true;
