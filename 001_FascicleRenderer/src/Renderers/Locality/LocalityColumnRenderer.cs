@@ -380,7 +380,7 @@ namespace FascicleRenderer.Renderers.Locality
                 renderer.Render(table, kmWidth, localitiesWidth, reversedLocalities!=null ? reversedLocalities[index] : null, rKmWidth);
                 AbstractGroup locGroup = renderer.MakeGroup();
                 locGroup.Name = LOCALITY_COMPONENT_NAME;
-                locGroup.Name = "Locality" + index;
+                locGroup.Name = LOCALITY_COMPONENT_NAME + index;
                 locGroup.Size = new SizeF(columnWidth, renderer.CellHeight);
                 locGroup.Location = new PointF(0, startY + (index * renderer.CellHeight));
                 group.Add(locGroup);
