@@ -50,7 +50,7 @@ namespace ReportFramework.Engine.Abstraction.RtfParser
     public static RTFElement NewLine()
     {
       RTFElement tmp = new RTFElement();
-      tmp.Text = "\r\n";
+      tmp.Text = ReportConstants.COMMON_NEW_LINE;
       tmp.FontItem = FontManager.Instance.GetFont(FontFamily.GenericSerif, 2);
       return tmp;
     }
