@@ -128,7 +128,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
           SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
           SizeF sizeF3 = new SizeF(sizeF1.Width, sizeF2.Height);
           sizeF3.Height += 0.0f;
-          sizeF3.Width += 0.76f;
+          sizeF3.Width += TEXT_WPAD;
           num2 += sizeF3.Height + 0.0f;
           if ((double) num1 < (double) sizeF3.Width)
             num1 = sizeF3.Width;
