@@ -25,7 +25,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
 
     private static XGraphics InitializeGraphics()
     {
-      if (TextUtils._graph == (XGraphics) null)
+      if (TextUtils._graph == null)
       {
         PdfFontResolver.Register();
         TextUtils._graph = XGraphics.CreateMeasureContext(new XSize(1000.0, 1000.0), XGraphicsUnit.Millimeter, XPageDirection.Downwards);
@@ -37,7 +37,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
 
     private static float? _wordSpacing = new float?();
     private static object _objLocker = new object();
-    private static XGraphics _graph = (XGraphics) null;
+    private static XGraphics _graph = null;
 
     private static float TEXT_REM_HPADDING
     {
@@ -53,14 +53,14 @@ namespace ReportFramework.Engine.Abstraction.Utils
     public static void ClearMeasureCache()
     {
       Dictionary<TextUtils.MeasureCacheKey, SizeF> measureCache = TextUtils._measureCache;
-      Monitor.Enter((object) measureCache);
+      Monitor.Enter(measureCache);
       try
       {
         TextUtils._measureCache.Clear();
       }
       finally
       {
-        Monitor.Exit((object) measureCache);
+        Monitor.Exit(measureCache);
       }
     }
 
@@ -124,13 +124,13 @@ namespace ReportFramework.Engine.Abstraction.Utils
             continue;
           }
           string text2 = text1 == " " ? "M" : text1;
-          SizeF sizeF1 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
-          SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, (double) font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+          SizeF sizeF1 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+          SizeF sizeF2 = graph.MeasureString(text2, new XFont(font.FontFamily.Name, font.Size, XFontStyle.Bold, new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
           SizeF sizeF3 = new SizeF(sizeF1.Width, sizeF2.Height);
           sizeF3.Height += 0.0f;
           sizeF3.Width += TEXT_WPAD;
           num2 += sizeF3.Height + 0.0f;
-          if ((double) num1 < (double) sizeF3.Width)
+          if (num1 < sizeF3.Width)
             num1 = sizeF3.Width;
         }
         int num3;
@@ -170,7 +170,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
         if (word == " ")
           return new SizeF(0.76f, 0.0f);
         string text = word == " " ? "M" : word;
-        SizeF sizeF = graph.MeasureString(text, new XFont(font.FontFamily.Name, (double) font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
+        SizeF sizeF = graph.MeasureString(text, new XFont(font.FontFamily.Name, font.Size, FlagsConverter.TextStyle(font.Style), new XPdfFontOptions(PdfFontEmbedding.Default))).ToSizeF();
         float? wordSpacing = TextUtils._wordSpacing;
         double num1 = (double) sizeF.Width;
         double num2;
@@ -316,7 +316,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
             float num2 = TextUtils.MeasureStringWidth(textFont, str1);
             if (num1 + num2 <= maxWidth)
             {
-              stringBuilder.AppendFormat("{0} ", (object) str1);
+              stringBuilder.AppendFormat("{0} ", str1);
               num1 += num2;
             }
             else
@@ -337,7 +337,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
               for (int syllableIndex = 1; syllableIndex <= strArray1.Length; ++syllableIndex)
               {
                 string str2 = string.Join(string.Empty, strArray1, syllableIndex, strArray1.Length - syllableIndex);
-                string str3 = string.Join(string.Empty, strArray1, 0, syllableIndex) + (object) '-';
+                string str3 = string.Join(string.Empty, strArray1, 0, syllableIndex) + "-";
                 float num4 = TextUtils.MeasureStringWidth(textFont, str3);
                 if (num1 + num4 <= maxWidth)
                 {
@@ -355,7 +355,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
                   stringBuilder.Remove(stringBuilder.Length - 1, 1);
                   stringList.Add(stringBuilder.ToString());
                 }
-                stringBuilder = new StringBuilder(string.Format("{0} ", (object) str1));
+                stringBuilder = new StringBuilder(string.Format("{0} ", str1));
                 num1 = num2;
               }
               else
@@ -396,7 +396,7 @@ namespace ReportFramework.Engine.Abstraction.Utils
             float num2 = TextUtils.MeasureStringWidth(textFont, str1);
             if (num1 + num2 <= maxWidth)
             {
-              stringBuilder.AppendFormat("{0} ", (object)str1);
+              stringBuilder.AppendFormat("{0} ", str1);
               num1 += num2;
             }
             else if(stringBuilder.Length == 0)
@@ -406,14 +406,14 @@ namespace ReportFramework.Engine.Abstraction.Utils
                 errorIngombro = true;
                 MessageBox.Show("Attenzione il Font selezionato è troppo grande! \nPotrebbe esserci uno sforamento!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
               }
-              stringBuilder.AppendFormat("{0} ", (object)str1);
+              stringBuilder.AppendFormat("{0} ", str1);
               num1 += num2;
             }
             else
             {
               stringBuilder.Remove(stringBuilder.Length - 1, 1);
               stringList.Add(stringBuilder.ToString());
-              stringBuilder = new StringBuilder(string.Format("{0} ", (object)str1));
+              stringBuilder = new StringBuilder(string.Format("{0} ", str1));
               num1 = num2;
             }
           }
@@ -438,12 +438,12 @@ namespace ReportFramework.Engine.Abstraction.Utils
       {
         if (((IEnumerable<string>) separator).Contains<string>(charArray[index].ToString()))
         {
-          arrayList.Add((object) expression.Substring(startIndex, index - startIndex));
-          arrayList.Add((object) expression.Substring(index, 1));
+          arrayList.Add(expression.Substring(startIndex, index - startIndex));
+          arrayList.Add(expression.Substring(index, 1));
           startIndex = index + 1;
         }
       }
-      arrayList.Add((object) expression.Substring(startIndex, expression.Length - startIndex));
+      arrayList.Add(expression.Substring(startIndex, expression.Length - startIndex));
       string[] strArray = new string[arrayList.Count];
       arrayList.ToArray().CopyTo((Array) strArray, 0);
       return strArray;
@@ -466,13 +466,13 @@ namespace ReportFramework.Engine.Abstraction.Utils
       {
         this.Text = text;
         this.Font = font;
-        this.Width = (float) width;
+        this.Width = width;
       }
 
       ~MeasureCacheKey()
       {
-        this.Text = (string) null;
-        this.Font = (Font) null;
+        this.Text = null;
+        this.Font = null;
       }
 
       public override bool Equals(object obj)
@@ -480,11 +480,11 @@ namespace ReportFramework.Engine.Abstraction.Utils
         TextUtils.MeasureCacheKey measureCacheKey = (TextUtils.MeasureCacheKey) obj;
         if ((TextUtils.MeasureCacheKey) obj != this)
         {
-          if ((string) measureCacheKey.Text != this.Text)
+          if (measureCacheKey.Text != this.Text)
             return false;
-          if ((string) measureCacheKey.Font.FontFamily.Name != this.Font.FontFamily.Name || (double) measureCacheKey.Font.Size != (double) this.Font.Size)
+          if (measureCacheKey.Font.FontFamily.Name != this.Font.FontFamily.Name || measureCacheKey.Font.Size != this.Font.Size)
             return false;
-          if ((double) measureCacheKey.Width != (double) this.Width)
+          if (measureCacheKey.Width != this.Width)
             return false;
         }
         return true;
