@@ -12,7 +12,7 @@ namespace ReportFramework.Utils
             {
                 return 0;
             }
-            return (float)((float)(hundredthsInc / 10.0f) / INC_CM);
+            return hundredthsInc / 10.0f / INC_CM;
         }
 
         public static float PrinterPoint2Millimeter(float hundredthsInc)
@@ -21,7 +21,7 @@ namespace ReportFramework.Utils
             {
                 return 0;
             }
-            return (float)(hundredthsInc * 100.0f / 72.0f / 10.0f / INC_CM);
+            return hundredthsInc * 100.0f / 72.0f / 10.0f / INC_CM;
         }
 
         public static float Millimeter2PrinterPoint(float millimeter)
