@@ -52,7 +52,7 @@ namespace ReportFramework.Engine.Abstraction.Components
 		}
 
 		public AbstractGradientRectangle(float width, float height, int borderSize, Color borderColor, DashStyle dashStyle)
-			: this(width, height, (float)borderSize)
+			: this(width, height, borderSize)
 		{
 			_border.Color = borderColor;
 			_border.DashStyle = dashStyle;
