@@ -165,7 +165,7 @@ namespace RendererLib.Renderers
                 dy = ((rtfBox.Height / 2) - (pageItem.Size.Height / 2)) + rtfBox.Y;
             }
 
-            pageItem.Location = new PointF((float)dx, (float)dy);
+            pageItem.Location = new PointF(dx, dy);
         }
         
         
