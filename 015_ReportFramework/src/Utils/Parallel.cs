@@ -319,7 +319,7 @@ namespace ReportFramework.Utils {
 					resetEvents[i] = new ManualResetEvent(false);
 					if (callback == null) {
 						callback = (object index) => {
-							int position = ((int)index);
+							int position = (int)index;
 							// DynamicInvoke is called with no arguments, so each delegate must
 							// take no parameters.
 							methods[position].DynamicInvoke();
