@@ -28,9 +28,7 @@ namespace Velberel.TrainTable.ZCD.Utility
         {
             try
             {
-                var rendererAssemblyName = fascicle.GetRendererLibrary(null);
-
-                return rendererAssemblyName;
+                return fascicle.GetRendererLibrary(null);
             }
             catch (System.Exception ex)
             {
