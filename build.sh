@@ -21,6 +21,6 @@ export MONO_IOMAP=all
 dotnet build Velberel.sln -c Release
 if [ "${1:-}" = "test" ]; then
     # PostgreSQL on 127.0.0.1 with the PRV_* schema and the sample fascicle, for the database tests
-    007_VelberelTrainTableData/sql/setup.sh sample
+    Velberel.TrainTable.Data/sql/setup.sh sample
     xvfb-run -a dotnet test Velberel.sln -c Release --no-build
 fi

@@ -1,8 +1,8 @@
--- A small sample fascicle, made by hand, for the PRV_* schema (007_VelberelTrainTableData/sql):
+-- A small sample fascicle, made by hand, for the PRV_* schema (Velberel.TrainTable.Data/sql):
 -- fascicle 1 "Milano - Venezia" (version 1, graphic version 1) with two boards, 1 (Milano - Verona) and
 -- 2 (Verona - Venezia), each in both directions, a few trains with their times, notes in Italian and German,
 -- symbols, editorial pages and commercial services.
--- Load it after the schema: 007_VelberelTrainTableData/sql/setup.sh sample
+-- Load it after the schema: Velberel.TrainTable.Data/sql/setup.sh sample
 
 -- Texts that the code keeps as BLOBs are UTF-16 (little endian) bytes.
 CREATE FUNCTION pg_temp.utf16(t TEXT) RETURNS BYTEA LANGUAGE sql AS $$

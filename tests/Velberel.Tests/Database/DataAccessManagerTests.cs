@@ -9,7 +9,7 @@ namespace Velberel.Tests.Database
 {
     /// <summary>
     /// The data layer (004) over the Oracle client stand-in, against the sample database that
-    /// 007_VelberelTrainTableData/sql/setup.sh loads.
+    /// Velberel.TrainTable.Data/sql/setup.sh loads.
     /// </summary>
     [Collection("Session")]
     public class DataAccessManagerTests : IDisposable

@@ -24,7 +24,7 @@ namespace Velberel.Tests.Plugins
 {
     /// <summary>
     /// The renderer plug-ins as their host, the publishing example (examples/Publish), loads them, on the sample
-    /// fascicle of the database that 007_VelberelTrainTableData/sql/setup.sh loads.
+    /// fascicle of the database that Velberel.TrainTable.Data/sql/setup.sh loads.
     /// </summary>
     [Collection("Session")]
     public class PublishTests : IDisposable

@@ -3,7 +3,7 @@
 cursors of the sizes the forms use, the help manual and the six support guides (a one-page PDF
 bearing only the guide's title, and a blank page-shaped thumbnail).
 
-    python3 013_VelberelTrainTableCD/tools/placeholders.py
+    python3 QuadriOrario/tools/placeholders.py
 
 Resources go to src/Properties/Resources/, documents to Help/ (the manual, copied beside the
 program) and Help/Supporto/ (the guides, which belong in the exported data folder)."""
