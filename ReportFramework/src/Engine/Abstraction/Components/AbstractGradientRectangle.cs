@@ -108,9 +108,7 @@ namespace ReportFramework.Engine.Abstraction.Components
 			rect._backColor2 = _backColor2;
 			if (this._border != null)
 			{
-				rect._border = new Border(this._border.Position);
-				rect._border.Size = this._border.Size;
-				rect._border.Color = this._border.Color;
+				rect._border = new Border(this._border.Position, this._border.Size, this._border.Color);
 				rect._border.DashStyle = this._border.DashStyle;
 			}
 			else

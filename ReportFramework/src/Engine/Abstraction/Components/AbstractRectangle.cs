@@ -91,9 +91,7 @@ namespace ReportFramework.Engine.Abstraction.Components
             rectangle._backColor = this._backColor;
             if (this._border != null)
             {
-                rectangle._border = new Border(this._border.Position);
-                rectangle._border.Size = this._border.Size;
-                rectangle._border.Color = this._border.Color;
+                rectangle._border = new Border(this._border.Position, this._border.Size, this._border.Color);
                 rectangle._border.DashStyle = this._border.DashStyle;
             }
             else
