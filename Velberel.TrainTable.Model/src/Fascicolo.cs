@@ -179,6 +179,7 @@ namespace Velberel.TrainTable.Model
                 .ToList<DataRecord>();
             EntityHelper.FillList<decimal>(this._tableListId, new GatewayResult(list), "IDTABLE");
             tablesListId = new SymbolSectionFasicleGateway(dam).GetLocalitySymbolsToPrint(base.Id, this._version, this._graphVersion);
+            this._localitySymbols.Clear();
             EntityHelper.FillList<Simbolo>(this._localitySymbols, tablesListId);
         }
 

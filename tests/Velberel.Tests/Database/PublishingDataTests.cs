@@ -71,6 +71,12 @@ namespace Velberel.Tests.Database
             Assert.Equal("s", Assert.Single(brescia.Symbols).Symbol);
             Assert.Contains(brescia.Notes, n => n.TextNote == "Ferma solo per salire");
             Assert.Contains(first.Notes, n => n.TextNote == "Prenotazione obbligatoria");
+
+            // filled again, as on a repeated print run, the fascicle keeps one copy of each locality symbol
+            int localitySymbols = fascicle.LocalitySymbols.Count;
+            Assert.NotEqual(0, localitySymbols);
+            fascicle.Fill(Dam);
+            Assert.Equal(localitySymbols, fascicle.LocalitySymbols.Count);
         }
 
         [Fact]
