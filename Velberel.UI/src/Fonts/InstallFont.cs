@@ -63,8 +63,8 @@ namespace Velberel.UI.Fonts
             string windowsfontdir = GetWindowsFontDir();
 
             // Selection example: a bundled Arial.ttf whose write time is later than the system
-            // copy's is queued, and the older system copy is deleted here, before installation
-            // starts.
+            // copy's is queued; the installation script deletes the older system copy before it
+            // copies the new one.
             for (int i = 0; i < di.GetFiles().Length; i++)
             {
                 FileInfo f = di.GetFiles()[i];
@@ -77,9 +77,6 @@ namespace Velberel.UI.Fonts
 
                     if (!File.Exists(windowsfontfile) || (f.LastWriteTime > File.GetLastWriteTime(windowsfontfile)))
                     {
-                        if (File.Exists(windowsfontfile))
-                            File.Delete(windowsfontfile);
-
                         this.FontFiles.Add(f);
                     }
                 }
@@ -206,13 +203,17 @@ namespace Velberel.UI.Fonts
             file.WriteLine("' " + DateTime.Now.ToLongDateString());
             file.WriteLine("' ----------------------------------------------------------");
             file.WriteLine("Option Explicit");
-            file.WriteLine("Dim objShell, objFolder");
+            file.WriteLine("Dim objShell, objFolder, objFso");
             file.WriteLine("Const FONTS = &H14&");
+            file.WriteLine("Set objFso = CreateObject(\"Scripting.FileSystemObject\")");
 
-            // Each font adds lines that copy it into the Shell Fonts namespace, which registers it
-            // as well as copying the file.
+            // Each font adds lines that delete the older system copy, with the rights the script
+            // runs with, and copy the font into the Shell Fonts namespace, which registers it as
+            // well as copying the file.
             foreach (FileInfo f in fonts)
             {
+                string windowsfontfile = Path.Combine(GetWindowsFontDir(), f.Name);
+                file.WriteLine("If objFso.FileExists(\"" + windowsfontfile + "\") Then objFso.DeleteFile \"" + windowsfontfile + "\", True");
                 file.WriteLine("Set objShell = CreateObject(\"Shell.Application\")");
                 file.WriteLine("Set objFolder = objShell.Namespace(FONTS)");
                 file.WriteLine("objFolder.CopyHere \"" + f.FullName + "\"");
