@@ -31,6 +31,8 @@ namespace Velberel.Tests.Renderer
 
             Assert.Equal(new List<string> { "Roma Firenze Bologna" }, RenderTextUtils.SplitInLines(font, 1000f, words));
             Assert.Equal(new List<string> { "Roma Firenze", "Bologna" }, RenderTextUtils.SplitInLines(font, twoWords + 0.1f, words));
+            // a word wider than the line stands alone on its line, and the words after it are split again
+            Assert.Equal(new List<string> { "Roma", "Firenze", "Bologna" }, RenderTextUtils.SplitInLines(font, font.MeasureStringWidth("Firenze") - 0.1f, words));
         }
     }
 }

@@ -61,8 +61,10 @@ namespace RendererLib.Renderers.Utils {
             }
             List<string> results = new List<string>();
             if (lastCompose == null) {
-                lastCompose = string.Join(" ", parts, startIndex, parts.Length - startIndex).Replace(" -", "-");
+                lastCompose = parts[startIndex];
                 results.Add(lastCompose);
+                if (startIndex + 1 < parts.Length)
+                    results.AddRange(SplitInLines(font, maxWidth, parts, startIndex + 1));
             } else {
                 results.Add(lastCompose);
                 if (loopIndex < parts.Length)
