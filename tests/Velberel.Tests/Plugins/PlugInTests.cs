@@ -7,6 +7,8 @@ using FascicleRenderer.Renderers.Notes;
 using RendererLib.Launcher;
 using RendererLib.Renderers;
 using RendererLib.Renderers.Notes;
+using ReportFramework.Engine.Abstraction;
+using ReportFramework.Engine.Abstraction.Components;
 using ReportFramework.Engine.Abstraction.Layouts;
 using Velberel.TrainTable.Model;
 using Velberel.TrainTable.Model.Activators;
@@ -23,6 +25,18 @@ namespace Velberel.Tests.Plugins
     [Collection("Session")]
     public class PlugInTests
     {
+        private class BoxlessPieces : SVGTableRenderer
+        {
+            public BoxlessPieces() : base(null, null, null)
+            {
+            }
+
+            public void RemoveBoxes(AbstractComponent comp)
+            {
+                RemoveRectangleComponent(comp);
+            }
+        }
+
         [Fact]
         public void BoardsOfATalteVioFascicleTakeItsEntityDefaults()
         {
@@ -116,6 +130,14 @@ namespace Velberel.Tests.Plugins
             pieces.RenderTrainTimesColumn(0, table.TrainTables[0], 0, out column, out origin, out destination, 1f);
             Assert.Contains(">07.02</text>", column);
             Assert.Contains("#ac0002", column.ToLowerInvariant());
+
+            // a piece is drawn without its boxes, also where two of them stand side by side
+            AbstractGroup piece = new AbstractGroup();
+            piece.Add(new AbstractRectangle(20, 5, 0.5f));
+            piece.Add(new AbstractRectangle(20, 5, 0.5f));
+            piece.Add(new AbstractLine(new SizeF(20, 0), AbstractLine.Orientation.Horizontal));
+            new BoxlessPieces().RemoveBoxes(piece);
+            Assert.IsType<AbstractLine>(Assert.Single(piece.Items));
         }
     }
 }

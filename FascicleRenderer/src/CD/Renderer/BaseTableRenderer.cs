@@ -158,6 +158,7 @@ namespace FascicleRenderer.CD.Renderer
                 if (item is AbstractRectangle)
                 {
                     group.Items.Remove(item);
+                    itemPos--;
                 }
                 else
                 {
