@@ -293,7 +293,7 @@ namespace RendererLib.Template
 
         private int DepLevel(string s, string classId)
         {
-            if(string.IsNullOrEmpty(s))
+            if(string.IsNullOrEmpty(s) || string.IsNullOrEmpty(classId))
                 return 0;
 
             int n = 0;

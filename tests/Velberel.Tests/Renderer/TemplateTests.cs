@@ -63,6 +63,18 @@ namespace Velberel.Tests.Renderer
             Assert.False(repository.ExistPageTemplate(TemplateParser.INTRODUCTION_SECTION, true));
         }
 
+        [Fact]
+        public void AnObjectIsLevelledAfterTheObjectsThatItsPositionNames()
+        {
+            TemplateObject page = new TemplateObject("symbolsPage") { XExpr = "10" };
+            TemplateObject table = new TemplateObject("item") { Id = "Table", XExpr = "10" };
+            TemplateObject notes = new TemplateObject("item") { Id = "Notes", XExpr = "Table.X+3" };
+            TemplateObject notesExtra = new TemplateObject("item") { Id = "NotesExtra", YExpr = "Notes.Y+2" };
+
+            // an object without an id is named by no position
+            Assert.Equal(2, notesExtra.GetLevel(new List<TemplateObject> { page, table, notes, notesExtra }));
+        }
+
         [Theory]
         [InlineData("10+-5", "5")]
         [InlineData("3*-2+1", "-5")]
