@@ -356,8 +356,8 @@ namespace FascicleRenderer.Renderers.Train {
             foreach (String str in newNumTrain.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 AbstractLabel numeroTreno = new AbstractLabel(str);
-                numeroTreno.Size = TextUtils.MeasureString(numeroTreno.Font, numeroTreno.Text);
                 numeroTreno.FontStyle = new FontStyleInfo(_trainTable.TrainNumberFont);
+                numeroTreno.Size = TextUtils.MeasureString(numeroTreno.Font, numeroTreno.Text);
                 numeroTreno.FontStyle.ForegroundColor = _trainTable.TrainNumberFontColor;
                 numeroTreno.Location = new PointF(width / 2 - numeroTreno.Width / 2, y);
                 trainNumbers.Add(numeroTreno);
