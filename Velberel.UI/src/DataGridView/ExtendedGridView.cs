@@ -172,9 +172,12 @@ namespace Velberel.UI.DataGridView
                     if (this.DragDropCurrentIndex != info.ColumnIndex)
                     {
                         this.DragDropCurrentIndex = info.ColumnIndex;
-                        if (this.DragDropCurrentIndex > -1)
+                        if (this.DragDropCurrentIndex > -1 && (this.SelectionMode == DataGridViewSelectionMode.FullColumnSelect
+                            || this.SelectionMode == DataGridViewSelectionMode.ColumnHeaderSelect))
                         {
-                            // The hovered column is also selected as extra visual feedback.
+                            // Where columns can be selected, the hovered column alone is also
+                            // selected as extra visual feedback.
+                            this.ClearSelection();
                             this.Columns[this.DragDropCurrentIndex].Selected = true;
                         }
                         this.Invalidate();
@@ -220,8 +223,11 @@ namespace Velberel.UI.DataGridView
                 {
                     this.DragDropTargetIndex = this.HitTest(ClientPoint.X, ClientPoint.Y).RowIndex;
 
+                    // Data of another kind, dropped while a row drag that ended elsewhere left its
+                    // type behind, moves no row.
                     if (this.DragDropTargetIndex > -1
-                        && this.DragDropCurrentIndex < this.RowCount)
+                        && this.DragDropCurrentIndex < this.RowCount
+                        && drgevent.Data.GetDataPresent(typeof(List<DataGridViewRow>)))
                     {
                         this.DragDropCurrentIndex = -1;
                         // The payload is the row list that OnMouseDown built.

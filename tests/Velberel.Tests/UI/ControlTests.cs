@@ -36,6 +36,11 @@ namespace Velberel.Tests.UI
         {
             private readonly ManualResetEvent draggedOver = new ManualResetEvent(false);
 
+            /// <summary>
+            /// The columns selected when the pointer was last dragged over the grid.
+            /// </summary>
+            public int SelectedWhileDragged { get; private set; }
+
             [StructLayout(LayoutKind.Sequential, Size = 192)]
             private struct XButtonEvent
             {
@@ -57,17 +62,21 @@ namespace Velberel.Tests.UI
             [DllImport("libX11")]
             private static extern int XCloseDisplay(IntPtr display);
 
-            public void Drag(Point from, Point to)
+            public void Drag(Point from, Point to, params Point[] over)
             {
                 IntPtr window = Handle;
                 Thread user = new Thread(() =>
                 {
                     IntPtr display = XOpenDisplay(IntPtr.Zero);
                     Thread.Sleep(100);
-                    XWarpPointer(display, IntPtr.Zero, window, 0, 0, 0, 0, to.X, to.Y);
-                    Send(display, window, 6, 64, to);
-                    Send(display, window, 6, 64, to);
-                    XFlush(display);
+                    foreach (Point at in over.Concat(new[] { to }))
+                    {
+                        XWarpPointer(display, IntPtr.Zero, window, 0, 0, 0, 0, at.X, at.Y);
+                        Send(display, window, 6, 64, at);
+                        Send(display, window, 6, 64, at);
+                        XFlush(display);
+                        Thread.Sleep(100);
+                    }
                     draggedOver.WaitOne(5000);
                     Thread.Sleep(100);
                     Send(display, window, 5, 8, to);
@@ -84,9 +93,19 @@ namespace Velberel.Tests.UI
                 DragDropCompleted -= done;
             }
 
+            /// <summary>
+            /// A drop of other data, as from another program.
+            /// </summary>
+            public void Drop(object data, Point at)
+            {
+                Point screen = PointToScreen(at);
+                OnDragDrop(new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
+            }
+
             protected override void OnDragOver(DragEventArgs e)
             {
                 base.OnDragOver(e);
+                SelectedWhileDragged = SelectedColumns.Count;
                 draggedOver.Set();
             }
 
@@ -202,6 +221,24 @@ namespace Velberel.Tests.UI
                 grid.Drag(Center(grid.GetCellDisplayRectangle(0, -1, false)), Center(grid.GetCellDisplayRectangle(2, -1, false)));
                 Assert.Equal(new[] { "B", "C", "A" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
                 Assert.Equal(new[] { "B", "C", "A" }, grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
+
+                // a row drag let go outside the grid: data of another kind dropped later moves no row
+                Point moved = Center(grid.GetCellDisplayRectangle(0, 2, false));
+                grid.ClearSelection();
+                grid.Rows[2].Selected = true;
+                grid.Drag(moved, new Point(-40, moved.Y), moved);
+                grid.Drop("testo", Center(grid.GetCellDisplayRectangle(0, 0, false)));
+                Assert.Equal(new object[] { "2", "3", "1" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["A"].Value));
+
+                // where columns are selected by their header, only the hovered column is selected
+                Point header = Center(grid.GetCellDisplayRectangle(0, -1, false));
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.SortMode = DataGridViewColumnSortMode.NotSortable;
+                grid.SelectionMode = DataGridViewSelectionMode.ColumnHeaderSelect;
+                grid.ClearSelection();
+                grid.Drag(header, Center(grid.GetCellDisplayRectangle(2, -1, false)), Center(grid.GetCellDisplayRectangle(1, -1, false)));
+                Assert.Equal(new[] { "C", "A", "B" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                Assert.Equal(1, grid.SelectedWhileDragged);
             });
         }
 
