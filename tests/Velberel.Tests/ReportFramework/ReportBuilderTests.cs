@@ -257,6 +257,24 @@ namespace Velberel.Tests.ReportFramework
             Assert.True(actual.B > 200 && actual.R < 50 && actual.G < 50, actual.ToString());
         }
 
+        [Fact]
+        public void ARowTakesAComponentByItsColumnNameAndAClonedRowMovesAlone()
+        {
+            var table = new AbstractTable(0, 200, A4.Height) { Width = 120 };
+            table.AppendColumn("Treno", "Treno").Width = 60;
+            table.AppendColumn("Ora", "Ora").Width = 60;
+            AbstractTableRow row = table.AppendRow();
+            AbstractLabel time = Label("07:15", 10);
+            row.Add("Ora", time, 34);
+            Assert.Same(time, row["Ora"].Component);
+
+            var clone = (AbstractTableRow)row.Clone();
+            float y = time.Y;
+            clone.Move(0, A4.Height);
+            Assert.Equal(y, time.Y);
+            Assert.Equal(y + A4.Height, clone["Ora"].Component.Y);
+        }
+
         internal static int DarkPixels(Bitmap bitmap, Rectangle area)
         {
             int count = 0;

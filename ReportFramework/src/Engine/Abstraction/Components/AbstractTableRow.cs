@@ -55,7 +55,8 @@ namespace ReportFramework.Engine.Abstraction.Components
 
 			foreach (var item2 in _columnItem)
 			{
-				item._columnItem.Add(item2.Key, item2.Value);
+				item._columnItem.Add(item2.Key, item2.Value.IsNull ? item2.Value
+					: new AbstractLayoutItem((AbstractComponent)item2.Value.Component.Clone(), item2.Value.Alignment));
 			}
 
 			foreach (AbstractTableColumn column in _toDrawColumnList)
@@ -281,7 +282,7 @@ namespace ReportFramework.Engine.Abstraction.Components
 
 		public void Add(string columnName, AbstractComponent component,int alignmentFlags)
 		{
-			AbstractTableColumn column = FindColumnByName(columnName);
+			AbstractTableColumn column = FindColumnByName(columnName) ?? _table.FindColumnByName(columnName);
 			Add(column, component, new Alignment(alignmentFlags));
 		}
 
