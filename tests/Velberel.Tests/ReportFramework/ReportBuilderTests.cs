@@ -5,6 +5,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
 using System.Xml;
 using ReportFramework.Engine.Abstraction;
 using ReportFramework.Engine.Abstraction.Actions;
@@ -255,6 +258,23 @@ namespace Velberel.Tests.ReportFramework
             sd.BuildReport(2f, (AbstractComponent)Shape(AbstractShape.ShapeType.CIRCLE, 10, 10, 10, 10, Color.Blue).Clone());
             Color actual = ((Bitmap)sd.BuildImages()[0]).GetPixel(30, 30);
             Assert.True(actual.B > 200 && actual.R < 50 && actual.G < 50, actual.ToString());
+        }
+
+        [Fact]
+        public void AReportIsReadBackFromItsBytesAndNoOtherTypeIsMade()
+        {
+            List<AbstractComponent> components = Report(false).ToList();
+            List<AbstractComponent> read = AbstractReportBuilder.DeserializeReport(AbstractReportBuilder.SerializeReport(components));
+            Assert.Equal(components.Select(c => c.GetType()), read.Select(c => c.GetType()));
+            Assert.Equal("Milano Centrale", ((AbstractLabel)((AbstractGroup)read[5]).Items[0]).Text);
+
+            byte[] other;
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, new List<object> { new StringBuilder("Orario") });
+                other = stream.ToArray();
+            }
+            Assert.Throws<SerializationException>(() => AbstractReportBuilder.DeserializeReport(other));
         }
 
         [Fact]

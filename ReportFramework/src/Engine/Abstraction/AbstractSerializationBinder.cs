@@ -2,9 +2,39 @@ namespace ReportFramework.Engine.Abstraction {
     using System;
     using System.Collections.Generic;
     using System.Reflection;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     
+    /// <summary>
+    /// Binds the types of a received report, and refuses any type that a report is not made of.
+    /// </summary>
     public sealed class AbstractSerializationBinder : System.Runtime.Serialization.SerializationBinder {
+        
+        private static readonly string[] ReportCollections = new string[] {
+                "List`1",
+                "Dictionary`2",
+                "KeyValuePair`2"};
+        
+        /// <summary>
+        /// The report framework's own types, System.Drawing's, the primitives and strings, and the generic
+        /// lists and dictionaries (with their equality comparers) of these.
+        /// </summary>
+        private static bool IsReportType(System.Type type) {
+            if (type.IsArray) {
+                return IsReportType(type.GetElementType());
+            }
+            if (type.IsGenericType) {
+                System.Type definition = type.GetGenericTypeDefinition();
+                return ((definition.Assembly == typeof(object).Assembly)
+                            && ((Array.IndexOf(ReportCollections, definition.Name) >= 0) || definition.Name.EndsWith("EqualityComparer`1"))
+                            && (type.IsGenericTypeDefinition || Array.TrueForAll(type.GetGenericArguments(), IsReportType)));
+            }
+            return ((type.Assembly == typeof(AbstractSerializationBinder).Assembly)
+                        || (type.Assembly == typeof(System.Drawing.Color).Assembly)
+                        || type.IsPrimitive
+                        || (type == typeof(string)));
+        }
+        
         public override System.Type BindToType(string assemblyName, string typeName) {
             List<Type> typeArguments = new List<Type>();
             Type baseType = null;
@@ -41,6 +71,9 @@ namespace ReportFramework.Engine.Abstraction {
                 }
             } catch (Exception exc) {
                 throw exc;
+            }
+            if (((baseType == null) || (IsReportType(baseType) == false))) {
+                throw new SerializationException(("Type not allowed in a report: " + typeName));
             }
             return baseType;
         }
