@@ -10,23 +10,13 @@ namespace ReportFramework.Engine.Abstraction {
     /// </summary>
     public sealed class AbstractSerializationBinder : System.Runtime.Serialization.SerializationBinder {
         
-        private static readonly string[] ReportCollections = new string[] {
-                "List`1",
-                "Dictionary`2",
-                "KeyValuePair`2"};
-        
         /// <summary>
         /// The report framework's own types, System.Drawing's, the primitives and strings, and the generic
-        /// lists and dictionaries (with their equality comparers) of these.
+        /// lists of these.
         /// </summary>
         private static bool IsReportType(System.Type type) {
-            if (type.IsArray) {
-                return IsReportType(type.GetElementType());
-            }
             if (type.IsGenericType) {
-                System.Type definition = type.GetGenericTypeDefinition();
-                return ((definition.Assembly == typeof(object).Assembly)
-                            && ((Array.IndexOf(ReportCollections, definition.Name) >= 0) || definition.Name.EndsWith("EqualityComparer`1"))
+                return ((type.GetGenericTypeDefinition() == typeof(List<>))
                             && (type.IsGenericTypeDefinition || Array.TrueForAll(type.GetGenericArguments(), IsReportType)));
             }
             return ((type.Assembly == typeof(AbstractSerializationBinder).Assembly)
